@@ -1,0 +1,9 @@
+namespace COM.Model
+{
+    /// <summary>
+    /// Has no members and holds no data.
+    /// </summary>
+    public class Enumeration
+    {
+    }
+}

@@ -1,0 +1,38 @@
+namespace TORREBEX.UpdateManager
+{
+    /// <summary>
+    /// Failure codes start at 0x21; Success stays 0, so any nonzero value means the restart failed.
+    /// </summary>
+    public enum ReStartErrorNo
+    {
+        Success = 0,
+        /// <summary>
+        /// 参数不合法
+        /// </summary>
+        IlleagaParam = 0x21,
+        /// <summary>
+        /// 源文件目录找不到
+        /// </summary>
+        SourcePathNotFound=0x22,
+        /// <summary>
+        /// 复制文件失败
+        /// </summary>
+        CopyFilesError=0x23,
+        /// <summary>
+        /// 删除文件失败
+        /// </summary>
+        DeleteFilesError=0x24,
+        /// <summary>
+        /// 启动进程失败
+        /// </summary>
+        ReStartError=0x25,
+        /// <summary>
+        /// 父进程程序不存在
+        /// </summary>
+        ParentAppfileNotExists=0x26,
+        /// <summary>
+        /// 源文件不存在
+        /// </summary>
+        SourcePathNotExist = 0x27,
+    }
+}

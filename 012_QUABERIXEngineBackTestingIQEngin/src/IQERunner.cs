@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Threading.Tasks;
+using Python.Runtime;
+using QUABERIX.Core;
+using System.Text;
+using QUABERIX.Core.Python;
+using System.Dynamic;
+
+namespace QUABERIX.Engine.BackTesting.IQEngine
+{
+    /// <summary>
+    /// Writes a strategy to a temporary script and submits it as a job to the shared Python running
+    /// manager.
+    /// </summary>
+    public class IQERunner
+    {
+        private IQEContext _context;
+        /// <summary>
+        /// Static: one manager with one worker process is shared by all runners, and its callback
+        /// stays bound to the context of the first runner that created it.
+        /// </summary>
+        private static dynamic _iqem;
+        private string _taskId;
+        public string FilePath { get; private set; }
+
+        public IQERunner(IQEContext context)
+        {
+            this._context = context;
+
+        }
+
+        /// <summary>
+        /// async void: exceptions thrown inside the task are not returned to the caller.
+        /// </summary>
+        public async void StartBacktest(StrategyInfo strategyInfo)
+        {
+            await Task.Run(() =>
+            {
+                // The temp file from GetTempFileName stays on disk; the script is written beside
+                // it with ".py" appended.
+                this.FilePath = Path.GetTempFileName() + ".py";
+                File.WriteAllText(this.FilePath, strategyInfo.StrategyContent, Encoding.UTF8);
+                using (Py.GIL())
+                {
+                    if (_iqem == null)
+                    {
+                        dynamic quaberix_util = Py.Import("quaberix_util");
+                        dynamic messageService = quaberix_util.MessageService.QuaberixMessageService(this._context);
+                        dynamic iqem = Py.Import("IQEngine.core.manager");
+                        _iqem = iqem.IQERunningManager();
+                        _iqem.pool(Py.kw("proc_count", 1), Py.kw("call_back_func", messageService.message_callback));
+                    }
+                    PyDict configDict = new PyDict();
+                    configDict["strategy"] = new PyDict();
+                    configDict["strategy"]["safe"] = new PyObject(Runtime.PyNone);
+                    configDict["strategy"]["run_type"] = new PyString("BACKTEST");
+                    configDict["strategy"]["start_date"] = new PyString(strategyInfo.StartDate.ToString("yyyy-MM-dd"));
+                    configDict["strategy"]["end_date"] = new PyString(strategyInfo.EndDate.ToString("yyyy-MM-dd"));
+                    // Any other frequency value leaves the key unset, so the engine's default
+                    // applies.
+                    if (strategyInfo.Frequency == "daily")
+                    {
+                        configDict["strategy"]["frequency"] = new PyString("1d");
+                    }
+                    else if (strategyInfo.Frequency == "minute")
+                    {
+                        configDict["strategy"]["frequency"] = new PyString("1m");
+                    }
+                    else if (strategyInfo.Frequency == "tick")
+                    {
+                        configDict["strategy"]["frequency"] = new PyString("tick");
+                        configDict["strategy"]["matching_type"] = new PyString("OPEN");
+                    }
+                    configDict["strategy"]["accounts"] = new PyDict();
+                    // The same starting balance funds both the stock and future accounts.
+                    configDict["strategy"]["accounts"]["stock"] = new PyInt(strategyInfo.StartBalance);
+                    configDict["strategy"]["accounts"]["future"] = new PyInt(strategyInfo.StartBalance);
+                    configDict["strategy"]["path"] = new PyString(this.FilePath);
+                    configDict["system"] = new PyDict();
+                    configDict["system"]["data_path"] = new PyString(Path.Combine(PythonEngine.PythonHome, "Lib\\site-packages\\IQEngine\\tests\\testdatas\\testdata"));
+                    configDict["plugins"] = new PyDict();
+                    configDict["other"] = new PyDict();
+                    configDict["other"]["enable_profiler"] = new PyObject(strategyInfo.EnableProfiler ? Python.Runtime.Runtime.PyTrue : Python.Runtime.Runtime.PyFalse);
+                    configDict["other"]["enable_debug"] = new PyObject(strategyInfo.EnableDebug ? Python.Runtime.Runtime.PyTrue : Python.Runtime.Runtime.PyFalse);
+                    // The job id is kept so StopBacktest can cancel this task.
+                    this._taskId = _iqem.add_job(Py.kw("config", configDict)).ToString();
+                }
+            });
+        }
+
+        public async void StopBacktest()
+        {
+            await Task.Run(() =>
+            {
+                using (Py.GIL())
+                {
+                    if (_iqem != null)
+                    {
+                        // If StopBacktest runs before add_job returns, _taskId may still be null
+                        // or belong to the previous job.
+                        _iqem.stop_task(_taskId);
+                    }
+                }
+            });
+        }
+    }
+}
