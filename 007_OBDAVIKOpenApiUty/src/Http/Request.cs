@@ -73,6 +73,16 @@ namespace OBDAVIK.OpenApiUty.Http
         }
 
         /// <summary>
+        /// Sends on a pool thread and hands the response with the returned handler to the callback.
+        /// </summary>
+        public RequestHandler GetResponseAsync(Action<IResponse, RequestHandler> callback)
+        {
+            var handler = new RequestHandler();
+            System.Threading.ThreadPool.QueueUserWorkItem(state => callback(this.GetResponse(), handler));
+            return handler;
+        }
+
+        /// <summary>
         /// Unlike WebRequestHelper, this keeps empty parameters and still adds '?' when there are
         /// none.
         /// </summary>
