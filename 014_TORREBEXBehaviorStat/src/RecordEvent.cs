@@ -32,7 +32,7 @@ namespace TORREBEX.BehaviorStat
             _request = new Request()
             {
                 ServerUrl = serverUrl,
-                Method = Method.Post
+                Method = Method.POST
             };
 
             Events = new List<BaseEvent>();

@@ -65,8 +65,6 @@ namespace TORREBEX.BehaviorStat
             _record.IsSendBatch = IsSendBatch;
             _record.AppKey = key.Key;
             _record.SecretCode = key.SecretCode;
-            _client.Channel = key.Channel;
-            _client.Version = key.Version;
             _sessionId = GetGuid();
 
             DevInfo info = new DevInfo();
@@ -78,6 +76,8 @@ namespace TORREBEX.BehaviorStat
             _record.AddEvent(_runtime.Clone());
 
             _client = info.GetAppClient(false);
+            _client.Channel = key.Channel;
+            _client.Version = key.Version;
             _client.SessionId = _sessionId;
             _record.AddEvent(_client.Clone());
             // The start and client events are flushed immediately; the result of the flush is what

@@ -1,0 +1,11 @@
+namespace TORREBEX.BehaviorStat
+{
+    /// <summary>
+    /// HTTP verb of a Request; WebRequestHelper sends its name as the method.
+    /// </summary>
+    internal enum Method
+    {
+        GET,
+        POST
+    }
+}
