@@ -67,6 +67,21 @@ namespace h5sdkCSharp
             }
         }
 
+        //@brief 创建速度探测器
+        //@return    速度探测器，失败返回null
+        public unsafe static CH5Velocimetry H5CreateVelocimetry()
+        {
+            Velocimetry* cVelocimetry = Module1.CreateVelocimetry();
+            if (cVelocimetry != null)
+            {
+                return new CH5Velocimetry(cVelocimetry);
+            }
+            else
+            {
+                return null;
+            }
+        }
+
         //@brief 根据错误号返回错误描述字符串
         //@para   errorNo        [in]错误号
         //@return 错误描述字符串

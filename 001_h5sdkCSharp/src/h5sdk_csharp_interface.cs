@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 namespace h5sdkCSharp
 {
     //主要类的包装
-    public class CH5AnsBatch : IDisposable
+    public partial class CH5AnsBatch : IDisposable
     {           
         private unsafe AnsBatch* m_pSelf;   
 
@@ -13,7 +13,7 @@ namespace h5sdkCSharp
             m_pSelf = self;
         }       
 
-        private unsafe void Release()  
+        public unsafe void Release()  
         {
             // Only clears the reference; the native object stays alive and remains the native
             // side's to release.

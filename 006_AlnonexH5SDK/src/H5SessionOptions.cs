@@ -1,5 +1,5 @@
 using System;
-using H5SDK;
+using static Alnonex.H5.SDK.H5SDK;
 
 namespace Alnonex.H5.SDK
 {

@@ -5,7 +5,7 @@ namespace Alnonex.H5.SDK
     /// <summary>
     /// SDK核心数据对象
     /// </summary>
-    public interface IHsCommMessage
+    public interface IHsCommMessage : IDisposable
     {
         /// <summary>
         /// 功能号
@@ -124,5 +124,11 @@ namespace Alnonex.H5.SDK
         /// </summary>
         /// <param name="msgBuffer"></param>
         void SetBuffer(byte[] msgBuffer);
+
+        /// <summary>
+        /// 取得流格式的消息缓冲区
+        /// </summary>
+        /// <returns></returns>
+        byte[] GetBuffer();
     }
 }

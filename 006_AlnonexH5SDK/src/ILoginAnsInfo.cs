@@ -1,4 +1,4 @@
-using H5SDK;
+using static Alnonex.H5.SDK.H5SDK;
 
 namespace Alnonex.H5.SDK
 {

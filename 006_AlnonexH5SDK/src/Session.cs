@@ -525,7 +525,7 @@ namespace Alnonex.H5.SDK
                 var action = new Action(this._sdkCallback_OnLogin);
                 // Login runs asynchronously so the blocking login call does not hold up the native
                 // callback thread.
-                action.BeginInvoke(null, null);
+                System.Threading.Tasks.Task.Run(action);
             }
             catch (Exception ex)
             {
@@ -575,9 +575,9 @@ namespace Alnonex.H5.SDK
 
                 if (this.OnCloseEvent != null)
                 {
-                    // BeginInvoke requires a single subscriber; with several handlers it throws,
-                    // and that exception is only traced.
-                    this.OnCloseEvent.BeginInvoke(this, Convert(reason), null, null);
+                    var handler = this.OnCloseEvent;
+                    var code = Convert(reason);
+                    System.Threading.Tasks.Task.Run(() => handler(this, code));
                 }
             }
             catch (Exception ex)
@@ -594,7 +594,9 @@ namespace Alnonex.H5.SDK
                 {
                     // Raised asynchronously, so handlers may run concurrently with later
                     // callbacks.
-                    this.OnErrorEvent.BeginInvoke(this, Convert(errorNo), null, null);
+                    var handler = this.OnErrorEvent;
+                    var code = Convert(errorNo);
+                    System.Threading.Tasks.Task.Run(() => handler(this, code));
                 }
             }
             catch (Exception ex)
@@ -619,7 +621,8 @@ namespace Alnonex.H5.SDK
 
                 if (this.OnCoreEvent != null)
                 {
-                    this.OnCoreEvent.BeginInvoke(this, null, null);
+                    var handler = this.OnCoreEvent;
+                    System.Threading.Tasks.Task.Run(() => handler(this));
                 }
             }
             catch (Exception ex)
