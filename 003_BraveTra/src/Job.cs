@@ -92,10 +92,9 @@ namespace BraveTra
 
                             // Only the action whose increment brings the count to Actions.Count
                             // runs the completion block. With three actions, that is the third one
-                            // to finish, whatever order they started in.
-                            System.Threading.Interlocked.Increment(ref complete);
-
-                            if (complete == Actions.Count)
+                            // to finish, whatever order they started in. A stopped task skips it:
+                            // Stop reports, unloads and requests the exit itself.
+                            if (System.Threading.Interlocked.Increment(ref complete) == Actions.Count && !Task._shouldStop)
                             {
                                 this.TaskHost.Report(ReportType.Progress, Common.Communication.ReportStatuType.任务执行完成, "任务执行完成");
 
