@@ -153,7 +153,9 @@ namespace TORREBEX.UpdateManager
 
         private void WaitWindowGUI_Load(object sender, EventArgs e)
         {
-            SetWindowLong(this.Handle, -20, 0x80);
+            // user32 exists only on Windows; elsewhere (Mono on Linux) the call is skipped.
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                SetWindowLong(this.Handle, -20, 0x80);
         }
 
         private void hsPicClose_Click(object sender, EventArgs e)
