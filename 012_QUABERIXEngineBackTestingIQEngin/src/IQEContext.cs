@@ -46,7 +46,7 @@ namespace QUABERIX.Engine.BackTesting.IQEngine
             // The GIL must be held while iterating and reading Python objects.
             using (Py.GIL())
             {
-                foreach (PyObject item in message)
+                foreach (PyObject item in new PyIterable(message))
                 {
                     try
                     {

@@ -447,7 +447,7 @@ namespace QUABERIX.Engine.BackTesting.IQEngine
         /// <summary>
         /// 策略波动
         /// </summary>
-        [PyProperty("algorithm_volatility ")]
+        [PyProperty("algorithm_volatility")]
         public double AlgorithmVolatility { get; set; }
 
         /// <summary>
@@ -459,7 +459,7 @@ namespace QUABERIX.Engine.BackTesting.IQEngine
         /// <summary>
         /// 基准年收益
         /// </summary>
-        [PyProperty("benchmark_annual_return ")]
+        [PyProperty("benchmark_annual_return")]
         public double BenchmarkAnnualReturn { get; set; }
 
         /// <summary>

@@ -54,7 +54,7 @@ namespace QUABERIX.Engine.BackTesting.IQEngine
                     }
                     PyDict configDict = new PyDict();
                     configDict["strategy"] = new PyDict();
-                    configDict["strategy"]["safe"] = new PyObject(Runtime.PyNone);
+                    configDict["strategy"]["safe"] = PyObject.None;
                     configDict["strategy"]["run_type"] = new PyString("BACKTEST");
                     configDict["strategy"]["start_date"] = new PyString(strategyInfo.StartDate.ToString("yyyy-MM-dd"));
                     configDict["strategy"]["end_date"] = new PyString(strategyInfo.EndDate.ToString("yyyy-MM-dd"));
@@ -82,8 +82,8 @@ namespace QUABERIX.Engine.BackTesting.IQEngine
                     configDict["system"]["data_path"] = new PyString(Path.Combine(PythonEngine.PythonHome, "Lib\\site-packages\\IQEngine\\tests\\testdatas\\testdata"));
                     configDict["plugins"] = new PyDict();
                     configDict["other"] = new PyDict();
-                    configDict["other"]["enable_profiler"] = new PyObject(strategyInfo.EnableProfiler ? Python.Runtime.Runtime.PyTrue : Python.Runtime.Runtime.PyFalse);
-                    configDict["other"]["enable_debug"] = new PyObject(strategyInfo.EnableDebug ? Python.Runtime.Runtime.PyTrue : Python.Runtime.Runtime.PyFalse);
+                    configDict["other"]["enable_profiler"] = strategyInfo.EnableProfiler.ToPython();
+                    configDict["other"]["enable_debug"] = strategyInfo.EnableDebug.ToPython();
                     // The job id is kept so StopBacktest can cancel this task.
                     this._taskId = _iqem.add_job(Py.kw("config", configDict)).ToString();
                 }
