@@ -1,4 +1,4 @@
-using System.Windows.Forms;
+using COM.XmlOperate;
 
 namespace Galriro.SpotSale.T2
 {
@@ -90,43 +90,42 @@ namespace Galriro.SpotSale.T2
         
         /// <summary>
         /// Command IDs are static properties rather than consts. Callers read them when the program
-        /// runs instead of having the values copied in at build time, so changing a value here
-        /// takes effect without rebuilding the callers. Every one currently returns 0, so no two
-        /// commands can be told apart by ID.
+        /// runs instead of having the values copied in at build time: each one is the id that
+        /// T2FuncPara.ReadT2Para loaded from the T2 function table under the same name.
         /// </summary>
-        public static int QueryReceipt { get { return 0; } }
-        public static int QueryHold { get { return 0; } }
-        public static int QuerySellerHold { get { return 0; } }
-        public static int QueryAsset { get { return 0; } }
-        public static int QueryCancelOrder { get { return 0; } }
-        public static int QueryCancelApply { get { return 0; } }
-        public static int QueryDelivery { get { return 0; } }
-        public static int QueryConfirmAddition { get { return 0; } }
-        public static int QueryTodayOrder { get { return 0; } }
-        public static int QueryTodayDeal { get { return 0; } }
-        public static int QueryHistoryDeal { get { return 0; } }
-        public static int QueryStatement { get { return 0; } }
-        public static int MonthlyStatement { get { return 0; } }
-        public static int SubmitRation { get { return 0; } }
-        public static int QueryMatch { get { return 0; } }
-        public static int QueryLuck { get { return 0; } }
-        public static int SubmitDeliver { get { return 0; } }
-        public static int SubmitEntrust { get { return 0; } }
-        public static int SubmitEntrustFs { get { return 0; } }
-        public static int SubmitCancel { get { return 0; } }
-        public static int SubmitApplyCancel { get { return 0; } }
-        public static int GetMaxEntrust { get { return 0; } }
-        public static int QueryGoodInfo { get { return 0; } }
-        public static int QueryCanApply { get { return 0; } }
-        public static int SubmitApply { get { return 0; } }
-        public static int FinanceEvaluate { get { return 0; } }
-        public static int FinanceMatch { get { return 0; } }
-        public static int SaveFinanceOrder { get { return 0; } }
-        public static int QueryFinance { get { return 0; } }
+        public static int QueryReceipt { get { return T2FuncPara.QueryReceipt; } }
+        public static int QueryHold { get { return T2FuncPara.QueryHold; } }
+        public static int QuerySellerHold { get { return T2FuncPara.QuerySellerHold; } }
+        public static int QueryAsset { get { return T2FuncPara.QueryAsset; } }
+        public static int QueryCancelOrder { get { return T2FuncPara.QueryCancelOrder; } }
+        public static int QueryCancelApply { get { return T2FuncPara.QueryCancelApply; } }
+        public static int QueryDelivery { get { return T2FuncPara.QueryDelivery; } }
+        public static int QueryConfirmAddition { get { return T2FuncPara.QueryConfirmAddition; } }
+        public static int QueryTodayOrder { get { return T2FuncPara.QueryTodayOrder; } }
+        public static int QueryTodayDeal { get { return T2FuncPara.QueryTodayDeal; } }
+        public static int QueryHistoryDeal { get { return T2FuncPara.QueryHistoryDeal; } }
+        public static int QueryStatement { get { return T2FuncPara.QueryStatement; } }
+        public static int MonthlyStatement { get { return T2FuncPara.MonthlyStatement; } }
+        public static int SubmitRation { get { return T2FuncPara.SubmitRation; } }
+        public static int QueryMatch { get { return T2FuncPara.QueryMatch; } }
+        public static int QueryLuck { get { return T2FuncPara.QueryLuck; } }
+        public static int SubmitDeliver { get { return T2FuncPara.SubmitDeliver; } }
+        public static int SubmitEntrust { get { return T2FuncPara.SubmitEntrust; } }
+        public static int SubmitEntrustFs { get { return T2FuncPara.SubmitEntrustFs; } }
+        public static int SubmitCancel { get { return T2FuncPara.SubmitCancel; } }
+        public static int SubmitApplyCancel { get { return T2FuncPara.SubmitApplyCancel; } }
+        public static int GetMaxEntrust { get { return T2FuncPara.GetMaxEntrust; } }
+        public static int QueryGoodInfo { get { return T2FuncPara.QueryGoodInfo; } }
+        public static int QueryCanApply { get { return T2FuncPara.QueryCanApply; } }
+        public static int SubmitApply { get { return T2FuncPara.SubmitApply; } }
+        public static int FinanceEvaluate { get { return T2FuncPara.FinanceEvaluate; } }
+        public static int FinanceMatch { get { return T2FuncPara.FinanceMatch; } }
+        public static int SaveFinanceOrder { get { return T2FuncPara.SaveFinanceOrder; } }
+        public static int QueryFinance { get { return T2FuncPara.QueryFinance; } }
 
-        public static int FinanceMatchCancel { get { return 0; } }
-        public static int QueryInfo { get { return 0; } }
-        public static int QueryWhreceiptToStockAmount { get { return 0; } } 
+        public static int FinanceMatchCancel { get { return T2FuncPara.FinanceMatchCancel; } }
+        public static int QueryInfo { get { return T2FuncPara.QueryInfo; } }
+        public static int QueryWhreceiptToStockAmount { get { return T2FuncPara.QueryWhreceiptToStockAmount; } } 
         #endregion
 
         #region for finance query dg

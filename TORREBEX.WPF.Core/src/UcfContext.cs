@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+
+namespace TORREBEX.WPF.Core
+{
+    /// <summary>
+    /// Writes dated lines to Log/yyyyMMdd.log beside the program.
+    /// </summary>
+    public class Logger
+    {
+        private static readonly object fileLock = new object();
+
+        public void Error(string message)
+        {
+            Write("ERROR", message);
+        }
+
+        public void Info(string message)
+        {
+            Write("INFO", message);
+        }
+
+        private static void Write(string level, string message)
+        {
+            try
+            {
+                string dir = Path.Combine(AppContext.BaseDirectory, "Log");
+                lock (fileLock)
+                {
+                    Directory.CreateDirectory(dir);
+                    File.AppendAllText(Path.Combine(dir, DateTime.Now.ToString("yyyyMMdd") + ".log"),
+                        DateTime.Now.ToString("HH:mm:ss.fff") + " " + level + " " + message + Environment.NewLine);
+                }
+            }
+            catch (IOException)
+            {
+            }
+            catch (UnauthorizedAccessException)
+            {
+            }
+        }
+    }
+
+    /// <summary>
+    /// The client's shared context: its log.
+    /// </summary>
+    public static class UcfContext
+    {
+        public static readonly Logger Logger = new Logger();
+
+        public static void LogError(string message, string title = null)
+        {
+            Logger.Error(title == null ? message : title + " " + message);
+        }
+
+        public static void LogInfo(string message, string title = null)
+        {
+            Logger.Info(title == null ? message : title + " " + message);
+        }
+    }
+}
