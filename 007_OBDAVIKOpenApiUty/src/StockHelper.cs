@@ -26,20 +26,32 @@ namespace OBDAVIK.OpenApiUty
         {
             try
             {
-                _secuApi = new SECUApi(new RequestFactory(), new ClientConfiguration("http://203.0.113.10/", "<client-id>", "<client-secret>", GrantType.ClientCredentials, "iuc,ta,info,trade,epay,trade_entrust", "http://127.0.0.1/"));
+                // Addresses, key and secret come from the host program's app settings; the values
+                // written here are the defaults.
+                var secuDomain = Setting("OpenApi.SecuDomain", "http://203.0.113.10/");
+                var tokenDomain = Setting("OpenApi.TokenDomain", "http://203.0.113.20");
+                var quoteDomain = Setting("OpenApi.QuoteDomain", "https://open.hs.net");
+                var key = Setting("OpenApi.Key", "<client-id>");
+                var secret = Setting("OpenApi.Secret", "<client-secret>");
+                _secuApi = new SECUApi(new RequestFactory(), new ClientConfiguration(secuDomain, key, secret, GrantType.ClientCredentials, "iuc,ta,info,trade,epay,trade_entrust", "http://127.0.0.1/"));
 
-                _secuApi.GetToken("http://203.0.113.20", "auth_secu.html");
-                _quoteApi = new QUOTEApi(new RequestFactory(), new ClientConfiguration("https://open.hs.net", "<client-id>", "<client-secret>", GrantType.ClientCredentials, "iuc,ta,info,trade,epay,trade_entrust", "http://127.0.0.1/"));
+                _secuApi.GetToken(tokenDomain, "auth_secu.html");
+                _quoteApi = new QUOTEApi(new RequestFactory(), new ClientConfiguration(quoteDomain, key, secret, GrantType.ClientCredentials, "iuc,ta,info,trade,epay,trade_entrust", "http://127.0.0.1/"));
 
-                _quoteApi.GetToken("http://203.0.113.20", "auth_quote.html");
+                _quoteApi.GetToken(tokenDomain, "auth_quote.html");
                 // The info client is built with the quote client passed in, so _quoteApi must be
                 // created before this line.
-                _infoApi = new INFOApi(new RequestFactory(), new ClientConfiguration("https://open.hs.net", "<client-id>", "<client-secret>", GrantType.ClientCredentials, "iuc,ta,info,trade,epay,trade_entrust", "http://127.0.0.1/"), _quoteApi);
+                _infoApi = new INFOApi(new RequestFactory(), new ClientConfiguration(quoteDomain, key, secret, GrantType.ClientCredentials, "iuc,ta,info,trade,epay,trade_entrust", "http://127.0.0.1/"), _quoteApi);
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex);
             }
+        }
+
+        private static string Setting(string name, string defaultValue)
+        {
+            return System.Configuration.ConfigurationManager.AppSettings[name] ?? defaultValue;
         }
 
         public static List<StockPosition> GetStockPosition(string stockCode)
