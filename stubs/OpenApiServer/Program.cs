@@ -116,7 +116,6 @@ static class Program
             using (var reader = new StreamReader(req.InputStream, Encoding.UTF8))
                 p.Add(HttpUtility.ParseQueryString(reader.ReadToEnd()));
         var path = req.Url.AbsolutePath.Trim('/');
-        Console.WriteLine("{0} {1}", req.HttpMethod, path);
 
         if (path == "auth_secu.html" || path == "auth_quote.html")
         {
