@@ -240,7 +240,7 @@ namespace h5sdkCSharp
                 H5Message request = new H5Message(H5Wire.BizProto, H5Wire.MsgLogin, H5Wire.Request);
                 request.Body.Set(H5Wire.TagAppKey, AppKey ?? "");
                 request.Body.Set(H5Wire.TagAppSecret, AppSecret ?? "");
-                request.Body.Set(H5Wire.TagSdkVersion, "H5SDK stand-in 1.0");
+                request.Body.Set(H5Wire.TagSdkVersion, Module1.Version);
                 H5Message answer;
                 int ret = Call(request, timeout > 0 ? timeout : 10000, out answer);
                 if (ret == 0 && answer.ErrorNo != 0) ret = (int)answer.ErrorNo;

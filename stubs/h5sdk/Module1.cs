@@ -61,7 +61,7 @@ namespace h5sdkCSharp
     public static unsafe class Module1
     {
         internal const int ErrDisconnected = -1, ErrParam = -2, ErrTimeout = -3, ErrRetries = -4, ErrUnauthorized = 1010;
-        private const string Version = "H5SDK stand-in 1.0";
+        internal const string Version = "H5SDK stand-in 1.0";
 
         private static readonly Dictionary<int, string> ErrorTexts = new Dictionary<int, string>
         {
