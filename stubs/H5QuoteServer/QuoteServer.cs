@@ -210,8 +210,8 @@ namespace H5QuoteServer
             answer.Body.Set(H5Wire.TagServerTime, uint.Parse(DateTime.Now.ToString("HHmmss")));
             lock (_connections)
             {
-                answer.Body.Set(20009, (uint)_connections.Count);
-                answer.Body.Set(20010, (uint)_maxOnline);
+                answer.Body.Set(H5Wire.TagCurrOnlineCount, (uint)_connections.Count);
+                answer.Body.Set(H5Wire.TagMaxOnlineCount, (uint)_maxOnline);
             }
             return answer;
         }

@@ -33,8 +33,8 @@ namespace h5sdkCSharp
         public const int Request = 0, Answer = 1, Push = 4, BizProto = 3;
         public const int MsgLogin = 1001, MsgLogout = 1002, MsgHeartbeat = 1003, MsgServerInfo = 1004,
             MsgRegister = 1005, MsgBatch = 1006, MsgPushUserAuth = 1009;
-        public const int TagUserName = 20001, TagPassword = 20002, TagHeartbeatInterval = 108, TagSdkVersion = 20005,
-            TagToken = 20051, TagBatchGroup = 20055, TagOriginalData = 96, TagPhone = 20073, TagUserInfo = 20123,
+        public const int TagUserName = 20001, TagPassword = 20002, TagSdkVersion = 20005, TagCurrOnlineCount = 20009, TagMaxOnlineCount = 20010,
+            TagToken = 20051, TagBatchGroup = 20055, TagOriginalData = 96, TagPhone = 20073,
             TagAppKey = 20124, TagAuthString = 1095, TagServerName = 20007, TagServerTime = 20008, TagFieldId = 20069;
         // Tags of this stand-in's own (29xxx), not in the product's tag table.
         public const int TagAppSecret = 29001, TagAuthId = 29002, TagImei = 29003, TagEmail = 29004,
