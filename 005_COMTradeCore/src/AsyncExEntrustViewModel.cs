@@ -9,7 +9,6 @@ using COM.Model;
 using COM.TradeCore;
 using COM.XmlOperate;
 using System.Linq.Expressions;
-using Privirio.SpotSale.CtrlContent;
 
 namespace COM.TradeCore
 {

@@ -18,7 +18,7 @@ namespace COM.TradeCore
         {
             if (Thread.CurrentThread ==
                 Application.Current.Dispatcher.Thread)
-                HsMessageBox.Show(Application.Current.MainWindow, msg, PrivirioConfig.MsgInfo, MessageBoxButton.OK);
+                HsMessageBox.Show(Application.Current.MainWindow, msg, EirtConfig.MsgInfo, MessageBoxButton.OK);
             else
                 Application.Current.Dispatcher.Invoke(new System.Action(() =>
                 {
@@ -33,7 +33,7 @@ namespace COM.TradeCore
         public static MessageBoxResult ShowMsg(string msg, object flag)
         {
             return HsMessageBox.Show(Application.Current.MainWindow, msg,
-                PrivirioConfig.MsgInfo, MessageBoxButton.YesNo, MessageBoxImage.Asterisk, MessageBoxResult.Yes);
+                EirtConfig.MsgInfo, MessageBoxButton.YesNo, MessageBoxImage.Asterisk, MessageBoxResult.Yes);
         }
     }
 }

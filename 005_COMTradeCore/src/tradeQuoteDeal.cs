@@ -51,8 +51,8 @@ namespace COM.TradeCore
             Database.QuoteStock = data;
             if (Database.QuoteStock != null && Database.QuoteStock.ProdCode != "")
             {
-                LayoutOperation.CurLayout.CurPanelId = System.Convert.ToInt32(LayoutOperation.PANELTYPE.panel_left);
-                // Plugin id of the intraday chart view on the left panel.
+                LayoutOperation.CurLayout.CurPanelId = System.Convert.ToInt32(LayoutOperation.PANELTYPE.TimeChart);
+                // Plugin id of the intraday chart view.
                 LayoutOperation.CurLayout.CurPluginId = 1003;
             }
         }

@@ -1,4 +1,7 @@
+using System.Collections;
+using System.Collections.Specialized;
 using System.Windows.Controls;
+using System.Windows.Data;
 
 namespace TORREBEX.WPF.Controls
 {
@@ -22,8 +25,26 @@ namespace TORREBEX.WPF.Controls
     {
     }
 
+    /// <summary>
+    /// Data grid that also shows rows held as dictionaries (Hashtable): one column a key.
+    /// </summary>
     public class HsDataGrid : DataGrid
     {
+        protected override void OnItemsChanged(NotifyCollectionChangedEventArgs e)
+        {
+            base.OnItemsChanged(e);
+            IDictionary row = Items.Count > 0 ? Items[0] as IDictionary : null;
+            if (row == null || Columns.Count > 0)
+                return;
+            foreach (object key in row.Keys)
+                Columns.Add(new DataGridTextColumn { Header = key, Binding = new Binding("[" + key + "]") });
+        }
+
+        protected override void OnAutoGeneratingColumn(DataGridAutoGeneratingColumnEventArgs e)
+        {
+            e.Cancel = Items.Count > 0 && Items[0] is IDictionary;
+            base.OnAutoGeneratingColumn(e);
+        }
     }
 
     public class HsListBox : ListBox
