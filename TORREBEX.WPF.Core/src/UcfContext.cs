@@ -42,11 +42,13 @@ namespace TORREBEX.WPF.Core
     }
 
     /// <summary>
-    /// The client's shared context: its log.
+    /// The client's shared context: its log and its plugin layer.
     /// </summary>
     public static class UcfContext
     {
         public static readonly Logger Logger = new Logger();
+
+        public static readonly PluginOperate PluginOper = new PluginOperate();
 
         public static void LogError(string message, string title = null)
         {
