@@ -138,8 +138,9 @@ namespace OBDAVIK.OpenApiUty.Auth
                 else if (type == "hidden") _hiddenFields.Add(name, value);
                 else
                 {
-                    fieldsPanel.Controls.Add(new Label { Text = m.Groups[1].Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : name, AutoSize = true, Anchor = AnchorStyles.Left });
-                    fieldsPanel.Controls.Add(new TextBox { Name = name, Text = value, Width = 300, UseSystemPasswordChar = type == "password" });
+                    var top = fieldsPanel.Controls.Count / 2 * 32;
+                    fieldsPanel.Controls.Add(new Label { Text = m.Groups[1].Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : name, Location = new System.Drawing.Point(0, top + 4), Size = new System.Drawing.Size(120, 20) });
+                    fieldsPanel.Controls.Add(new TextBox { Name = name, Text = value, Location = new System.Drawing.Point(130, top), Width = 300, UseSystemPasswordChar = type == "password" });
                 }
             }
         }
@@ -189,7 +190,7 @@ namespace OBDAVIK.OpenApiUty.Auth
         private void InitializeComponent()
         {
             this.messageLabel = new System.Windows.Forms.Label();
-            this.fieldsPanel = new System.Windows.Forms.TableLayoutPanel();
+            this.fieldsPanel = new System.Windows.Forms.Panel();
             this.submitButton = new System.Windows.Forms.Button();
             this.cancelButton = new System.Windows.Forms.Button();
             this.SuspendLayout();
@@ -202,10 +203,10 @@ namespace OBDAVIK.OpenApiUty.Auth
             // 
             // fieldsPanel
             // 
-            this.fieldsPanel.AutoSize = true;
-            this.fieldsPanel.ColumnCount = 2;
+            this.fieldsPanel.AutoScroll = true;
             this.fieldsPanel.Location = new System.Drawing.Point(12, 80);
             this.fieldsPanel.Name = "fieldsPanel";
+            this.fieldsPanel.Size = new System.Drawing.Size(760, 420);
             // 
             // submitButton
             // 
@@ -244,7 +245,7 @@ namespace OBDAVIK.OpenApiUty.Auth
         #endregion
 
         private System.Windows.Forms.Label messageLabel;
-        private System.Windows.Forms.TableLayoutPanel fieldsPanel;
+        private System.Windows.Forms.Panel fieldsPanel;
         private System.Windows.Forms.Button submitButton;
         private System.Windows.Forms.Button cancelButton;
     }
