@@ -25,6 +25,18 @@ namespace COM.Model
             /// 撤单
             /// </summary>
             Revoke = 3,
+            /// <summary>
+            /// 普通委托（同Entrust）
+            /// </summary>
+            Common = Entrust,
+            /// <summary>
+            /// 撤单委托（同Revoke）
+            /// </summary>
+            revokeEntrust = Revoke,
+            /// <summary>
+            /// 不经确认直接下达的委托
+            /// </summary>
+            processEntrust = 4,
         }
 
         /// <summary>

@@ -20,8 +20,7 @@ namespace COM.XmlOperate
         #region 挂牌和现货均用到 start
         /// <summary>
         /// The main menu file is shared by the listing and spot screens. It is read through
-        /// DESCryptoService, so it must be stored in that service's protected format and not as
-        /// plain XML.
+        /// DESCryptoService.GetDocument, which loads it as plain XML.
         /// </summary>
         private const string xmlPath = "Config/sys/SystemFuncAll/SpotSaleMenus.xml";
         private const string mentXPath = "SpotSaleMenus/Func";
@@ -60,8 +59,8 @@ namespace COM.XmlOperate
 
         #endregion
 
-        private static List<MenuInfo> menus = null;
-        private static List<MenuInfo> menusHang = null;
+        private static List<MenuInfo> menus;
+        private static List<MenuInfo> menusHang;
         /// <summary>
         /// Maps each usage key to its pre-order collection. GetPreLst hands out these same
         /// instances, so screens bound to them see every change that SavePreXml later writes.

@@ -5,7 +5,7 @@ using COM.T2;
 using COM.TradeCore;
 using COM.XmlOperate;
 using EIRT.Controls.BizHelper;
-using Eirt.SpotSale.T2;
+using Galriro.SpotSale.T2;
 using Eirt.SpotSale.ViewModelBase;
 using Eirt.Trade.HangCtrl;
 using EntrustAll.Model;
@@ -297,7 +297,7 @@ namespace EntrustAll.ViewModel
         /// <returns></returns>
         public bool IsShowMsg()
         {
-            return HangSettings.SumbitEntrustInfo;
+            return TradeSettings.SumbitEntrustInfo;
         }
         /// <summary>
         /// 获取弹出确认消息
@@ -341,7 +341,7 @@ namespace EntrustAll.ViewModel
         /// <returns></returns>
         public bool IsShowResult()
         {
-            return HangSettings.DisplayResult;
+            return TradeSettings.DisplayResult;
         }
         /// <summary>
         /// 获取弹出框字符
@@ -378,7 +378,7 @@ namespace EntrustAll.ViewModel
         /// <returns></returns>
         public bool IsRefresh()
         {
-            return HangSettings.IsRefresh;
+            return TradeSettings.IsRefresh;
         }
         #endregion
         #region 批量撤单
@@ -531,11 +531,11 @@ namespace EntrustAll.ViewModel
                 return;
             }
             // A single ticked order gets a detailed confirmation only when
-            // HangSettings.SumbitEntrustInfo is set; otherwise it is cancelled without asking.
+            // TradeSettings.SumbitEntrustInfo is set; otherwise it is cancelled without asking.
             // Several ticked orders always ask once, with the count.
             if (selectCounter == 1)
             {
-                if (HangSettings.SumbitEntrustInfo)
+                if (TradeSettings.SumbitEntrustInfo)
                 {
                     List<Tuple<string, string>> lstData = IniOperate.GetPagePartList(enumBizType.Hang, "CancelOrder");
                     string strMsg;
@@ -609,7 +609,7 @@ namespace EntrustAll.ViewModel
                 LoadingHelper.IsBusy = false;
                 // This refresh depends on the setting, while the by-type and cancel-all actions
                 // always refresh.
-                if (HangSettings.IsRefresh)
+                if (TradeSettings.IsRefresh)
                 {
                     RefreshCurrent();
                 }
