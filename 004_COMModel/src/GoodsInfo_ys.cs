@@ -6,7 +6,7 @@ namespace COM.Model
     /// Plain auto-properties with no notification. The field name MaketId is spelled as shown and
     /// must be used that way.
     /// </summary>
-    public class GoodsInfo_ys : ViewModelBase
+    public partial class GoodsInfo_ys : ViewModelBase
     {
 
         public string GoodCode { get; set; }

@@ -6,7 +6,7 @@ using Alnonex.Framework.H5Common;
 
 namespace COM.Model
 {
-    public class Stock : ViewModelBase
+    public partial class Stock : ViewModelBase
     {
         /// <summary>
         /// 分时图9&16,行情64

@@ -31,9 +31,9 @@ namespace COM.Interface
     }
 
     /// <summary>
-    /// Names the list for the export's default file name.
+    /// An export that names the list for its default file name.
     /// </summary>
-    public interface IExport2FileWithName
+    public interface IExport2FileWithName : IExport2File
     {
         string GetUseFor();
     }

@@ -2,7 +2,7 @@ namespace COM.Model.TradeModel
 {
     using TORREBEX.WPF.Core;
 
-    public class HangPreBuyModel : ViewModelBase
+    public partial class HangPreBuyModel : ViewModelBase
     {
         /// <summary>
         /// Only IsCheck notifies; the other properties are plain auto-properties, so the UI does
