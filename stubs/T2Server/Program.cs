@@ -1,13 +1,18 @@
 // Stand-in for the trading server (T2) on 127.0.0.1. It speaks the frame format described in
-// stubs/T2/T2Connection.cs and answers each request by its function id from the Functions table.
-// Usage: T2Server [port]   (0 or none: a free port). Prints "T2Server listening on 127.0.0.1:PORT",
-// then one line per connection and per request.
+// stubs/T2/T2Connection.cs and answers each request by its function id from the Functions table, on the
+// state of Trading (users, goods, accounts, orders) and the MC2 Broker.
+// Usage: T2Server [port] [function table xml]   (port 0 or none: a free port). The function table is the
+// client's T2 function table (FunctionID Name/Value); the functions named there get the ids it gives.
+// Prints "T2Server listening on 127.0.0.1:PORT", then one line per connection and per request.
 using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
+using System.Text.Json;
 using System.Threading;
+using System.Xml;
 using T2;
+using TORREBEX.Communication;
 
 namespace T2Server
 {
@@ -21,6 +26,27 @@ namespace T2Server
 
         public static void Main(string[] args)
         {
+            Trading trading = new Trading(Broker);
+            foreach (KeyValuePair<string, Func<Dictionary<string, string>, Answer>> function in trading.FixedFunctions())
+            {
+                Functions[int.Parse(function.Key)] = Wrap(function.Value);
+            }
+            Functions[Broker.PublishFunction] = Wrap(fields => { Broker.Publish(fields["topic"], fields); return Answer.Ok(); });
+            if (args.Length > 1)
+            {
+                Dictionary<string, Func<Dictionary<string, string>, Answer>> named = trading.NamedFunctions();
+                XmlDocument table = new XmlDocument();
+                table.Load(args[1]);
+                foreach (XmlElement function in table.GetElementsByTagName("FunctionID"))
+                {
+                    Func<Dictionary<string, string>, Answer> handler;
+                    if (named.TryGetValue(function.GetAttribute("Name"), out handler))
+                    {
+                        Functions[int.Parse(function.GetAttribute("Value"))] = Wrap(handler);
+                    }
+                }
+            }
+
             TcpListener listener = new TcpListener(IPAddress.Loopback, args.Length > 0 ? int.Parse(args[0]) : 0);
             listener.Start();
             Console.WriteLine("T2Server listening on " + listener.LocalEndpoint);
@@ -29,6 +55,34 @@ namespace T2Server
                 TcpClient client = listener.AcceptTcpClient();
                 new Thread(() => Serve(client)) { IsBackground = true }.Start();
             }
+        }
+
+        private static readonly Broker Broker = new Broker();
+
+        private static Func<string, string> Wrap(Func<Dictionary<string, string>, Answer> handler)
+        {
+            return request =>
+            {
+                Dictionary<string, string> fields = new Dictionary<string, string>();
+                using (JsonDocument document = JsonDocument.Parse(request))
+                {
+                    if (document.RootElement.TryGetProperty("fields", out JsonElement elements))
+                    {
+                        foreach (JsonProperty field in elements.EnumerateObject())
+                        {
+                            fields[field.Name] = field.Value.ValueKind == JsonValueKind.String ? field.Value.GetString() : field.Value.GetRawText();
+                        }
+                    }
+                }
+                try
+                {
+                    return handler(fields).ToJson();
+                }
+                catch (KeyNotFoundException ex)
+                {
+                    return Answer.Error(-2, "missing field: " + ex.Message).ToJson();
+                }
+            };
         }
 
         private static void Serve(TcpClient client)
@@ -45,12 +99,24 @@ namespace T2Server
                     while ((request = T2Connection.ReadFrame(stream, out functionId)) != null)
                     {
                         Console.WriteLine("function " + functionId + " from " + peer);
-                        Func<string, string> handler;
-                        string answer = Functions.TryGetValue(functionId, out handler)
-                            ? handler(request)
-                            : "{\"error_no\":-1,\"error_info\":\"unknown function " + functionId + "\"}";
-                        T2Connection.WriteFrame(stream, functionId, answer);
+                        string answer;
+                        if (functionId == MC2Subscriber.SubscribeFunction || functionId == MC2Subscriber.CancelFunction)
+                        {
+                            answer = Broker.Handle(stream, functionId, request);
+                        }
+                        else
+                        {
+                            Func<string, string> handler;
+                            answer = Functions.TryGetValue(functionId, out handler)
+                                ? handler(request)
+                                : "{\"error_no\":-1,\"error_info\":\"unknown function " + functionId + "\"}";
+                        }
+                        lock (stream)
+                        {
+                            T2Connection.WriteFrame(stream, functionId, answer);
+                        }
                     }
+                    Broker.Drop(stream);
                 }
             }
             catch (Exception ex)
@@ -58,6 +124,38 @@ namespace T2Server
                 Console.WriteLine("error " + peer + ": " + ex.Message);
             }
             Console.WriteLine("closed " + peer);
+        }
+    }
+
+    /// <summary>An answer body: error number and text, or a table of columns and rows.</summary>
+    public class Answer
+    {
+        public int ErrorNo;
+        public string ErrorInfo = "";
+        public List<string> Columns = new List<string>();
+        public List<object[]> Rows = new List<object[]>();
+
+        public static Answer Ok()
+        {
+            return new Answer();
+        }
+
+        public static Answer Error(int errorNo, string errorInfo)
+        {
+            return new Answer { ErrorNo = errorNo, ErrorInfo = errorInfo };
+        }
+
+        public static Answer Table(string[] columns, IEnumerable<object[]> rows)
+        {
+            return new Answer { Columns = new List<string>(columns), Rows = new List<object[]>(rows) };
+        }
+
+        public string ToJson()
+        {
+            return JsonSerializer.Serialize(new Dictionary<string, object>
+            {
+                ["error_no"] = ErrorNo, ["error_info"] = ErrorInfo, ["columns"] = Columns, ["rows"] = Rows,
+            });
         }
     }
 }
