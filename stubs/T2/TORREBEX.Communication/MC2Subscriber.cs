@@ -109,7 +109,17 @@ namespace TORREBEX.Communication
             }
             int colon = server.LastIndexOf(':');
             client = new TcpClient();
-            if (!client.ConnectAsync(server.Substring(0, colon), int.Parse(server.Substring(colon + 1))).Wait(timeoutMs))
+            bool connected;
+            try
+            {
+                connected = client.ConnectAsync(server.Substring(0, colon), int.Parse(server.Substring(colon + 1))).Wait(timeoutMs);
+            }
+            catch (AggregateException ex)
+            {
+                client.Dispose();
+                throw new MC2Exception("MC2 connect failed: " + server + ": " + ex.InnerException.Message);
+            }
+            if (!connected)
             {
                 client.Dispose();
                 throw new MC2Exception("MC2 connect timed out: " + server);
