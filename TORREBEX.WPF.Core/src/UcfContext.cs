@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using TORREBEX.Communication;
 
 namespace TORREBEX.WPF.Core
 {
@@ -42,13 +43,26 @@ namespace TORREBEX.WPF.Core
     }
 
     /// <summary>
-    /// The client's shared context: its log and its plugin layer.
+    /// The client's shared context: its log, its plugin layer and its trading-server connection.
     /// </summary>
     public static class UcfContext
     {
         public static readonly Logger Logger = new Logger();
 
         public static readonly PluginOperate PluginOper = new PluginOperate();
+
+        /// <summary>
+        /// The trading-server connection; the start connects it with InitT2Connect and the client's t2sdk.ini.
+        /// </summary>
+        public static readonly IT2DataHandler T2 = new T2DataHandler();
+
+        /// <summary>
+        /// A subscriber for MC2 pushes on the trading server T2 is connected to; throws MC2Exception when it cannot connect.
+        /// </summary>
+        public static IMC2Subscriber GetSubscriber(string name, int timeout)
+        {
+            return new MC2Subscriber(name, timeout);
+        }
 
         public static void LogError(string message, string title = null)
         {

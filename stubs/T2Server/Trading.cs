@@ -7,9 +7,11 @@
 //   By name, with the id the client's function table gives:
 //   SubmitEntrust      user_id, trade_account, goods_code, entrust_bs (1 buy, 2 sell), entrust_price,
 //                      entrust_amount -> entrust_no
-//   QueryCancelOrder   user_id, start (row offset), request_num -> the user's cancellable orders (OrderColumns)
+//   QueryCancelOrder   trade_account or user_id, position_str (row offset, empty: 0), request_num
+//                      -> the cancellable orders of that account or user (OrderColumns)
 //   SubmitCancel       trade_account, entrust_no -> withdraw_no
-//   QueryTodayOrder    user_id, delist_flag (optional: 1 only orders of delisted goods) -> all orders (OrderColumns)
+//   QueryTodayOrder    trade_account or user_id, delist_flag (optional: 1 only orders of delisted goods)
+//                      -> today's orders of that account or user (OrderColumns)
 //   QueryGoodInfo      -> hq_type, goods_code, goods_name, exch_code, delist_flag, jybd_price
 // Entering and cancelling an order publishes "exchange.uft.entrust.status" (user_id, entrust_no, withdraw_no,
 // entrust_status) through the broker.
@@ -137,11 +139,11 @@ namespace T2Server
 
         private Answer QueryCancelOrder(Dictionary<string, string> fields)
         {
-            int start = fields.TryGetValue("start", out string s) ? int.Parse(s) : 0;
-            int count = fields.TryGetValue("request_num", out string n) ? int.Parse(n) : int.MaxValue;
+            int start = fields.TryGetValue("position_str", out string s) && s != "" ? int.Parse(s) : 0;
+            int count = fields.TryGetValue("request_num", out string n) && n != "" ? int.Parse(n) : int.MaxValue;
             lock (gate)
             {
-                return Answer.Table(OrderColumns, orders.Where(o => o.UserId == fields["user_id"] && o.Status == "2").Skip(start).Take(count).Select(o => o.Row()).ToList());
+                return Answer.Table(OrderColumns, orders.Where(o => Owned(o, fields) && o.Status == "2").Skip(start).Take(count).Select(o => o.Row()).ToList());
             }
         }
 
@@ -150,9 +152,14 @@ namespace T2Server
             string delist = fields.TryGetValue("delist_flag", out string d) ? d : "";
             lock (gate)
             {
-                return Answer.Table(OrderColumns, orders.Where(o => o.UserId == fields["user_id"] && o.Time.Date == DateTime.Today
+                return Answer.Table(OrderColumns, orders.Where(o => Owned(o, fields) && o.Time.Date == DateTime.Today
                     && (delist == "" || o.Goods.DelistFlag.ToString() == delist)).Select(o => o.Row()).ToList());
             }
+        }
+
+        private static bool Owned(Order order, Dictionary<string, string> fields)
+        {
+            return fields.TryGetValue("trade_account", out string account) && account != "" ? order.TradeAccount == account : order.UserId == fields["user_id"];
         }
 
         private Answer SubmitCancel(Dictionary<string, string> fields)
