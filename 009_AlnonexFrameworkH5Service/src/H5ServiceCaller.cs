@@ -850,9 +850,17 @@ namespace Alnonex.Framework.H5Service
         /// <returns>静态数据</returns>
         public static List<FutureData> GetFutureQuoteList(List<FutureSecu> futureSecuList)
         {
-            // This returns an empty list for every input, so GetFutureQuoteOne below always ends
-            // with null.
+            // On failure the error is logged and the empty list is returned, so GetFutureQuoteOne
+            // below then ends with null.
             List<FutureData> rst = new List<FutureData>();
+            try
+            {
+                rst = QuoteService.GetFutureQuoteList(futureSecuList);
+            }
+            catch (Exception ex)
+            {
+                UcfContext.LogError(ex.ToString());
+            }
 
             return rst;
         }
@@ -864,6 +872,14 @@ namespace Alnonex.Framework.H5Service
         /// <param name="callBackFunc">回调函数</param>
         public static void OverFutureSubList(IEnumerable<FutureSecu> listFutureSecu, Action<IEnumerable<FutureData>> callBackFunc)
         {
+            try
+            {
+                QuoteService.OverFutureSubList(listFutureSecu, callBackFunc);
+            }
+            catch (Exception ex)
+            {
+                UcfContext.LogError(ex.ToString());
+            }
         }
 
         /// <summary>
@@ -873,6 +889,14 @@ namespace Alnonex.Framework.H5Service
         /// <param name="callBackFunc">回调函数</param>
         public static void AddFutureSubList(IEnumerable<FutureSecu> listFutureSecu, Action<IEnumerable<FutureData>> callBackFunc)
         {
+            try
+            {
+                QuoteService.AddFutureSubList(listFutureSecu, callBackFunc);
+            }
+            catch (Exception ex)
+            {
+                UcfContext.LogError(ex.ToString());
+            }
         }
 
         /// <summary>

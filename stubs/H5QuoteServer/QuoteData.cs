@@ -46,6 +46,10 @@ namespace H5QuoteServer
         public List<UserData> Users { get; set; } = new List<UserData>();
         public List<FieldData> Fields { get; set; } = new List<FieldData>();
         public List<FunctionData> Functions { get; set; } = new List<FunctionData>();
+        public List<MarketData> Markets { get; set; } = new List<MarketData>();
+        public List<ProductData> Products { get; set; } = new List<ProductData>();
+        /// <summary>Milliseconds between price moves of each product.</summary>
+        public int TickMs { get; set; } = 500;
 
         public static readonly JsonSerializerOptions Json = new JsonSerializerOptions
         {

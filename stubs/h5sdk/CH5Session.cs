@@ -122,7 +122,7 @@ namespace h5sdkCSharp
                     IPEndPoint peer = (IPEndPoint)client.Client.RemoteEndPoint, local = (IPEndPoint)client.Client.LocalEndPoint;
                     Thread reader = new Thread(() => ReadLoop(generation, client)) { IsBackground = true, Name = "h5sdk reader" };
                     reader.Start();
-                    Module1.Post(() => Callback.OnConnect(Owner, peer.Address.ToString(), peer.Port, local.Address.ToString(), local.Port));
+                    Module1.Post(() => Callback.OnConnect(Owner, peer.Address.MapToIPv4().ToString(), peer.Port, local.Address.MapToIPv4().ToString(), local.Port));
                     return;
                 }
                 catch (Exception)
