@@ -55,7 +55,7 @@ namespace COM.XmlOperate
                 if (tradeKey == null)
                 {
                     tradeKey = new Dictionary<string, Dictionary<string, Key>>();
-                    foreach (var mode in ReadModes("TradeSetting/TradeKey/Mode"))
+                    foreach (var mode in ReadModes(DESCryptoService.GetDocument(pathSetting), "TradeSetting/TradeKey/Mode"))
                     {
                         var keys = new Dictionary<string, Key>();
                         foreach (var item in mode.Value)
@@ -71,7 +71,12 @@ namespace COM.XmlOperate
 
         static XmlGrobal()
         {
-            foreach (var mode in ReadModes("TradeSetting/OrdRansact/Mode"))
+            XmlDocument doc = DESCryptoService.GetDocument(pathSetting);
+            if (doc == null)
+            {
+                return;
+            }
+            foreach (var mode in ReadModes(doc, "TradeSetting/OrdRansact/Mode"))
             {
                 var settings = new Dictionary<string, bool>();
                 foreach (var item in mode.Value)
@@ -79,11 +84,6 @@ namespace COM.XmlOperate
                     settings.Add(item.Key, Convert.ToBoolean(item.Value));
                 }
                 OrdRansact.Add(mode.Key, settings);
-            }
-            XmlDocument doc = DESCryptoService.GetDocument(pathSetting);
-            if (doc == null)
-            {
-                return;
             }
             foreach (XmlNode mic in doc.SelectNodes("TradeSetting/H5/Mic"))
             {
@@ -115,10 +115,9 @@ namespace COM.XmlOperate
         /// <summary>
         /// Mode nodes under xpath as mode name -> Key/Value pairs of their Item children.
         /// </summary>
-        private static List<KeyValuePair<string, List<KeyValuePair<string, string>>>> ReadModes(string xpath)
+        private static List<KeyValuePair<string, List<KeyValuePair<string, string>>>> ReadModes(XmlDocument doc, string xpath)
         {
             var modes = new List<KeyValuePair<string, List<KeyValuePair<string, string>>>>();
-            XmlDocument doc = DESCryptoService.GetDocument(pathSetting);
             if (doc == null)
             {
                 return modes;
