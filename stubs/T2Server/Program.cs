@@ -80,7 +80,7 @@ namespace T2Server
                 }
                 catch (KeyNotFoundException ex)
                 {
-                    return Answer.Error(-2, "missing field: " + ex.Message).ToJson();
+                    return Answer.Error(-2, ex.Message).ToJson();
                 }
             };
         }

@@ -1,20 +1,28 @@
 // The trading state of the trading-server stand-in, loaded from data.json beside the program: users with
-// their tokens and trade accounts, goods with issue prices, and the orders entered since the start.
+// their tokens, trade accounts, cash and holdings, goods with issue prices, and the orders and deals made
+// since the start. An order is matched at once against the other users' open counter orders of the same
+// goods at its price or better (the resting order's price, oldest first); what is left stays open.
 // Functions (request fields -> answer columns); every error is error_no/error_info:
 //   314322 login check code      token (a trailing business type "pcClient" is allowed) -> check_code
 //   305681 goods/IPO query       trade_user_id, trade_account, goods_code (empty: all), goods_mode
 //                                -> goods_code, goods_name, issue_price_t
 //   By name, with the id the client's function table gives:
 //   SubmitEntrust      user_id, trade_account, goods_code, entrust_bs (1 buy, 2 sell), entrust_price,
-//                      entrust_amount -> entrust_no
+//                      entrust_amount -> entrust_no; refused without the funds or holding it needs
 //   QueryCancelOrder   trade_account or user_id, position_str (row offset, empty: 0), request_num
-//                      -> the cancellable orders of that account or user (OrderColumns)
+//                      -> the open orders of that account or user (OrderColumns)
 //   SubmitCancel       trade_account, entrust_no -> withdraw_no
 //   QueryTodayOrder    trade_account or user_id, delist_flag (optional: 1 only orders of delisted goods)
 //                      -> today's orders of that account or user (OrderColumns)
+//   QueryHangList      user_id, goods_code, entrust_bs -> the other users' open orders of that goods and side
+//   QueryTodayDeal     user_id -> business_no, entrust_no, goods_code, goods_name, entrust_bs, business_price,
+//                      business_amount, trade_account, business_time
+//   QueryAsset         user_id -> fund_balance, enable_balance, frozen_balance
+//   QueryHold          user_id -> goods_code, goods_name, current_amount, enable_amount
+//   QuerySellerHold    user_id -> the holdings open sell orders freeze: goods_code, goods_name, current_amount, frozen_amount
 //   QueryGoodInfo      -> hq_type, goods_code, goods_name, exch_code, delist_flag, jybd_price
-// Entering and cancelling an order publishes "exchange.uft.entrust.status" (user_id, entrust_no, withdraw_no,
-// entrust_status) through the broker.
+// Entering, filling and cancelling an order publishes "exchange.uft.entrust.status" (user_id, entrust_no,
+// withdraw_no, entrust_status: 2 open, 7 part filled, 8 filled, 6 cancelled) through the broker.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -37,6 +45,7 @@ namespace T2Server
         private readonly List<User> users;
         private readonly List<Goods> goods;
         private readonly List<Order> orders = new List<Order>();
+        private readonly List<object[]> deals = new List<object[]>();
         private readonly Random random = new Random();
         private int nextEntrustNo = 1000;
 
@@ -66,9 +75,47 @@ namespace T2Server
                 ["QueryCancelOrder"] = QueryCancelOrder,
                 ["SubmitCancel"] = SubmitCancel,
                 ["QueryTodayOrder"] = QueryTodayOrder,
+                ["QueryHangList"] = f => Locked(() => Answer.Table(OrderColumns, orders.Where(o => o.UserId != f["user_id"] && o.Open
+                    && o.Goods.GoodsCode == f["goods_code"] && o.Direction == f["entrust_bs"]).Select(o => o.Row()).ToList())),
+                ["QueryTodayDeal"] = f => Locked(() => Answer.Table(new[] { "business_no", "entrust_no", "goods_code", "goods_name", "entrust_bs",
+                    "business_price", "business_amount", "trade_account", "business_time" }, deals.Where(d => (string)d[9] == f["user_id"]).Select(d => d.Take(9).ToArray()).ToList())),
+                ["QueryAsset"] = f => Locked(() =>
+                {
+                    User user = FindUser(f["user_id"]);
+                    decimal frozen = orders.Where(o => o.UserId == user.UserId && o.Open && o.Direction == "1").Sum(o => o.Price * o.Left);
+                    return Answer.Table(new[] { "fund_balance", "enable_balance", "frozen_balance" }, new[] { new object[] { user.Balance, user.Balance - frozen, frozen } });
+                }),
+                ["QueryHold"] = f => Locked(() => Answer.Table(new[] { "goods_code", "goods_name", "current_amount", "enable_amount" },
+                    FindUser(f["user_id"]).Holds.Select(h => new object[] { h.Key, FindGoods(h.Key).GoodsName, h.Value, h.Value - SellFrozen(f["user_id"], h.Key) }).ToList())),
+                ["QuerySellerHold"] = f => Locked(() => Answer.Table(new[] { "goods_code", "goods_name", "current_amount", "frozen_amount" },
+                    FindUser(f["user_id"]).Holds.Where(h => SellFrozen(f["user_id"], h.Key) > 0)
+                        .Select(h => new object[] { h.Key, FindGoods(h.Key).GoodsName, h.Value, SellFrozen(f["user_id"], h.Key) }).ToList())),
                 ["QueryGoodInfo"] = f => Answer.Table(new[] { "hq_type", "goods_code", "goods_name", "exch_code", "delist_flag", "jybd_price" },
                     goods.Select(g => new object[] { g.HqType, g.GoodsCode, g.GoodsName, g.ExchCode, g.DelistFlag, g.IssuePrice })),
             };
+        }
+
+        private Answer Locked(Func<Answer> query)
+        {
+            lock (gate)
+            {
+                return query();
+            }
+        }
+
+        private User FindUser(string userId)
+        {
+            return users.FirstOrDefault(u => u.UserId == userId) ?? throw new KeyNotFoundException("user " + userId);
+        }
+
+        private Goods FindGoods(string code)
+        {
+            return goods.First(g => g.GoodsCode == code);
+        }
+
+        private decimal SellFrozen(string userId, string code)
+        {
+            return orders.Where(o => o.UserId == userId && o.Open && o.Direction == "2" && o.Goods.GoodsCode == code).Sum(o => o.Left);
         }
 
         private Answer LoginCheckCode(Dictionary<string, string> fields)
@@ -118,23 +165,66 @@ namespace T2Server
             {
                 return Answer.Error(-105, "price and amount must be positive");
             }
-            if (fields["entrust_bs"] != "1" && fields["entrust_bs"] != "2")
+            string direction = fields["entrust_bs"];
+            if (direction != "1" && direction != "2")
             {
                 return Answer.Error(-106, "entrust_bs must be 1 or 2");
             }
+            List<Order> changed = new List<Order>();
             Order order;
             lock (gate)
             {
+                decimal frozen = orders.Where(o => o.UserId == user.UserId && o.Open && o.Direction == "1").Sum(o => o.Price * o.Left);
+                if (direction == "1" && user.Balance - frozen < price * amount)
+                {
+                    return Answer.Error(-109, "not enough funds");
+                }
+                if (direction == "2" && (user.Holds.TryGetValue(good.GoodsCode, out decimal held) ? held : 0) - SellFrozen(user.UserId, good.GoodsCode) < amount)
+                {
+                    return Answer.Error(-110, "not enough holding");
+                }
                 order = new Order
                 {
                     EntrustNo = (++nextEntrustNo).ToString(), UserId = user.UserId, TradeAccount = fields["trade_account"], Goods = good,
-                    Direction = fields["entrust_bs"], Price = price, Amount = amount, Status = "2", Time = DateTime.Now,
+                    Direction = direction, Price = price, Amount = amount, Status = "2", Time = DateTime.Now,
                     EntrustWay = fields.TryGetValue("op_entrust_way", out string way) ? way : "",
                 };
                 orders.Add(order);
+                changed.Add(order);
+                IEnumerable<Order> counters = orders.Where(o => o.Open && o.UserId != user.UserId && o.Goods == good && o.Direction != direction
+                    && (direction == "1" ? o.Price <= price : o.Price >= price));
+                foreach (Order counter in (direction == "1" ? counters.OrderBy(o => o.Price) : counters.OrderByDescending(o => o.Price)).ThenBy(o => o.Time).ToList())
+                {
+                    if (order.Left == 0)
+                    {
+                        break;
+                    }
+                    Fill(order, counter, counter.Price, Math.Min(order.Left, counter.Left));
+                    changed.Add(counter);
+                }
             }
-            Publish(order, "");
+            foreach (Order o in changed)
+            {
+                Publish(o, "");
+            }
             return Answer.Table(new[] { "entrust_no" }, new[] { new object[] { order.EntrustNo } });
+        }
+
+        /// <summary>Deals amount between the taker and the resting order at the price: cash, holdings, both orders and the deal list.</summary>
+        private void Fill(Order taker, Order resting, decimal price, decimal amount)
+        {
+            string businessNo = (++nextEntrustNo).ToString();
+            foreach (Order order in new[] { taker, resting })
+            {
+                User user = FindUser(order.UserId);
+                decimal sign = order.Direction == "1" ? 1 : -1;
+                user.Balance -= sign * price * amount;
+                user.Holds[order.Goods.GoodsCode] = (user.Holds.TryGetValue(order.Goods.GoodsCode, out decimal held) ? held : 0) + sign * amount;
+                order.Business += amount;
+                order.Status = order.Left == 0 ? "8" : "7";
+                deals.Add(new object[] { businessNo, order.EntrustNo, order.Goods.GoodsCode, order.Goods.GoodsName, order.Direction, price, amount,
+                    order.TradeAccount, DateTime.Now.ToString("HHmmss"), order.UserId });
+            }
         }
 
         private Answer QueryCancelOrder(Dictionary<string, string> fields)
@@ -143,7 +233,7 @@ namespace T2Server
             int count = fields.TryGetValue("request_num", out string n) && n != "" ? int.Parse(n) : int.MaxValue;
             lock (gate)
             {
-                return Answer.Table(OrderColumns, orders.Where(o => Owned(o, fields) && o.Status == "2").Skip(start).Take(count).Select(o => o.Row()).ToList());
+                return Answer.Table(OrderColumns, orders.Where(o => Owned(o, fields) && o.Open).Skip(start).Take(count).Select(o => o.Row()).ToList());
             }
         }
 
@@ -172,7 +262,7 @@ namespace T2Server
                 {
                     return Answer.Error(-107, "order not found");
                 }
-                if (order.Status != "2")
+                if (!order.Open)
                 {
                     return Answer.Error(-108, "order cannot be cancelled");
                 }
@@ -207,6 +297,10 @@ namespace T2Server
 
             public List<string> TradeAccounts { get; set; }
 
+            public decimal Balance { get; set; }
+
+            public Dictionary<string, decimal> Holds { get; set; }
+
             public string CheckCode;
         }
 
@@ -231,14 +325,24 @@ namespace T2Server
         {
             public string EntrustNo, UserId, TradeAccount, Direction, Status, WithdrawNo, EntrustWay;
             public Goods Goods;
-            public decimal Price, Amount;
+            public decimal Price, Amount, Business;
             public DateTime Time;
+
+            public decimal Left
+            {
+                get { return Amount - Business; }
+            }
+
+            public bool Open
+            {
+                get { return Status == "2" || Status == "7"; }
+            }
 
             public object[] Row()
             {
                 return new object[]
                 {
-                    EntrustNo, Status, Goods.GoodsCode, Goods.GoodsName, Price, Amount, 0, TradeAccount, EntrustWay, Direction,
+                    EntrustNo, Status, Goods.GoodsCode, Goods.GoodsName, Price, Amount, Business, TradeAccount, EntrustWay, Direction,
                     Time.ToString("yyyyMMdd"), Time.ToString("HHmmss"), Goods.DelistFlag,
                 };
             }

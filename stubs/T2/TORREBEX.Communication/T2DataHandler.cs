@@ -124,7 +124,7 @@ namespace TORREBEX.Communication
         {
         }
 
-        /// <summary>Columns and rows of an answer or a packed message; a column's type is that of its first value.</summary>
+        /// <summary>Columns and rows of an answer or a packed message; a column is decimal when its first value is a number, else text.</summary>
         internal static DataTable ToDataTable(JsonElement root)
         {
             DataTable table = new DataTable();
@@ -137,7 +137,7 @@ namespace TORREBEX.Communication
             foreach (JsonElement column in columns.EnumerateArray())
             {
                 JsonElement first = rows.GetArrayLength() > 0 ? rows[0][index] : default(JsonElement);
-                Type type = first.ValueKind != JsonValueKind.Number ? typeof(string) : first.TryGetInt64(out _) ? typeof(long) : typeof(double);
+                Type type = first.ValueKind == JsonValueKind.Number ? typeof(decimal) : typeof(string);
                 table.Columns.Add(column.GetString(), type);
                 index++;
             }
@@ -149,7 +149,7 @@ namespace TORREBEX.Communication
                     JsonElement value = row[i];
                     dataRow[i] = value.ValueKind == JsonValueKind.Null ? DBNull.Value
                         : table.Columns[i].DataType == typeof(string) ? (object)(value.ValueKind == JsonValueKind.String ? value.GetString() : value.GetRawText())
-                        : table.Columns[i].DataType == typeof(long) ? (object)value.GetInt64() : value.GetDouble();
+                        : value.GetDecimal();
                 }
                 table.Rows.Add(dataRow);
             }
