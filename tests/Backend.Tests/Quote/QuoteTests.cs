@@ -17,7 +17,7 @@ namespace Backend.Tests.Quote
     [Collection("H5Sdk")]
     public class QuoteTests
     {
-        private const int Spot = 1, Futures = 2;
+        private const int Spot = 1, Futures = 3;
 
         /// <summary>Starts the stand-in, points the shipped server settings at it and logs in.</summary>
         private static QuoteServerProcess Login()
@@ -50,6 +50,9 @@ namespace Backend.Tests.Quote
             List<string> events = new List<string>();
             EventHandler onServer = (s, e) => events.Add("server");
             H5ServiceCaller.OnServerInfoChanged += onServer;
+            BlockingCollection<string> names = new BlockingCollection<string>();
+            InitCompleteHandler onInit = dt => { foreach (System.Data.DataRow row in dt.Rows) names.Add(row["goods_code"] + " " + row["goods_name"]); return true; };
+            QuoteService.OninitComplete += onInit;
             using (QuoteServerProcess server = Login())
             {
                 string ip, error;
@@ -61,6 +64,8 @@ namespace Backend.Tests.Quote
                 Assert.Equal("H5QuoteServer", info.ServerName);
                 Assert.True(info.CurrOnlineCount >= 1);
                 Assert.Contains("server", events);
+                string name;
+                do name = Take(names); while (name != "AG01 白银现货");
 
                 H5ServiceCaller.H5LoginOut();
                 Assert.False(H5ServiceCaller.GetServerIpAndPort(out ip, out port, out error));
@@ -71,6 +76,7 @@ namespace Backend.Tests.Quote
                 Assert.False(QuoteService.connectStatic);
             }
             H5ServiceCaller.OnServerInfoChanged -= onServer;
+            QuoteService.OninitComplete -= onInit;
         }
 
         [Fact]
@@ -226,6 +232,7 @@ namespace Backend.Tests.Quote
             {
                 List<MarketInfo> markets = H5ServiceCaller.GetFinanceGroup(new List<int> { Spot, Futures });
                 Assert.Equal(new[] { "SPOT", "FUTR" }, markets.Select(m => m.FinanceMic));
+                Assert.Equal("HANG", H5ServiceCaller.GetFinanceGroup(new List<int> { 2 }).Single().FinanceMic);
                 Assert.Equal(new[] { "GD", "NP" }, markets[0].HQTypeGroup.Select(t => t.HQTypeCode));
                 Assert.Equal("贵金属", markets[0].HQTypeGroup[0].HQTypeName);
 
