@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Input;
 using System.Xml;
+using Alnonex.Framework.H5Common;
 using COM.Model;
 using TORREBEX.Tools;
 
@@ -133,25 +134,5 @@ namespace COM.XmlOperate
             }
             return modes;
         }
-    }
-
-    /// <summary>
-    /// 行情服务器：名称及其市场
-    /// </summary>
-    public class H5ServerConfig
-    {
-        public H5ServerConfig()
-        {
-            Markets = new List<H5MarketConfig>();
-        }
-
-        public string Name { get; set; }
-
-        public List<H5MarketConfig> Markets { get; set; }
-    }
-
-    public class H5MarketConfig
-    {
-        public string Mic { get; set; }
     }
 }
