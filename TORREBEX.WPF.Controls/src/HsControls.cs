@@ -30,6 +30,16 @@ namespace TORREBEX.WPF.Controls
     /// </summary>
     public class HsDataGrid : DataGrid
     {
+        private bool keyColumns;
+
+        protected override void OnItemsSourceChanged(IEnumerable oldValue, IEnumerable newValue)
+        {
+            if (keyColumns)
+                Columns.Clear();
+            keyColumns = false;
+            base.OnItemsSourceChanged(oldValue, newValue);
+        }
+
         protected override void OnItemsChanged(NotifyCollectionChangedEventArgs e)
         {
             base.OnItemsChanged(e);
@@ -38,6 +48,7 @@ namespace TORREBEX.WPF.Controls
                 return;
             foreach (object key in row.Keys)
                 Columns.Add(new DataGridTextColumn { Header = key, Binding = new Binding("[" + key + "]") });
+            keyColumns = true;
         }
 
         protected override void OnAutoGeneratingColumn(DataGridAutoGeneratingColumnEventArgs e)

@@ -12,7 +12,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
-using TradeCore.View;
 using TradeCore.Controls.CustomKeyBoard;
 using COM.Model;
 using COM.XmlOperate;
@@ -32,6 +31,7 @@ namespace EntrustAll.View
         public PgPickSell()
         {
             InitializeComponent();
+            RefreshContent();
         }
         /// <summary>
         /// Copies the price and volume step sizes from the trade settings into the spin boxes. Call
@@ -50,7 +50,7 @@ namespace EntrustAll.View
             lstBoxFunc.ItemsSource = Enum.GetValues(typeof(COM.TradeCore.E_Stock.E_FunctionButtonForButton));
             lstBoxFunc.SelectionChanged += (s, e) =>
                 {
-                    switch (lstBoxFunc.SelectedItem as string)
+                    switch (Convert.ToString(lstBoxFunc.SelectedItem))
                     {
                         case "Q查":
 
@@ -91,11 +91,11 @@ namespace EntrustAll.View
         {
             // The account list must not be empty, because First() below throws on an empty
             // sequence.
-            tradeaccount_cmb.ItemsSource = TradeData.lst_StockAccount;
+            tradeaccount_cmb.ItemsSource = GlobalData.LstTradeAccout;
             tradeaccount_cmb.SelectedIndex = 0;
-            tradeaccount_cmb.DisplayMemberPath = @"STOCKHOLDER_ID";
-            tradeaccount_cmb.SelectedValuePath = @"STOCKHOLDER_ID";
-            tradeaccount_cmb.Text = TradeData.lst_StockAccount.First().STOCKHOLDER_ID;
+            tradeaccount_cmb.DisplayMemberPath = @"TradeAccount";
+            tradeaccount_cmb.SelectedValuePath = @"TradeAccount";
+            tradeaccount_cmb.Text = GlobalData.LstTradeAccout.First().TradeAccount;
 
             string seting = TradeData.cTradeSet.QueryOverTime.ToString();
             if (null != seting)
@@ -300,7 +300,7 @@ namespace EntrustAll.View
         {
             if (this.txtPrice.Text != null && this.txtPrice.Text != "" && this.txtAmount.Value != 0)
             {
-                if (Convert.ToDouble(this.txtPrice.Text) * this.txtAmount.Value - 50000 >= 0)
+                if (Convert.ToDouble(this.txtPrice.Text) * Convert.ToDouble(this.txtAmount.Value) - 50000 >= 0)
                 {
                     txtBalanceValue.Text = Convert.ToString(Math.Floor(Convert.ToDouble(txtAmount.Value)));
                 }
@@ -319,10 +319,10 @@ namespace EntrustAll.View
             // INVESTOR_PROPERTY_0-普通，1专业产品 ,5专业测评,8信用
             int INVESTOR_PROPERTY = 0;
             string str_INVESTOR_PROPERTY = "INVESTOR_PROPERTY_";
-            var temp = TradeData.lst_StockAccount.Where(p => p.STOCKHOLDER_ID == strTradeAccount);
+            var temp = GlobalData.LstTradeAccout.Where(p => p.TradeAccount == strTradeAccount);
             if (temp.Count() > 0)
             {
-                switch (temp.First().INVESTOR_PROPERTY.ToString())
+                switch (temp.First().Prop.ToString())
                 {
                     case "0":
                         INVESTOR_PROPERTY = 0;

@@ -32,6 +32,7 @@ namespace EntrustAll.View
         public PgPreBuy()
         {
             InitializeComponent(); 
+            InitBuyContent();
         }
         private void UpdateTradeSetting()
         {
@@ -53,11 +54,11 @@ namespace EntrustAll.View
         private void InitBuyContent()
         {
             pgrLoading.Visibility = Visibility.Visible;
-            cmbAccount.ItemsSource = TradeData.lst_StockAccount;
+            cmbAccount.ItemsSource = GlobalData.LstTradeAccout;
             cmbAccount.SelectedIndex = 0;
-            cmbAccount.DisplayMemberPath = @"STOCKHOLDER_ID";
-            cmbAccount.SelectedValuePath = @"STOCKHOLDER_ID";
-            cmbAccount.Text = TradeData.lst_StockAccount.First().STOCKHOLDER_ID;
+            cmbAccount.DisplayMemberPath = @"TradeAccount";
+            cmbAccount.SelectedValuePath = @"TradeAccount";
+            cmbAccount.Text = GlobalData.LstTradeAccout.First().TradeAccount;
             UpdateTradeSetting();
 
             vm = new PreBuyViewModel();
@@ -184,6 +185,7 @@ namespace EntrustAll.View
 
         private void Page_Loaded(object sender, RoutedEventArgs e)
         {
+            UpdateTradeSetting();
         }
 
         public void Update()

@@ -21,6 +21,7 @@ namespace EntrustAll.View
         /// the XAML must keep creating a PreSellViewModel.
         /// </summary>
         PreSellViewModel vm;
+        KeyboardWizard keyboardWizard;
         public PgPreSell()
         {
             InitializeComponent();
@@ -48,6 +49,8 @@ namespace EntrustAll.View
         private void InitContent()
         {
             vm = this.DataContext as PreSellViewModel;
+            keyboardWizard = new KeyboardWizard(vm);
+            btnSubmit.Command = vm.CmdSubmitLocal;
             cmbAccount.SetBinding(HsComboBox.ItemsSourceProperty, new System.Windows.Data.Binding("LstBdSeat"));
             // The account list binds to LstBdSeat on the view model and uses that same name as its
             // selected-value path.
@@ -81,6 +84,7 @@ namespace EntrustAll.View
             this.ctrlPostion.DataContext = vm.VmPostion;
             this.ctrlTime.DataContext = vm.VmTimeTrust;
             this.ctrlTime.DataContext = vm.VmTimeTrust;
+            vm.UpdateDeal();
         }
 
         public void Update()
@@ -113,12 +117,12 @@ namespace EntrustAll.View
                 this.vm.SetFocus("txtPrice");
                 // F11 and F12 fill the price with the current goods' upper or lower limit;
                 // Convert.ToDecimal throws if that value cannot be converted.
-                this.txtPrice.Value = Convert.ToDecimal(this.vm.CurStock.upperLimit);
+                this.txtPrice.Value = Convert.ToDecimal(this.vm.CurStock.UpPrice);
             }
             else if (e.Key == Key.F12)
             {
                 this.vm.SetFocus("txtPrice");
-                this.txtPrice.Value = Convert.ToDecimal(this.vm.CurStock.lowerLimit);
+                this.txtPrice.Value = Convert.ToDecimal(this.vm.CurStock.DownPrice);
             }
             else if (e.Key == Key.Right)
             {

@@ -56,13 +56,13 @@ namespace EntrustAll.ViewModel
             Stock s = arg1 as Stock;
             if (s != null)
             {
-                this.StockCode = s.hsCode;
+                this.StockCode = s.ProdCode;
                 this.CurStock = s;
                 // Only goods with a positive clean price get a price update and quote
                 // subscription; the code and current goods are still taken over.
-                if (s.cleanPrice > 0)
+                if (s.LastPx > 0)
                     this.UpdatePirce(TradeUtil.Instance.CatchStock(s, s.market), false);
-                HWHandler.Instance.StockCode = s.hsCode;
+                HWHandler.Instance.StockCode = s.ProdCode;
             }
         }
 
@@ -71,7 +71,7 @@ namespace EntrustAll.ViewModel
             // Runs before the price check so an empty code clears the name even when no quote is
             // subscribed.
             this.ResetUIWhenCodeEmpty();
-            if (stock.cleanPrice <= 0)
+            if (stock.last <= 0)
                 return;
 
             SubHQ(isHis);

@@ -4,7 +4,6 @@ namespace EntrustAll.ViewModel
     using COM.Model.TradeModel;
     using COM.T2;
     using DB.Database.DBEntity;
-    using DB.Database.Sqlite.Entity.ForBase;
     using EntrustAll.Model;
     using TORREBEX.WPF.Core;
     using System;
@@ -21,13 +20,17 @@ namespace EntrustAll.ViewModel
         private int selectCounter = 0;
 
         private Visibility visBusy = Visibility.Collapsed;
-        private bool isSubmitAll;
         private RelayCommand cmdSubmitLocal;
         private UserCommand selectCmd;
         private UserCommand cancelCmd;
         private RelayCommand<object> submitPreCmd;
         public PreSellViewModel() : base()
         {
+        }
+
+        protected override System.Collections.Generic.IList<HangPreBuyModel> PreOrders
+        {
+            get { return LstPreBuy; }
         }
 
         internal void SubmitSelect(HangPreBuyModel model)
@@ -254,11 +257,11 @@ namespace EntrustAll.ViewModel
             var model = new HangPreBuyModel
             {
                 StockCode = StockCode,
-                TradeAccount = master.ClientID,
-                AssignNo = master.T2AccountID,
+                TradeAccount = master.TradeAccount,
+                AssignNo = master.UserID,
                 StockPwd = EntrustPwd,
-                StockAmount = StockAmount,
-                StockName = StockModel.StockName,
+                OrderAmount = StockAmount,
+                StockName = StockModel.ProdName,
                 InPrice = StockPriceIn,
                 OutPrice = StockPriceOut,
                 HangSerialNo = (selectCounter++).ToString(),
@@ -277,7 +280,7 @@ namespace EntrustAll.ViewModel
             {
                 // The cache key is the T2 account id joined directly to the client id, with no
                 // separator.
-                var cur = CacheData.GetCurrentAccountPageData(master.T2AccountID + master.ClientID);
+                var cur = CacheData.GetCurrentAccountPageData(master.UserID + master.TradeAccount);
                 model.AssignNo = cur.TradeAssignNo.ToString();
             }
 
@@ -298,7 +301,7 @@ namespace EntrustAll.ViewModel
             // Once an entry is added the stock input is locked via IsStockEnable; InitStockInfo in
             // SubmitLocal runs after this.
             IsStockEnable = false;
-            MessageShow.ShowInfo($"股票{StockModel.StockCode}添加到预售列表成功!");
+            MessageShow.ShowInfo($"股票{StockModel.ProdCode}添加到预售列表成功!");
         }
 
         /// <summary>

@@ -91,8 +91,8 @@ namespace EntrustAll.ViewModel
                     LstGoodsInfo.Add(new GoodsInfo_ys()
                     {
                         hqType = dt.Rows[i][0].ToString(),
-                        goods_codes = dt.Rows[i][1].ToString(),
-                        name = dt.Rows[i][2].ToString(),
+                        GoodCode = dt.Rows[i][1].ToString(),
+                        StockName = dt.Rows[i][2].ToString(),
                         exch_code=dt.Rows[i]["exch_code"].ToString(),
                         delist_flag=int.Parse(dt.Rows[i]["delist_flag"].ToString()),
                         jybd_price=decimal.Parse(dt.Rows[i]["jybd_price"].ToString())

@@ -1,5 +1,4 @@
 using COM.Interface;
-using COM.Interface.TradeSP;
 using COM.Model;
 using COM.T2;
 using COM.TradeCore;

@@ -2,9 +2,7 @@ using System;
 using System.Windows.Threading;
 using COM.Model;
 using System.Data;
-using Alnonex.Framework.H5Service;
 using System.Windows;
-using ServerInfo;
 using Alnonex.Framework.H5Common;
 using TORREBEX.Communication;
 

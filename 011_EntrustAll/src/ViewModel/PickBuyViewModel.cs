@@ -1,8 +1,5 @@
 using COM.Model;
 using COM.TradeCore;
-using Eirt.Controls.Windows;
-using Eirt.Trade.Entrust.ViewModels;
-using TORREBEX.WPF.Core.ViewModels;
 using System;
 using System.Windows;
 

@@ -1,8 +1,6 @@
 using COM.Model;
 using COM.TradeCore;
-using TORREBEX.WPF.Core.ViewModels;
 using System;
-using Eirt.Trade.Entrust.ViewModels;
 
 namespace EntrustAll.ViewModel
 {
@@ -23,6 +21,7 @@ namespace EntrustAll.ViewModel
         /// </summary>
         public PickSellViewModel()
         {
+            Direction = true;
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using System.Windows.Forms;
 using COM;
 using COM.Model;
 using COM.Model.CusMsgBox;
@@ -11,11 +10,8 @@ using COM.TradeCore;
 using COM.XmlOperate;
 using DB.DAL;
 using DB.Tools;
-using Eirt.SpotService.Order.Models;
 using Eirt.SpotStop.LocalService;
 using TORREBEX.WPF.Core;
-using MaterialTrade.ViewModel;
-using COM.Common;
 using System.Windows;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -61,6 +57,16 @@ namespace EntrustAll.ViewModel
         }
 
         private ObservableCollection<HangPreBuyModel> lstPreBuy;
+
+        public PreBuyViewModel()
+        {
+            LstPreBuy = SpotSaleXmlHelper.GetPreLst(GetUseFor());
+        }
+
+        protected override IList<HangPreBuyModel> PreOrders
+        {
+            get { return LstPreBuy; }
+        }
 
         public ObservableCollection<HangPreBuyModel> LstPreBuy
         {
@@ -189,7 +195,7 @@ namespace EntrustAll.ViewModel
                 {
                     HangPreBuyModel model = new HangPreBuyModel();
                     model.Index = (int)line.Values[COM.Entrust.ENTRUSTALL_FIELD_INDEX];
-                    model.ProdCode = (string)line.Values["ProdCode"];
+                    model.StockCode = (string)line.Values["ProdCode"];
                     model.OpSide = (int)line.Values["OpSide"];
                     // The price fields are converted through their text form, whatever type the
                     // row stores them as.
@@ -433,7 +439,7 @@ namespace EntrustAll.ViewModel
                 }
                 catch (Exception ex)
                 {
-                    Logger.Wirte(COM.LogType.Error, "提交预委托" + ex.Message + "\r\n" + ex.StackTrace);
+                    COM.Logger.Wirte(COM.LogType.Error, "提交预委托" + ex.Message + "\r\n" + ex.StackTrace);
                 }
                 finally
                 {
@@ -466,7 +472,7 @@ namespace EntrustAll.ViewModel
                 }
                 catch (Exception ex)
                 {
-                    Logger.Wirte(COM.LogType.Error, "提交预委托" + ex.Message + "\r\n" + ex.StackTrace);
+                    COM.Logger.Wirte(COM.LogType.Error, "提交预委托" + ex.Message + "\r\n" + ex.StackTrace);
                 }
                 finally
                 {

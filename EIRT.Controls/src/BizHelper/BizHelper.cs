@@ -71,11 +71,10 @@ namespace EIRT.Controls.BizHelper
         /// </summary>
         private static readonly Dictionary<string, string> outColumns = new Dictionary<string, string>
         {
-            { "OrderNo", "entrust_no" }, { "OrderStatus", "entrust_status" }, { "StockCode", "stock_code" },
-            { "StockName", "stock_name" }, { "OrderPrice", "entrust_price" }, { "OrderAmount", "entrust_amount" },
-            { "DealAmount", "business_amount" }, { "TradeAccount", "stock_account" }, { "EntrustWay", "entrust_way" },
-            { "EntrustProp", "entrust_prop" }, { "OrderTime", "entrust_time" }, { "DealPrice", "business_price" },
-            { "EntrustBs", "entrust_bs" }
+            { "OrderNo", "entrust_no" }, { "OrderStatus", "entrust_status" }, { "StockCode", "goods_code" },
+            { "StockName", "goods_name" }, { "OrderPrice", "entrust_price" }, { "OrderAmount", "entrust_amount" },
+            { "DealAmount", "business_amount" }, { "TradeAccount", "trade_account" }, { "EntrustWay", "entrust_bs" },
+            { "OrderTime", "entrust_time" }
         };
 
         public static Dictionary<string, string> GetT2OutParaDic(int functionId, string gridName, List<string> fields)
@@ -106,11 +105,11 @@ namespace EIRT.Controls.BizHelper
     public static class PriceHelper
     {
         /// <summary>
-        /// Joins the lines of a confirmation text, leaving out empty ones.
+        /// Puts the lines of a confirmation text together; each display text ends its own line.
         /// </summary>
         public static string LinkString(params string[] parts)
         {
-            return string.Join("\r\n", parts.Where(p => !string.IsNullOrEmpty(p)));
+            return string.Concat(parts);
         }
     }
 }

@@ -1,0 +1,115 @@
+using System;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Threading;
+using COM.Interface;
+using COM.Model;
+using COM.TradeCore;
+using DB.Database;
+using EntrustAll.ViewModel;
+using Microsoft.Win32;
+
+namespace TradeShell
+{
+    /// <summary>
+    /// The order pages, the cancel-order grid, today's delisting buy orders and the goods list, one
+    /// tab each; showing a tab loads its view model, leaving it unloads it.
+    /// </summary>
+    public partial class MainWindow : Window
+    {
+        private readonly HangCancelOrder vmCancel = new HangCancelOrder();
+        private readonly DelistEntrustViewModel vmDelist = new DelistEntrustViewModel(true);
+        private readonly GoodsInfoViewModel_YS vmGoods = GoodsInfoViewModel_YS.GetGoodsInfoVm();
+        private ITradeFunc current;
+
+        public MainWindow()
+        {
+            InitializeComponent();
+            tabCancel.DataContext = vmCancel;
+            tabDelist.DataContext = vmDelist;
+            DispatcherTimer timer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(1) };
+            timer.Tick += (s, e) =>
+            {
+                if (dgGoods.ItemsSource != vmGoods.LstGoodsInfo)
+                    dgGoods.ItemsSource = vmGoods.LstGoodsInfo;
+            };
+            timer.Start();
+        }
+
+        /// <summary>
+        /// The view model of the tab shown: a page's data context or the tab's.
+        /// </summary>
+        private object CurrentModel()
+        {
+            TabItem tab = tabs.SelectedItem as TabItem;
+            if (tab == null)
+                return null;
+            Frame frame = tab.Content as Frame;
+            if (frame == null)
+                return tab.DataContext;
+            FrameworkElement page = frame.Content as FrameworkElement;
+            return page == null ? null : page.DataContext;
+        }
+
+        private void Tabs_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (e.Source != tabs)
+                return;
+            if (current != null)
+                current.UnLoadPage();
+            current = CurrentModel() as ITradeFunc;
+            if (current != null)
+                current.LoadPage();
+            if (tabs.SelectedItem == tabGoods)
+                vmGoods.RefreshCurrent();
+        }
+
+        private void Refresh_Click(object sender, RoutedEventArgs e)
+        {
+            if (current != null)
+                current.Refresh();
+            if (tabs.SelectedItem == tabGoods)
+                vmGoods.RefreshCurrent();
+        }
+
+        private void Export_Click(object sender, RoutedEventArgs e)
+        {
+            IExport2File export = CurrentModel() as IExport2File;
+            if (export == null || !export.CanExport())
+            {
+                MsgHelper.ShowMsg("没有可导出的数据!");
+                return;
+            }
+            IExport2FileWithName named = export as IExport2FileWithName;
+            SaveFileDialog dialog = new SaveFileDialog { FileName = (named == null ? "导出" : named.GetUseFor()) + ".xls" };
+            if (dialog.ShowDialog(this) != true)
+                return;
+            string result;
+            export.Export2Excel(dialog.FileName, out result);
+            MsgHelper.ShowMsg(result);
+        }
+
+        private void More_Click(object sender, RoutedEventArgs e)
+        {
+            if (vmCancel.HasMore() && !vmCancel.IsMoreGetting())
+                vmCancel.GetMore();
+        }
+
+        private void Cancel_DoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            vmCancel.MouseDoubleClick(dgCancel.SelectedItem);
+        }
+
+        /// <summary>
+        /// A goods chosen in the list becomes the goods of the delisting page.
+        /// </summary>
+        private void Goods_DoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            GoodsInfo_ys goods = dgGoods.SelectedItem as GoodsInfo_ys;
+            Stock stock = goods == null || Database.AllStockList == null ? null : Database.AllStockList.FirstOrDefault(s => s.ProdCode == goods.GoodCode);
+            if (stock != null)
+                TradeUtil.Instance.GetDelistSell(stock);
+        }
+    }
+}

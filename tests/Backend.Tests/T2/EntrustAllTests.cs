@@ -1,0 +1,95 @@
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using COM.Model;
+using COM.T2;
+using COM.XmlOperate;
+using EIRT.Controls.BizHelper;
+using Eirt.Trade.HangCtrl;
+using EntrustAll.Model;
+using TORREBEX.Communication;
+using Xunit;
+
+namespace Backend.Tests.T2
+{
+    [Collection("T2")]
+    public class EntrustAllTests
+    {
+        private static string Entrust(string bs)
+        {
+            T2Exception error = null;
+            string msg = string.Empty;
+            DataTable dt = T2Operate.SyncSendT2(T2FuncPara.SubmitEntrust, "委托下单",
+                new List<string> { "user_id", "trade_account", "goods_code", "entrust_bs", "entrust_price", "entrust_amount" },
+                new List<object> { "u1002", "880003", "600002", bs, 88.8m, 100 }, ref error, ref msg);
+            Assert.Null(error);
+            return dt.Rows[0]["entrust_no"].ToString();
+        }
+
+        private static List<CancelModel> QueryCancel(int index)
+        {
+            BlockingCollection<DataTable> answers = new BlockingCollection<DataTable>();
+            Assert.True(T2Func.QueryCancel((msg, dt) => answers.Add(dt), "26", index));
+            Assert.True(answers.TryTake(out DataTable table, 5000));
+            Dictionary<string, string> dic = FormatterHelper.GetT2OutParaDic(T2FuncPara.QueryCancelOrder, "dgvHangCancelOrder", new List<string> { "OrderNo", "StockCode", "OrderAmount", "TradeAccount", "EntrustWay" });
+            return table.Rows.Cast<DataRow>().Select(dr => new CancelModel
+            {
+                OrderNo = FormatterHelper.GetColStringValue(table, dr, dic["OrderNo"]),
+                StockCode = FormatterHelper.GetColStringValue(table, dr, dic["StockCode"]),
+                OrderAmount = FormatterHelper.GetColIntValue(table, dr, dic["OrderAmount"]),
+                TradeAccount = FormatterHelper.GetColStringValue(table, dr, dic["TradeAccount"]),
+                EntrustWay = FormatterHelper.GetColStringValue(table, dr, dic["EntrustWay"]),
+            }).ToList();
+        }
+
+        [Fact]
+        public void CancellableOrdersComePageByPageAndAreCancelledOnce()
+        {
+            T2FuncPara.ReadT2Para(XmlGrobal.pathT2Para);
+            GlobalData.UserId = "u1002";
+            string[] orders = { Entrust("1"), Entrust("2"), Entrust("1") };
+            int pageSize = T2Data.OnceQueryAmount;
+            try
+            {
+                T2Data.OnceQueryAmount = 2;
+                List<CancelModel> all = new List<CancelModel>();
+                for (int index = 0; ; index += T2Data.OnceQueryAmount)
+                {
+                    List<CancelModel> page = QueryCancel(index);
+                    all.AddRange(page);
+                    if (page.Count < T2Data.OnceQueryAmount)
+                        break;
+                }
+                Assert.Equal(2, QueryCancel(0).Count);
+                CancelModel sell = Assert.Single(all, m => m.OrderNo == orders[1]);
+                Assert.Equal(("600002", 100, "880003", "2"), (sell.StockCode, sell.OrderAmount, sell.TradeAccount, sell.EntrustWay));
+
+                Assert.True(T2Func.SubmitCancel("880003", orders[1], out string result));
+                Assert.False(T2Func.SubmitCancel("880003", orders[1], out result));
+                Assert.NotEmpty(result);
+                T2Data.OnceQueryAmount = 1000;
+                Assert.DoesNotContain(QueryCancel(0), m => m.OrderNo == orders[1]);
+            }
+            finally
+            {
+                T2Data.OnceQueryAmount = pageSize;
+            }
+        }
+
+        [Fact]
+        public void CancelOrdersAreExportedWithAHeaderLine()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xls");
+            var lst = new List<CancelModel> { new CancelModel { OrderNo = "1001", StockCode = "600001", OrderAmount = 200 } };
+            Assert.True(ExcelHelper.GetExprotLst(T2FuncPara.QueryCancelOrder, "dgvHangCancelOrder", lst, file, out string result));
+            Assert.Equal("成功导出数据1行!", result);
+            string[] lines = File.ReadAllLines(file);
+            Assert.Equal(2, lines.Length);
+            Assert.Contains("OrderNo", lines[0].Split('\t'));
+            Assert.Contains("1001", lines[1].Split('\t'));
+            Assert.False(ExcelHelper.GetExprotLst(0, "dgvHangCancelOrder", new List<CancelModel>(), file, out result));
+        }
+    }
+}
