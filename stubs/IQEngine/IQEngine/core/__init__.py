@@ -1,0 +1,1 @@
+# Stand-in for IQEngine.core: the running manager and the back test of one job.
