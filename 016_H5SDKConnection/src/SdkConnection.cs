@@ -9,7 +9,7 @@ using Alnonex.H5.SDK;
 using Alnonex.Service.H5Sdk;
 using COM.Model;
 using System.Collections.ObjectModel;
-using h5sdkAdapter;
+using h5sdkAdapter = Alnonex.H5.SDK;
 using Alnonex.Framework.H5Common;
 
 namespace H5SDK.Connection
@@ -103,10 +103,10 @@ namespace H5SDK.Connection
         /// </summary>
         public Dictionary<string, Alnonex.H5.SDK.SDKProxyType> SDKProxyTypeDic = new Dictionary<string, Alnonex.H5.SDK.SDKProxyType>
             {
-                    { "false",Alnonex.H5.SDK.SDKProxyType.NoProxy},
-                    { "http",Alnonex.H5.SDK.SDKProxyType.HttpProxy},
-                    { "socks4",Alnonex.H5.SDK.SDKProxyType.Socks4Proxy},
-                    { "socks5",Alnonex.H5.SDK.SDKProxyType.Socks5Proxy}
+                    { "false",Alnonex.H5.SDK.SDKProxyType.SDKINVALIDPROXY},
+                    { "http",Alnonex.H5.SDK.SDKProxyType.SDKHTTPPROXY},
+                    { "socks4",Alnonex.H5.SDK.SDKProxyType.SDKSOCKET4PROXY},
+                    { "socks5",Alnonex.H5.SDK.SDKProxyType.SDKSOCKET5PROXY}
             };
 
         public SdkConnection()

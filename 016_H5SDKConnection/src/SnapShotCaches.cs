@@ -180,7 +180,6 @@ namespace H5SDK.Connection
                     }
                     if (disContmarks != null && disContmarks.Contains(stock.HqTypeCode.Split('.').First()))
                     {
-                        stock.LastPx = spotdata.last;
                         stock.OpenPrice = spotdata.open;
                         stock.HighPrice = spotdata.high;
                         stock.LowPrice = spotdata.low;
@@ -204,6 +203,7 @@ namespace H5SDK.Connection
                         {
                             stock.ChangeCor = -1;
                         }
+                        stock.LastPx = spotdata.last;
                         stock.CirculationValue = 0;
                         stock.CirculationShares = 0;
                         stock.TotalShares = 0;
