@@ -17,11 +17,12 @@ namespace Backend.Tests.H5Sdk
         private readonly Process _process;
         public ushort Port { get; }
 
-        public QuoteServerProcess()
+        public QuoteServerProcess(string dataFile = null)
         {
             ProcessStartInfo info = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
             info.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "H5QuoteServer.dll"));
             info.ArgumentList.Add("0");
+            if (dataFile != null) info.ArgumentList.Add(dataFile);
             _process = Process.Start(info);
             string line = _process.StandardOutput.ReadLine();
             Port = ushort.Parse(line.Substring(line.LastIndexOf(':') + 1));
