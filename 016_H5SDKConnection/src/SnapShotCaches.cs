@@ -159,6 +159,7 @@ namespace H5SDK.Connection
             AllsnapshotList.Clear();
             AllmarketStockList.Clear();
             AllmarketList.Clear();
+            AllstockInfoList.Clear();
             m_snapshotList.Clear();
             m_marketStockList.Clear();
             m_marketList.Clear();

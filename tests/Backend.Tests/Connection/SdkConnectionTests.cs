@@ -48,11 +48,12 @@ namespace Backend.Tests.Connection
                 SnapShotCaches caches = SnapShotCaches.Instance;
 
                 Assert.True(XmlGrobal.H5InitSuccess);
-                Assert.Equal("现货市场", caches.AllmarketList.Single().FinanceName);
+                Assert.Equal("现货市场", caches.AllmarketList.Single(m => m.FinanceMic == "SPOT").FinanceName);
                 Assert.Equal("贵金属", caches.AllplateDic["SPOT"]["SPOT.GD"]);
                 Assert.Equal(new[] { "AG01", "AU01" }, caches.AllsnapshotList["SPOT.GD"].Select(s => s.ProdCode));
                 Assert.Equal(4, caches.AllmarketStockList["SPOT"].Count);
-                Assert.Equal(4, caches.AllstockInfoList.Count);
+                int goods = caches.AllstockInfoList.Count;
+                Assert.Equal(caches.AllmarketStockList.Values.Sum(l => l.Count), goods);
                 Stock ag = caches.AllsnapshotList["SPOT.GD"][0];
                 Assert.Equal("白银现货", ag.ProdName);
                 Assert.Equal("现货市场", ag.MarketName);
@@ -64,6 +65,7 @@ namespace Backend.Tests.Connection
                 // A second load starts from cleared caches.
                 Assert.Equal(string.Empty, SdkConnection.Instance.GetMarketList());
                 Assert.Equal(4, caches.AllmarketStockList["SPOT"].Count);
+                Assert.Equal(goods, caches.AllstockInfoList.Count);
                 H5ServiceCaller.H5LoginOut();
             }
         }
@@ -75,7 +77,7 @@ namespace Backend.Tests.Connection
             {
                 Assert.Equal("买一", SdkConnection.Instance.IndexBuy[1]);
                 // FUTR is a continuous market, SPOT a cycle-auction one (MenuID 11113 in TradeSetting.xml).
-                SpotData fu = H5ServiceCaller.GetSpotQuoteOne("CU2606", 2);
+                SpotData fu = H5ServiceCaller.GetSpotQuoteOne("CU2606", H5CommonData.MicMarketNoDic["FUTR"]);
                 Stock future = new Stock { ProdCode = "CU2606", HqTypeCode = "FUTR.FU" };
                 SnapShotCaches.Instance.copy(future, fu);
                 Assert.Equal(0, future.ChangeCor);
