@@ -10,6 +10,7 @@ using COM.Model;
 using COM.TradeCore;
 using COM.XmlOperate;
 using DB.Database;
+using H5SDK.Connection;
 using TORREBEX.WPF.Core;
 
 namespace TradeShell
@@ -17,7 +18,7 @@ namespace TradeShell
     /// <summary>
     /// The client's start: loads the config, connects to the trading server (t2sdk.ini beside the
     /// program, or T2SDK_SERVERS) as the user and trade accounts given, logs in to the quote server
-    /// (H5SdkConfig.xml), reads the goods, then shows the order pages.
+    /// (H5SdkConfig.xml), loads its markets into the snapshot caches, reads the goods, then shows the order pages.
     /// Usage: TradeShell userId tradeAccount[,tradeAccount...] [quoteAppKey quoteAppSecret]
     /// </summary>
     public class App : Application
@@ -38,6 +39,7 @@ namespace TradeShell
             SpotSaleXmlHelper.LoadPreXml();
             if (!H5ServiceCaller.H5LoginIn(args.Length > 2 ? args[2] : "quote-app", args.Length > 3 ? args[3] : "quote-secret", ""))
                 UcfContext.LogError("行情登录失败");
+            SdkConnection.Instance.GetMarketList();
             Database.AllStockList = LoadGoods();
 
             App app = new App();
