@@ -4,11 +4,13 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using COM.Interface;
+using COM.Layout;
 using COM.Model;
 using COM.TradeCore;
 using DB.Database;
 using EntrustAll.ViewModel;
 using Microsoft.Win32;
+using TORREBEX.WPF.Core;
 
 namespace TradeShell
 {
@@ -22,6 +24,7 @@ namespace TradeShell
         private readonly DelistEntrustViewModel vmDelist = new DelistEntrustViewModel(true);
         private readonly GoodsInfoViewModel_YS vmGoods = GoodsInfoViewModel_YS.GetGoodsInfoVm();
         private ITradeFunc current;
+        private bool moving;
 
         public MainWindow()
         {
@@ -35,6 +38,7 @@ namespace TradeShell
                     dgGoods.ItemsSource = vmGoods.LstGoodsInfo;
             };
             timer.Start();
+            UcfContext.PluginOper.PluginOpened += (id, args) => tabs.SelectedIndex = int.Parse(id);
         }
 
         /// <summary>
@@ -56,6 +60,11 @@ namespace TradeShell
         {
             if (e.Source != tabs)
                 return;
+            if (!moving)
+                HistoryMenuAction.Add(new HistoryMenu(Convert.ToString((tabs.SelectedItem as TabItem).Header), tabs.SelectedIndex));
+            MenuLinkage.AddMainMenuItem(tabs.SelectedIndex);
+            UcfContext.PluginOper.OpenPluginIds.Clear();
+            UcfContext.PluginOper.OpenPluginIds.Add(tabs.SelectedIndex.ToString());
             if (current != null)
                 current.UnLoadPage();
             current = CurrentModel() as ITradeFunc;
@@ -63,6 +72,48 @@ namespace TradeShell
                 current.LoadPage();
             if (tabs.SelectedItem == tabGoods)
                 vmGoods.RefreshCurrent();
+        }
+
+        /// <summary>
+        /// Back and forward through the tabs shown (menu history).
+        /// </summary>
+        private void Back_Click(object sender, RoutedEventArgs e)
+        {
+            if (HistoryMenuAction.IsBack)
+            {
+                HistoryMenuAction.Back();
+                ShowHistory();
+            }
+        }
+
+        private void Go_Click(object sender, RoutedEventArgs e)
+        {
+            if (HistoryMenuAction.IsGo)
+            {
+                HistoryMenuAction.Go();
+                ShowHistory();
+            }
+        }
+
+        private void ShowHistory()
+        {
+            moving = true;
+            tabs.SelectedIndex = HistoryMenuAction.CurrentHistory.MenuID;
+            moving = false;
+        }
+
+        /// <summary>
+        /// A layout keeps the tab shown under the name typed.
+        /// </summary>
+        private void SaveLayout_Click(object sender, RoutedEventArgs e)
+        {
+            LayoutOperation.CurLayout.SaveCurrentLayout(txtLayout.Text);
+        }
+
+        private void LoadLayout_Click(object sender, RoutedEventArgs e)
+        {
+            LayoutOperation.CurLayout.GetLayouts();
+            LayoutOperation.CurLayout.LoadLayout(txtLayout.Text, true);
         }
 
         private void Refresh_Click(object sender, RoutedEventArgs e)
