@@ -170,8 +170,7 @@ namespace EntrustAll.ViewModel
 
         public bool Export2Excel(string file, out string result)
         {     
-            result = null;
-            return false;
+            return (this.vmOrder as IExport2File).Export2Excel(file, out result);
         }
 
         public bool CanExport()
