@@ -26,6 +26,7 @@ namespace EntrustAll.ViewModel
         private RelayCommand<object> submitPreCmd;
         public PreSellViewModel() : base()
         {
+            LstPreBuy = new ObservableCollection<HangPreBuyModel>();
         }
 
         protected override System.Collections.Generic.IList<HangPreBuyModel> PreOrders
@@ -291,8 +292,7 @@ namespace EntrustAll.ViewModel
         }
         void Add2LstInternal(HangPreBuyModel model)
         {
-            // The list starts out null and is created on the first add. Select, remove and count
-            // operations before the first add dereference null.
+            // The view model creates the list, so select, remove and count find it before the first add.
             if (LstPreBuy == null)
             {
                 LstPreBuy = new ObservableCollection<HangPreBuyModel>();

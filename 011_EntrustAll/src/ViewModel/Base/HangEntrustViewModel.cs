@@ -122,9 +122,12 @@ namespace EntrustAll.ViewModel
 
         public ObservableCollection<FiveStall> LstPostion { get; set; }
 
+        /// <summary>
+        /// The goods of the page; until one is set, the goods of the code typed.
+        /// </summary>
         public Stock CurStock
         {
-            get { return GetValue(() => CurStock); }
+            get { return GetValue(() => CurStock) ?? FindStock(StockCode); }
             set { SetValue(() => CurStock, value); }
         }
 
