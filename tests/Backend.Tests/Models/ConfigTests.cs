@@ -69,7 +69,7 @@ namespace Backend.Tests.Models
             Assert.Equal(334416, T2FuncPara.SubmitTransfer);
             Assert.Equal(T2FuncPara.QueryCancelOrder, T2FuncCons.QueryCancelOrder);
             Assert.NotEqual(T2FuncCons.QueryCancelOrder, T2FuncCons.SubmitEntrust);
-            Assert.Equal(new[] { "trade_user_id", "trade_account", "entrust_no" }, T2FuncPara.GetT2Para(T2FuncPara.SubmitCancel));
+            Assert.Equal(new[] { "user_id", "trade_account", "entrust_no" }, T2FuncPara.GetT2Para(T2FuncPara.SubmitCancel));
             Assert.Empty(T2FuncPara.GetT2Para(1));
             Assert.Equal(331001, T2FuncPara.GetT2FunctionID(1331001));
         }

@@ -183,7 +183,9 @@ namespace Backend.Tests.Quote
                 List<Trend> today = H5ServiceCaller.SetTrend("SPOT.GD", "AG01", 0, 0, 0);
                 Assert.True(today.Count >= 30);
                 Assert.Equal(930u, today[0].MinTime);
-                Assert.Equal(H5ServiceCaller.SetTrend("SPOT.GD", "AG01", 0, 0, 0, 1000).Count, today.Count(t => t.MinTime >= 1000));
+                // The stand-in adds a minute point as time goes on, so the later full trend holds the earlier filtered one.
+                List<uint> fromTen = H5ServiceCaller.SetTrend("SPOT.GD", "AG01", 0, 0, 0, 1000).Select(t => t.MinTime).ToList();
+                Assert.Equal(fromTen, H5ServiceCaller.SetTrend("SPOT.GD", "AG01", 0, 0, 0).Select(t => t.MinTime).Where(m => m >= 1000).Take(fromTen.Count));
                 List<Trend> before = H5ServiceCaller.SetTrend("SPOT.GD", "AG01", 0, 1, 0);
                 Assert.True(before[0].Date < today[0].Date);
                 Assert.Equal(ag.preClose, before.Last().Price);
