@@ -464,16 +464,32 @@ namespace Alnonex.Service.H5Sdk
         {
             foreach (var bySession in keys.GroupBy(k => SessionOf(k.Split('|')[0])))
             {
-                Call(bySession.Key, functionId, request =>
-                {
-                    request.GetItem(H5TagDef.H5SDK_TAG_SUB_TYPE).SetInt32(subType, 0);
-                    IGroup prods = request.SetGroup(H5TagDef.H5SDK_TAG_PROD_GRP);
-                    foreach (string key in bySession)
-                    {
-                        AddProd(prods, key.Split('|')[1], key.Split('|')[0]);
-                    }
-                });
+                SendSub(bySession.Key, subType, functionId, bySession);
             }
+        }
+
+        /// <summary>
+        /// 覆盖订阅：每个会话都发送，没有证券的会话清空其订阅
+        /// </summary>
+        private static void SendOver(int functionId, IEnumerable<string> keys)
+        {
+            foreach (H5SessionItem item in sessionItems)
+            {
+                SendSub(item, H5TagDef.HSUB_ENUM_SUB_OVER, functionId, keys.Where(k => SessionOf(k.Split('|')[0]) == item).ToList());
+            }
+        }
+
+        private static void SendSub(H5SessionItem item, uint subType, int functionId, IEnumerable<string> keys)
+        {
+            Call(item, functionId, request =>
+            {
+                request.GetItem(H5TagDef.H5SDK_TAG_SUB_TYPE).SetInt32(subType, 0);
+                IGroup prods = request.SetGroup(H5TagDef.H5SDK_TAG_PROD_GRP);
+                foreach (string key in keys)
+                {
+                    AddProd(prods, key.Split('|')[1], key.Split('|')[0]);
+                }
+            });
         }
 
         private static void AddCallbacks<T>(Dictionary<string, List<T>> callbacks, IEnumerable<string> keys, T callBack)
@@ -505,19 +521,7 @@ namespace Alnonex.Service.H5Sdk
         /// </summary>
         private static void OverQuoteSub()
         {
-            foreach (H5SessionItem item in sessionItems)
-            {
-                List<string> keys = QuoteKeys().Where(k => SessionOf(k.Split('|')[0]) == item).ToList();
-                Call(item, H5TagDef.H5SDK_MSG_SUBSCRIBE, request =>
-                {
-                    request.GetItem(H5TagDef.H5SDK_TAG_SUB_TYPE).SetInt32(H5TagDef.HSUB_ENUM_SUB_OVER, 0);
-                    IGroup prods = request.SetGroup(H5TagDef.H5SDK_TAG_PROD_GRP);
-                    foreach (string key in keys)
-                    {
-                        AddProd(prods, key.Split('|')[1], key.Split('|')[0]);
-                    }
-                });
-            }
+            SendOver(H5TagDef.H5SDK_MSG_SUBSCRIBE, QuoteKeys());
         }
 
         /// <summary>
@@ -666,18 +670,7 @@ namespace Alnonex.Service.H5Sdk
                 transCallbacks.Clear();
                 List<string> keys = listSpotSecu.Select(s => Key(s.MarketMic, s.SecuCode)).ToList();
                 AddCallbacks(transCallbacks, keys, callBackFunc);
-                foreach (H5SessionItem item in sessionItems)
-                {
-                    Call(item, H5TagDef.H5SDK_MSG_SUBSCRIBE_L2_TRANSCATION, request =>
-                    {
-                        request.GetItem(H5TagDef.H5SDK_TAG_SUB_TYPE).SetInt32(H5TagDef.HSUB_ENUM_SUB_OVER, 0);
-                        IGroup prods = request.SetGroup(H5TagDef.H5SDK_TAG_PROD_GRP);
-                        foreach (string key in keys.Where(k => SessionOf(k.Split('|')[0]) == item))
-                        {
-                            AddProd(prods, key.Split('|')[1], key.Split('|')[0]);
-                        }
-                    });
-                }
+                SendOver(H5TagDef.H5SDK_MSG_SUBSCRIBE_L2_TRANSCATION, keys);
             }
         }
 
