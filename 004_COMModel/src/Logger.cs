@@ -4,21 +4,17 @@ namespace COM
 {
     public enum LogType
     {
-        Info,
         Error
     }
 
     /// <summary>
-    /// Writes to the client's log by kind.
+    /// Writes to the client's error log.
     /// </summary>
     public static class Logger
     {
         public static void Wirte(LogType type, string msg)
         {
-            if (type == LogType.Error)
-                UcfContext.LogError(msg);
-            else
-                UcfContext.LogInfo(msg);
+            UcfContext.LogError(msg);
         }
     }
 

@@ -92,7 +92,7 @@ namespace COM.XmlOperate
             }
             foreach (XmlNode server in doc.SelectNodes("TradeSetting/H5/Server"))
             {
-                H5ServerConfig config = new H5ServerConfig { Name = server.Attributes["Name"].Value };
+                H5ServerConfig config = new H5ServerConfig();
                 foreach (XmlNode market in server.SelectNodes("Market"))
                 {
                     config.Markets.Add(new H5MarketConfig { Mic = market.Attributes["Mic"].Value });

@@ -20,14 +20,6 @@ namespace Alnonex.Framework.H5Common
         }
 
         /// <summary>
-        /// mic对应的市场号；未登记的mic抛出KeyNotFoundException
-        /// </summary>
-        public static int GetMarketNoByMic(string mic)
-        {
-            return MicMarketNoDic[mic];
-        }
-
-        /// <summary>
         /// 登记一对市场号与mic；任一方已登记时不变
         /// </summary>
         public static void AddMarket(int marketNo, string mic)
@@ -53,8 +45,6 @@ namespace Alnonex.Framework.H5Common
             Addresses = new List<KeyValuePair<string, ushort>>();
             Markets = new List<H5MarketConfig>();
         }
-
-        public string Name { get; set; }
 
         public List<KeyValuePair<string, ushort>> Addresses { get; set; }
 

@@ -58,10 +58,6 @@ namespace Alnonex.Framework.H5Common
         public decimal PrevAmount { get; set; }
         public double AmountDelta { get; set; }
         /// <summary>
-        /// 净价
-        /// </summary>
-        public decimal cleanPrice { get; set; }
-        /// <summary>
         /// 买档（买一在前）
         /// </summary>
         public List<BidOfferInfo> bidInfos { get; set; }

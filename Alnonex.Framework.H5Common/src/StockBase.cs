@@ -67,12 +67,6 @@ namespace Alnonex.Framework.H5Common
     {
         public FutureSecu(string futuCode, int marketNo, bool isMainContract) : base(futuCode, marketNo)
         {
-            IsMainContract = isMainContract;
         }
-
-        /// <summary>
-        /// 是否主力合约
-        /// </summary>
-        public bool IsMainContract { get; set; }
     }
 }

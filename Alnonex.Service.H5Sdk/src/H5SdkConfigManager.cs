@@ -42,7 +42,6 @@ namespace Alnonex.Service.H5Sdk
             {
                 H5ServerConfig server = new H5ServerConfig
                 {
-                    Name = node.GetAttribute("Name"),
                     UserName = node.GetAttribute("User"),
                     Password = node.GetAttribute("Password"),
                     HeartbeatTimeout = Convert.ToInt32(node.GetAttribute("Heartbeat")),

@@ -25,8 +25,6 @@ namespace Alnonex.Service.H5Sdk
 
         public ISession Session { get; set; }
 
-        public List<Endpoint> Endpoints { get; set; }
-
         /// <summary>
         /// 服务器推送的用户权限
         /// </summary>
@@ -130,7 +128,7 @@ namespace Alnonex.Service.H5Sdk
                 options.ReconnRetries = server.ReconnRetries;
                 options.UserName = server.UserName;
                 options.Password = server.Password;
-                H5SessionItem item = new H5SessionItem { Server = server, Endpoints = list };
+                H5SessionItem item = new H5SessionItem { Server = server };
                 item.Session = adapter.CreateSession(options);
                 item.Session.OnStartEvent += s => Session_OnStart(item);
                 item.Session.OnErrorEvent += (s, code) => item.Settled = true;

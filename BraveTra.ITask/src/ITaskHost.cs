@@ -13,8 +13,6 @@ namespace BraveTra
 
         object GetObject(ObjectKey key);
 
-        void AddObject(ObjectKey key, object value);
-
         void TaskDllWriteLog(LogLevel logLevel, string operation, string message);
 
         /// <summary>

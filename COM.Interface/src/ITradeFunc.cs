@@ -43,7 +43,6 @@ namespace COM.Interface
     /// </summary>
     public interface IDoubleClick
     {
-        void MouseDoubleClick(object obj);
     }
 
     /// <summary>
@@ -51,6 +50,5 @@ namespace COM.Interface
     /// </summary>
     public interface IUpdataUC
     {
-        void Update();
     }
 }

@@ -11,14 +11,12 @@ namespace TORREBEX.Log
     public class HsLogger : IHsLogger
     {
         private readonly object sync = new object();
-        private readonly HSLogType logType;
         private string logDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Log");
         private HSLogLevel level = HSLogLevel.All;
         private bool writeConsole;
 
         public HsLogger(HSLogType logType)
         {
-            this.logType = logType;
         }
 
         public void SetLogDir(string logDir)

@@ -20,8 +20,6 @@ namespace H5QuoteServer
         public string Token { get; set; }
         public string AuthId { get; set; }
         public string Auth { get; set; }
-        public string Phone { get; set; }
-        public string Email { get; set; }
     }
 
     /// <summary>A field of the template; Type is one type name, or several joined by commas for a field of several members.</summary>

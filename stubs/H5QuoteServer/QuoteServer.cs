@@ -225,8 +225,7 @@ namespace H5QuoteServer
                 if (_data.Users.Exists(u => u.Name == name)) return Error(request, ErrUserExists, "user " + name + " exists");
                 _data.Users.Add(new UserData
                 {
-                    Name = name, Password = password, Token = Guid.NewGuid().ToString("N"), AuthId = name, Auth = "",
-                    Phone = Text(request, H5Wire.TagPhone), Email = Text(request, H5Wire.TagEmail)
+                    Name = name, Password = password, Token = Guid.NewGuid().ToString("N"), AuthId = name, Auth = ""
                 });
             }
             H5Message answer = request.CreateAnswer();

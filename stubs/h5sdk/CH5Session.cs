@@ -65,8 +65,6 @@ namespace h5sdkCSharp
             }
         }
 
-        public int Index { get { return _index; } }
-
         public int SwitchIndex(int index)
         {
             if (index < 0 || index >= Addresses.Count) return Module1.ErrParam;

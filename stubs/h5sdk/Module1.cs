@@ -74,7 +74,6 @@ namespace h5sdkCSharp
         private static string _logPath;
         internal static string DataPath;
         internal static bool AutoConnect = true;
-        internal static int ProxyType;
 
         public static sbyte* GetSdkVersion() { return NativeText(int.MinValue, Version); }
 
@@ -170,7 +169,6 @@ namespace h5sdkCSharp
         /// <summary>Only "no proxy" (type 0) is served: the stand-in connects directly.</summary>
         public static int SetProxyOptions(int type, sbyte* ip, ushort port, sbyte* username, sbyte* password)
         {
-            ProxyType = type;
             return type == 0 ? 0 : ErrParam;
         }
 

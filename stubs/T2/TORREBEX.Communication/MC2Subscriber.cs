@@ -26,7 +26,6 @@ namespace TORREBEX.Communication
 
     public class SubscribeRecvData
     {
-        public string TopicName { get; set; }
     }
 
     public delegate void OnReceivedPubMsgEventHandler(int subscribeID, byte[] data, SubscribeRecvData appendData);
@@ -101,7 +100,6 @@ namespace TORREBEX.Communication
         /// <summary>Connects a subscriber to the trading server the process is connected to.</summary>
         public MC2Subscriber(string name, int timeoutMs)
         {
-            Name = name;
             string server = T2Connection.Default.Server;
             if (!T2Connection.Default.Connected || server == null)
             {
@@ -127,8 +125,6 @@ namespace TORREBEX.Communication
             stream = client.GetStream();
             new Thread(Receive) { IsBackground = true, Name = "MC2 " + name }.Start();
         }
-
-        public string Name { get; private set; }
 
         public int Subscribe(IMC2SubscribeParameter parameter, uint timeout)
         {
@@ -187,7 +183,7 @@ namespace TORREBEX.Communication
                     }
                     JsonElement push = JsonDocument.Parse(body).RootElement;
                     OnPublished?.Invoke(push.GetProperty("subscribe_id").GetInt32(), Convert.FromBase64String(push.GetProperty("data").GetString()),
-                        new SubscribeRecvData { TopicName = push.GetProperty("topic").GetString() });
+                        new SubscribeRecvData());
                 }
             }
             catch (IOException)
