@@ -320,14 +320,14 @@ namespace EntrustAll.ViewModel
         }
 
         /// <summary>
-        /// Sends the pre-orders, all of them or only the checked ones as isSubmitAll says, and reports
-        /// the answers (canMsg) through the shared send flow.
+        /// Sends the pre-orders not sent yet (SubmitFlag), all of them or only the checked ones as
+        /// isSubmitAll says, and reports the answers (canMsg) through the shared send flow.
         /// </summary>
         protected void SubmitOrder()
         {
             if (PreOrders == null)
                 return;
-            List<HangPreBuyModel> orders = PreOrders.Where(m => isSubmitAll || m.IsCheck).ToList();
+            List<HangPreBuyModel> orders = PreOrders.Where(m => (isSubmitAll || m.IsCheck) && !m.SubmitFlag).ToList();
             if (orders.Count == 0)
             {
                 MessageShow.ShowInfo("未尚未选择需要提交的操作信息！");
@@ -341,12 +341,13 @@ namespace EntrustAll.ViewModel
                 {
                     model.IsCheck = true;
                     string msg;
-                    SendOrder(model.TradeAccount, model.StockCode, Direction ? model.OutPrice : model.InPrice, model.OrderAmount, model.EntrustProp, out msg);
+                    model.SubmitFlag = SendOrder(model.TradeAccount, model.StockCode, Direction ? model.OutPrice : model.InPrice, model.OrderAmount, model.EntrustProp, out msg);
+                    model.Log = msg;
                     sb.AppendLine(model.StockCode + " " + msg);
                 }
                 canMsg = sb.ToString();
                 SetBusy(false);
-                Application.Current.Dispatcher.Invoke(new Action(() => SingleTradeCore.SendSingleEntrust(this)));
+                Application.Current.Dispatcher.Invoke(new Action(() => SingleTradeCore.SendSingleEntrust((ISendEntrust)this)));
             });
         }
 
