@@ -14,7 +14,8 @@ namespace COM.Model.TradeModel
 
     /// <summary>
     /// What a pre-sell order (seat, prices, listing time) and a held pre-buy line (its market line's
-    /// index, side, price range and quantity, and what became of it) add to a pre-order.
+    /// index, side, price range and quantity, and what became of it) add to a pre-order. A held line's
+    /// high price and quantity are the pre-order's OrderPrice and OrderAmount, which the pre-order file keeps.
     /// </summary>
     public partial class HangPreBuyModel
     {
@@ -36,8 +37,8 @@ namespace COM.Model.TradeModel
         public int Index { get; set; }
         public int OpSide { get; set; }
         public float lowPrice { get; set; }
-        public float highPrice { get; set; }
-        public decimal UsableQty { get; set; }
+        public float highPrice { get { return (float)OrderPrice; } set { OrderPrice = (decimal)value; } }
+        public decimal UsableQty { get { return OrderAmount; } set { OrderAmount = (int)value; } }
         public decimal Balance { get; set; }
         public string Log { get; set; }
         public bool SubmitFlag { get; set; }

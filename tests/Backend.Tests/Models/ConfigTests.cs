@@ -42,7 +42,8 @@ namespace Backend.Tests.Models
             var lst = SpotSaleXmlHelper.GetPreLst("PreBuy");
             Assert.Same(lst, SpotSaleXmlHelper.GetPreLst("PreBuy"));
             lst.Clear();
-            lst.Add(new HangPreBuyModel { StockCode = "600001", StockName = "Goods", TradeAccount = "100001", OrderPrice = 12.5m, OrderAmount = 300, IsNoName = true, MarkOrTransfer = "1" });
+            // A held pre-buy line keeps its price and quantity as the hold sets them (highPrice, UsableQty).
+            lst.Add(new HangPreBuyModel { StockCode = "600001", StockName = "Goods", TradeAccount = "100001", highPrice = 12.5f, UsableQty = 300, IsNoName = true, MarkOrTransfer = "1" });
             SpotSaleXmlHelper.SavePreXml();
             // Saving again rewrites this user's entry in place.
             SpotSaleXmlHelper.SavePreXml();
@@ -55,8 +56,7 @@ namespace Backend.Tests.Models
             SpotSaleXmlHelper.LoadPreXml();
             HangPreBuyModel m = Assert.Single(SpotSaleXmlHelper.GetPreLst("PreBuy"));
             Assert.Equal("600001", m.StockCode);
-            Assert.Equal(12.5m, m.OrderPrice);
-            Assert.Equal(300, m.OrderAmount);
+            Assert.Equal((12.5f, 300m, "100001"), (m.highPrice, m.UsableQty, m.TradeAccount));
             Assert.True(m.IsNoName);
             Assert.Equal(string.Empty, m.JqNoInfo);
         }

@@ -115,14 +115,19 @@ namespace EntrustAll.ViewModel
                 QueryMsg(OperateParam.QueryCode);
         }
 
+        /// <summary>
+        /// Takes a held line out of the market lines: the page gets the other lines as a new list, so
+        /// a hold walking LstMsg goes on over the list it started with. The line's pre-order is held
+        /// under the page's account (Master).
+        /// </summary>
         protected void AllRemoveFromAllMsg(int index)
         {
             lock (LockLstMsgCompleted)
             {
-                EntrustLine line = LstMsg.FirstOrDefault(l => (int)l.Values[COM.Entrust.ENTRUSTALL_FIELD_INDEX] == index);
-                if (line != null)
-                    LstMsg.Remove(line);
+                LstMsg = new ObservableCollection<EntrustLine>(LstMsg.Where(l => (int)l.Values[COM.Entrust.ENTRUSTALL_FIELD_INDEX] != index));
             }
+            foreach (HangPreBuyModel model in PreOrders.Where(m => m.Index == index && string.IsNullOrEmpty(m.TradeAccount)))
+                model.TradeAccount = master.TradeAccount;
         }
 
         protected int GetSelectCount()
