@@ -283,6 +283,10 @@ namespace EntrustAll.View
             }
             else
             {
+                vm.OperateParam.StockCode = txtCode.Text;
+                vm.OperateParam.StockID = tradeaccount_cmb.Text;
+                vm.OperateParam.Price = Convert.ToDouble(txtPrice.Text);
+                vm.OperateParam.Volume = Convert.ToInt32(txtAmount.Value);
                 vm.ExecuteScanCmd();
                 // Both buttons are disabled once a scan starts. Nothing in this page enables them
                 // again.
