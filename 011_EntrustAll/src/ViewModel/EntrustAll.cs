@@ -437,8 +437,8 @@ namespace EntrustAll.Model
     using TORREBEX.WPF.Core;
 
     /// <summary>
-    /// Holds one cancellable order for display. The setters raise no change notification, so edits
-    /// after binding do not update the view.
+    /// Holds one cancellable order for display. IsCheck raises its change, so the grid shows the ticks
+    /// that select all, none and invert set; the other setters raise none.
     /// </summary>
     public class CancelModel : ViewModelBase
     {
@@ -449,7 +449,7 @@ namespace EntrustAll.Model
         public bool IsCheck
         {
             get { return isCheck; }
-            set { isCheck = value; }
+            set { isCheck = value; OnPropertyChanged("IsCheck"); }
         }
 
         private string tradeAccount;
