@@ -18,7 +18,7 @@
 //   QueryTodayDeal     user_id -> business_no, entrust_no, goods_code, goods_name, entrust_bs, business_price,
 //                      business_amount, trade_account, business_time
 //   QueryAsset         user_id -> fund_balance, enable_balance, frozen_balance
-//   QueryHold          user_id -> goods_code, goods_name, current_amount, enable_amount
+//   QueryHold          user_id -> goods_code, goods_name, current_amount, enable_amount, trade_account (the user's first)
 //   QuerySellerHold    user_id -> the holdings open sell orders freeze: goods_code, goods_name, current_amount, frozen_amount
 //   QueryGoodInfo      -> hq_type, goods_code, goods_name, exch_code, delist_flag, jybd_price
 // Entering, filling and cancelling an order publishes "exchange.uft.entrust.status" (user_id, entrust_no,
@@ -85,8 +85,8 @@ namespace T2Server
                     decimal frozen = orders.Where(o => o.UserId == user.UserId && o.Open && o.Direction == "1").Sum(o => o.Price * o.Left);
                     return Answer.Table(new[] { "fund_balance", "enable_balance", "frozen_balance" }, new[] { new object[] { user.Balance, user.Balance - frozen, frozen } });
                 }),
-                ["QueryHold"] = f => Locked(() => Answer.Table(new[] { "goods_code", "goods_name", "current_amount", "enable_amount" },
-                    FindUser(f["user_id"]).Holds.Select(h => new object[] { h.Key, FindGoods(h.Key).GoodsName, h.Value, h.Value - SellFrozen(f["user_id"], h.Key) }).ToList())),
+                ["QueryHold"] = f => Locked(() => Answer.Table(new[] { "goods_code", "goods_name", "current_amount", "enable_amount", "trade_account" },
+                    FindUser(f["user_id"]).Holds.Select(h => new object[] { h.Key, FindGoods(h.Key).GoodsName, h.Value, h.Value - SellFrozen(f["user_id"], h.Key), FindUser(f["user_id"]).TradeAccounts[0] }).ToList())),
                 ["QuerySellerHold"] = f => Locked(() => Answer.Table(new[] { "goods_code", "goods_name", "current_amount", "frozen_amount" },
                     FindUser(f["user_id"]).Holds.Where(h => SellFrozen(f["user_id"], h.Key) > 0)
                         .Select(h => new object[] { h.Key, FindGoods(h.Key).GoodsName, h.Value, SellFrozen(f["user_id"], h.Key) }).ToList())),

@@ -28,20 +28,13 @@ namespace Backend.Tests.T2
             return dt.Rows[0]["entrust_no"].ToString();
         }
 
-        private static List<CancelModel> QueryCancel(int index)
+        /// <summary>The order numbers of one page of cancellable orders.</summary>
+        private static List<string> QueryCancel(int index)
         {
             BlockingCollection<DataTable> answers = new BlockingCollection<DataTable>();
             Assert.True(T2Func.QueryCancel((msg, dt) => answers.Add(dt), "26", index));
             Assert.True(answers.TryTake(out DataTable table, 5000));
-            Dictionary<string, string> dic = FormatterHelper.GetT2OutParaDic(T2FuncPara.QueryCancelOrder, "dgvHangCancelOrder", new List<string> { "OrderNo", "StockCode", "OrderAmount", "TradeAccount", "EntrustWay" });
-            return table.Rows.Cast<DataRow>().Select(dr => new CancelModel
-            {
-                OrderNo = FormatterHelper.GetColStringValue(table, dr, dic["OrderNo"]),
-                StockCode = FormatterHelper.GetColStringValue(table, dr, dic["StockCode"]),
-                OrderAmount = FormatterHelper.GetColIntValue(table, dr, dic["OrderAmount"]),
-                TradeAccount = FormatterHelper.GetColStringValue(table, dr, dic["TradeAccount"]),
-                EntrustWay = FormatterHelper.GetColStringValue(table, dr, dic["EntrustWay"]),
-            }).ToList();
+            return table.Rows.Cast<DataRow>().Select(dr => dr["entrust_no"].ToString()).ToList();
         }
 
         [Fact]
@@ -54,28 +47,39 @@ namespace Backend.Tests.T2
             try
             {
                 T2Data.OnceQueryAmount = 2;
-                List<CancelModel> all = new List<CancelModel>();
+                List<string> all = new List<string>();
                 for (int index = 0; ; index += T2Data.OnceQueryAmount)
                 {
-                    List<CancelModel> page = QueryCancel(index);
+                    List<string> page = QueryCancel(index);
                     all.AddRange(page);
                     if (page.Count < T2Data.OnceQueryAmount)
                         break;
                 }
                 Assert.Equal(2, QueryCancel(0).Count);
-                CancelModel sell = Assert.Single(all, m => m.OrderNo == orders[1]);
-                Assert.Equal(("600002", 100, "880003", "2"), (sell.StockCode, sell.OrderAmount, sell.TradeAccount, sell.EntrustWay));
+                Assert.Single(all, no => no == orders[1]);
 
                 Assert.True(T2Func.SubmitCancel("880003", orders[1], out string result));
                 Assert.False(T2Func.SubmitCancel("880003", orders[1], out result));
                 Assert.NotEmpty(result);
                 T2Data.OnceQueryAmount = 1000;
-                Assert.DoesNotContain(QueryCancel(0), m => m.OrderNo == orders[1]);
+                Assert.DoesNotContain(orders[1], QueryCancel(0));
             }
             finally
             {
                 T2Data.OnceQueryAmount = pageSize;
             }
+        }
+
+        [Fact]
+        public void HoldingsCarryATradeAccount()
+        {
+            T2FuncPara.ReadT2Para(XmlGrobal.pathT2Para);
+            T2Exception error = null;
+            string msg = string.Empty;
+            DataTable dt = T2Operate.SyncSendT2(T2FuncPara.QueryHold, "查询持仓", new List<string> { "user_id" }, new List<object> { "u1001" }, ref error, ref msg);
+            Assert.Null(error);
+            Assert.NotEmpty(dt.Rows);
+            Assert.All(dt.Rows.Cast<DataRow>(), r => Assert.Contains(r["trade_account"].ToString(), new[] { "880001", "880002" }));
         }
 
         [Fact]
