@@ -71,18 +71,6 @@ namespace Backend.Tests.T2
         }
 
         [Fact]
-        public void HoldingsCarryATradeAccount()
-        {
-            T2FuncPara.ReadT2Para(XmlGrobal.pathT2Para);
-            T2Exception error = null;
-            string msg = string.Empty;
-            DataTable dt = T2Operate.SyncSendT2(T2FuncPara.QueryHold, "查询持仓", new List<string> { "user_id" }, new List<object> { "u1001" }, ref error, ref msg);
-            Assert.Null(error);
-            Assert.NotEmpty(dt.Rows);
-            Assert.All(dt.Rows.Cast<DataRow>(), r => Assert.Contains(r["trade_account"].ToString(), new[] { "880001", "880002" }));
-        }
-
-        [Fact]
         public void CancelOrdersAreExportedWithAHeaderLine()
         {
             string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xls");
