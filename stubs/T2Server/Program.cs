@@ -78,7 +78,7 @@ namespace T2Server
                 {
                     return handler(fields).ToJson();
                 }
-                catch (KeyNotFoundException ex)
+                catch (Exception ex)
                 {
                     return Answer.Error(-2, ex.Message).ToJson();
                 }

@@ -4,15 +4,16 @@
 // goods at its price or better (the resting order's price, oldest first); what is left stays open.
 // Functions (request fields -> answer columns); every error is error_no/error_info:
 //   314322 login check code      token (a trailing business type "pcClient" is allowed) -> check_code
-//   305681 goods/IPO query       trade_user_id, trade_account, goods_code (empty: all), goods_mode
-//                                -> goods_code, goods_name, issue_price_t
+//   305681 goods/IPO query       trade_user_id, trade_account, goods_code (empty: all), goods_mode (10 and 20
+//                                answered alike) -> goods_code, goods_name, issue_price_t
 //   By name, with the id the client's function table gives:
 //   SubmitEntrust      user_id, trade_account, goods_code, entrust_bs (1 buy, 2 sell), entrust_price,
 //                      entrust_amount -> entrust_no; refused without the funds or holding it needs
 //   QueryCancelOrder   trade_account or user_id, position_str (row offset, empty: 0), request_num
 //                      -> the open orders of that account or user (OrderColumns)
 //   SubmitCancel       trade_account, entrust_no -> withdraw_no
-//   QueryTodayOrder    trade_account or user_id, delist_flag (optional: 1 only orders of delisted goods)
+//   QueryTodayOrder    trade_account or user_id, delist_flag (optional: 1 only orders of delisted goods),
+//                      position_str (row offset, empty: 0), request_num
 //                      -> today's orders of that account or user (OrderColumns)
 //   QueryHangList      user_id, goods_code, entrust_bs -> the other users' open orders of that goods and side
 //   QueryTodayDeal     user_id -> business_no, entrust_no, goods_code, goods_name, entrust_bs, business_price,
@@ -143,7 +144,7 @@ namespace T2Server
             string code = fields.TryGetValue("goods_code", out string c) ? c : "";
             string mode = fields.TryGetValue("goods_mode", out string m) ? m : "";
             return Answer.Table(new[] { "goods_code", "goods_name", "issue_price_t" },
-                goods.Where(g => (code == "" || g.GoodsCode == code) && (mode == "" || g.GoodsMode == mode))
+                goods.Where(g => (code == "" || g.GoodsCode == code) && (mode == "" || (g.GoodsMode == "20" ? "10" : g.GoodsMode) == (mode == "20" ? "10" : mode)))
                     .Select(g => new object[] { g.GoodsCode, g.GoodsName, g.IssuePrice }));
         }
 
@@ -240,10 +241,12 @@ namespace T2Server
         private Answer QueryTodayOrder(Dictionary<string, string> fields)
         {
             string delist = fields.TryGetValue("delist_flag", out string d) ? d : "";
+            int start = fields.TryGetValue("position_str", out string s) && s != "" ? int.Parse(s) : 0;
+            int count = fields.TryGetValue("request_num", out string n) && n != "" ? int.Parse(n) : int.MaxValue;
             lock (gate)
             {
                 return Answer.Table(OrderColumns, orders.Where(o => Owned(o, fields) && o.Time.Date == DateTime.Today
-                    && (delist == "" || o.Goods.DelistFlag.ToString() == delist)).Select(o => o.Row()).ToList());
+                    && (delist == "" || o.Goods.DelistFlag.ToString() == delist)).Skip(start).Take(count).Select(o => o.Row()).ToList());
             }
         }
 

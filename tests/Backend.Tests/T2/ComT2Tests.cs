@@ -38,6 +38,9 @@ namespace Backend.Tests.T2
             Assert.True(LoginBiz.SyncGetIPOInfo("880001", "600002"));
             KeyValuePair<string, decimal> price = Assert.Single(GlobalData.IPOPrice);
             Assert.Equal(("600002", 88.8m), (price.Key, price.Value));
+            Assert.True(LoginBiz.SyncGetIPOInfo("880001", "600003", "20"));
+            price = Assert.Single(GlobalData.IPOPrice);
+            Assert.Equal(("600003", 230m), (price.Key, price.Value));
 
             GlobalData.UserId = "nobody";
             Assert.False(LoginBiz.SyncGetIPOInfo("880001", "600002"));

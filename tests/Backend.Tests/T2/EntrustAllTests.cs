@@ -44,6 +44,34 @@ namespace Backend.Tests.T2
             }).ToList();
         }
 
+        private static List<string> QueryToday(object index, int count, ref string msg)
+        {
+            T2Exception error = null;
+            DataTable dt = T2Operate.SyncSendT2(T2FuncPara.QueryTodayOrder, "查询当日委托",
+                new List<string> { "user_id", "position_str", "request_num", "delist_flag" },
+                new List<object> { GlobalData.UserId, index, count, "" }, ref error, ref msg);
+            return dt?.Rows.Cast<DataRow>().Select(dr => dr["entrust_no"].ToString()).ToList();
+        }
+
+        [Fact]
+        public void TodayOrdersComePageByPage()
+        {
+            T2FuncPara.ReadT2Para(XmlGrobal.pathT2Para);
+            GlobalData.UserId = "u1002";
+            string[] orders = { Entrust("1"), Entrust("2"), Entrust("1") };
+            string msg = string.Empty;
+            List<string> all = QueryToday(0, 1000, ref msg), paged = new List<string>();
+            for (int index = 0; index < all.Count; index += 2)
+                paged.AddRange(QueryToday(index, 2, ref msg));
+            Assert.Equal(all, paged);
+            Assert.Subset(all.ToHashSet(), orders.ToHashSet());
+
+            // A request the server fails on is answered with its error, and the connection still answers.
+            Assert.Null(QueryToday("abc", 2, ref msg));
+            Assert.Contains("abc", msg);
+            Assert.Equal(all, QueryToday(0, 1000, ref msg));
+        }
+
         [Fact]
         public void CancellableOrdersComePageByPageAndAreCancelledOnce()
         {
