@@ -1,7 +1,7 @@
 // Sample task DLL for the BraveTra task host (stands in for a real task DLL deployed in the host's Lib/).
-// Its config content is JSON: {"Steps":3,"StepMs":50,"Fail":false}. One action runs the steps, checking
-// _shouldStop before each; every step reports progress and writes a log (forwarded to the scheduler,
-// IsAllowLogToMgr is on); with Fail the last step throws.
+// Its config content is JSON: {"Steps":3,"StepMs":50,"Fail":false}. One action logs the operator it was
+// started by, then runs the steps, checking _shouldStop before each; every step reports progress and writes
+// a log (forwarded to the scheduler, IsAllowLogToMgr is on); with Fail the last step throws.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -39,6 +39,7 @@ namespace BraveTra.TaskSample
 
         private void RunSteps()
         {
+            _taskHost.TaskDllWriteLog(LogLevel.Info, "RunSteps", "operator " + _taskHost.GetObject(ObjectKey.TaskOperator));
             for (int i = 1; i <= settings.Steps; i++)
             {
                 if (_shouldStop)

@@ -3,10 +3,11 @@
 // Usage: Scheduler <host: BraveTra.dll or BraveTra exe> <task dll> [--name N] [--class C] [--steps N]
 //                  [--step-ms N] [--fail] [--operator X] [--auto True|False] [--unreachable]
 // It copies the task DLL into the host's Lib/, listens on 127.0.0.1 (a free port; --unreachable closes it
-// before the host starts), starts the host with URL-encoded arguments and stdin kept open, answers the
-// identity packet with reply status 0, prints every packet, acknowledges exit requests, and prints the
-// host's output as "host| ...". Commands on stdin: stop (停止任务), quit (调度器退出), drop (close the
-// socket), close (close the host's stdin). It ends when the host ends: "host exit code N".
+// before the host starts), starts the host with URL-encoded arguments (the operator and auto-start as they
+// are, as the host reads them) and stdin kept open, answers the identity packet with reply status 0, prints
+// every packet, acknowledges exit requests, and prints the host's output as "host| ...". Commands on stdin:
+// stop (停止任务), quit (调度器退出), drop (close the socket), close (close the host's stdin). It ends
+// when the host ends: "host exit code N".
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -75,8 +76,10 @@ namespace Scheduler
                 StandardOutputEncoding = Encoding.UTF8
             };
             if (isDll) start.ArgumentList.Add(host);
-            foreach (string arg in new[] { "127.0.0.1", "127.0.0.1", port.ToString(), group, config, taskOperator, autoStart.ToString() })
+            foreach (string arg in new[] { "127.0.0.1", "127.0.0.1", port.ToString(), group, config })
                 start.ArgumentList.Add(WebUtility.UrlEncode(arg));
+            start.ArgumentList.Add(taskOperator);
+            start.ArgumentList.Add(autoStart.ToString());
 
             Process process = Process.Start(start);
             Console.WriteLine("started host pid " + process.Id + ", scheduler port " + port);

@@ -30,7 +30,7 @@ namespace Backend.Tests.BraveTra
         [Fact]
         public void Job2_TaskStartsOnTheReply()
         {
-            using (BuiltProgram scheduler = t2.Schedule("Job2"))
+            using (BuiltProgram scheduler = t2.Schedule("Job2", "--operator", "张三 Zhang San"))
             {
                 scheduler.WaitFor("status 任务开始执行");
                 int identity = scheduler.IndexOf("identity 1-1-Job2");
@@ -39,6 +39,7 @@ namespace Backend.Tests.BraveTra
                 Assert.InRange(identity, 0, onStart - 1);
                 Assert.InRange(started, onStart + 1, scheduler.IndexOf("status 任务开始执行: 任务开始执行") - 1);
                 Assert.Equal(0, scheduler.WaitExit());
+                Assert.Contains("\"Message\":\"operator 张三 Zhang San\"", scheduler.Text);
             }
         }
 
