@@ -215,8 +215,7 @@ static class Program
                 var old = Tokens.Values.FirstOrDefault(t => t.Refresh == p["refresh_token"]);
                 if (old != null)
                 {
-                    // The refresh token stays the same; the old access token ends.
-                    Tokens.Remove(old.Access);
+                    // The refresh token stays the same; the access tokens issued before stay valid until they expire.
                     token = Issue(old.Account);
                     token.Refresh = old.Refresh;
                 }

@@ -28,7 +28,7 @@ static class Program
         Run("tokens: password grant", PasswordGrant);
         Run("tokens: refresh after expiry", RefreshAfterExpiry);
         Run("tokens: authorization code through AuthForm", AuthorizationCode);
-        Run("StockHelper: trading, quotes, news and their error results", StockHelperJobs);
+        Run("StockHelper: trading, quotes, news and their error results", url => StockHelperJobs(url, StockHelperChecks));
         Run("raw SECU, QUOTE, INFO and IUC calls", RawCalls);
         Console.WriteLine("{0} passed, {1} failed", _passed, _failed);
         return _failed == 0 ? 0 : 1;
@@ -131,6 +131,19 @@ static class Program
         Check(response.Status == HttpStatusCode.OK && response.Content.Contains("10.5"), "call after expiry: " + response.Content);
         Check(quote.AccessToken != first && quote.RefreshToken == refresh, "new access token, same refresh token");
         Check(quote.GetCurrentToken() == quote.AccessToken, "fresh token is reused");
+        StockHelperJobs(url, QuoteAndNewsAfterExpiry);
+    }
+
+    // StockHelper's quote and news clients share one refresh token; a refresh leaves the other's token valid.
+    static void QuoteAndNewsAfterExpiry()
+    {
+        Console.SetOut(TextWriter.Null);
+        Check(StockHelper.GetStockReal("600000.SS").last_px == "10.5", "quote");
+        Thread.Sleep(2500);
+        Check(StockHelper.GetStockReal("600000.SS").last_px == "10.5", "quote after expiry");
+        Check(StockHelper.GetCompanyNewsInfo("600000.SS").Single().id == "1001", "news after expiry");
+        Check(StockHelper.GetStockReal("600000.SS").last_px == "10.5", "quote after the news client's refresh");
+        Check(StockHelper.WizardQuery("6000").Count == 2, "wizard after the news client's refresh");
     }
 
     static void AuthorizationCode(string url)
@@ -165,7 +178,7 @@ static class Program
 
     // StockHelper reads its settings once, in its static constructor: it runs in a domain of its own
     // whose configuration file points it at this test's stand-in.
-    static void StockHelperJobs(string url)
+    static void StockHelperJobs(string url, CrossAppDomainDelegate checks)
     {
         var file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StockHelperTest.config");
         File.WriteAllText(file, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<configuration><appSettings>" +
@@ -173,7 +186,7 @@ static class Program
             "<add key=\"OpenApi.Key\" value=\"" + Key + "\"/><add key=\"OpenApi.Secret\" value=\"" + Secret + "\"/></appSettings></configuration>");
         var setup = new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = file };
         var domain = AppDomain.CreateDomain("StockHelper", null, setup);
-        try { domain.DoCallBack(StockHelperChecks); }
+        try { domain.DoCallBack(checks); }
         finally { AppDomain.Unload(domain); }
     }
 
