@@ -5,14 +5,18 @@ using System.Windows.Input;
 namespace TORREBEX.WPF.Core
 {
     /// <summary>
-    /// Command over delegates; CanExecuteChanged is raised by RaiseCanExecuteChanged.
+    /// Command over delegates; WPF re-queries CanExecute as for its own commands (CommandManager.RequerySuggested).
     /// </summary>
     public class RelayCommand : ICommand
     {
         private readonly Action<object> execute;
         private readonly Func<object, bool> canExecute;
 
-        public event EventHandler CanExecuteChanged;
+        public event EventHandler CanExecuteChanged
+        {
+            add { CommandManager.RequerySuggested += value; }
+            remove { CommandManager.RequerySuggested -= value; }
+        }
 
         public RelayCommand(Action execute)
             : this(o => execute(), null)
@@ -34,11 +38,6 @@ namespace TORREBEX.WPF.Core
         {
             execute(parameter);
         }
-
-        public void RaiseCanExecuteChanged()
-        {
-            CanExecuteChanged?.Invoke(this, EventArgs.Empty);
-        }
     }
 
     /// <summary>
@@ -50,7 +49,11 @@ namespace TORREBEX.WPF.Core
         private readonly Action<T> execute;
         private readonly Func<T, bool> canExecute;
 
-        public event EventHandler CanExecuteChanged;
+        public event EventHandler CanExecuteChanged
+        {
+            add { CommandManager.RequerySuggested += value; }
+            remove { CommandManager.RequerySuggested -= value; }
+        }
 
         public RelayCommand(Action<T> execute)
             : this(execute, null)
@@ -71,11 +74,6 @@ namespace TORREBEX.WPF.Core
         public void Execute(object parameter)
         {
             execute(Convert(parameter));
-        }
-
-        public void RaiseCanExecuteChanged()
-        {
-            CanExecuteChanged?.Invoke(this, EventArgs.Empty);
         }
 
         private static T Convert(object parameter)
