@@ -7,6 +7,7 @@ using COM.Model;
 using COM.T2;
 using COM.XmlOperate;
 using Eirt.Trade.Query.ViewModel;
+using H5SDK.Connection;
 using TORREBEX.Communication;
 using TORREBEX.WPF.Core;
 
@@ -137,11 +138,14 @@ namespace COM.TradeCore
         }
 
         /// <summary>
-        /// The goods' latest quote from the quote server.
+        /// The goods' latest quote from the quote server, applied to the goods (prices, five-level depth rows).
         /// </summary>
         public SpotData CatchStock(Stock stock, int market)
         {
-            return H5ServiceCaller.GetSpotQuoteOne(stock.ProdCode, market);
+            SpotData data = H5ServiceCaller.GetSpotQuoteOne(stock.ProdCode, market);
+            if (data != null)
+                SnapShotCaches.Instance.copy(stock, data);
+            return data;
         }
 
         public void CatchStockAndSubHQ(Stock stock)
@@ -151,11 +155,14 @@ namespace COM.TradeCore
         }
 
         /// <summary>
-        /// Subscribes the goods' quote; each push updates its last price.
+        /// Subscribes the goods' quote once; each push is applied to the goods as CatchStock does.
         /// </summary>
         public void SubHQ(Stock stock)
         {
-            H5ServiceCaller.AddSpotSubOne(stock.market, stock.ProdCode, data => stock.LastPx = data.last);
+            if (stock.IsSubScribe)
+                return;
+            stock.IsSubScribe = true;
+            H5ServiceCaller.AddSpotSubOne(stock.market, stock.ProdCode, data => SnapShotCaches.Instance.copy(stock, data));
         }
     }
 }

@@ -73,6 +73,7 @@ namespace EntrustAll.View
             this.txtPrice.GotFocus +=(e,a) => vm.SetFocus("txtPrice");
             this.txtAmount.GotFocus +=(e,a) => vm.SetFocus("txtAmount");
             this.txtPrice.KeyDown += TxtPrice_KeyDown;
+            this.ctrlPostion.InitListBox(this.txtPrice, this.txtAmount);
             this.txtAmount.KeyDown += (e, a) => { if (a.Key == Key.Enter) btnSubmit.Command.Execute(btnSubmit.CommandParameter); };
 
         }

@@ -132,6 +132,7 @@ namespace EntrustAll.ViewModel
         /// <param name="code"></param>
         protected override void OnStockCodeChange(string code)
         {
+            base.OnStockCodeChange(code);
         }
         #endregion
 

@@ -102,6 +102,7 @@ namespace EntrustAll.ViewModel
         /// <param name="code"></param>
         protected override void OnStockCodeChange(string code)
         {
+            base.OnStockCodeChange(code);
         }
 
         /// <summary>

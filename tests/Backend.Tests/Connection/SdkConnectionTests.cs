@@ -10,6 +10,7 @@ using Alnonex.Framework.H5Service;
 using Alnonex.Service.H5Sdk;
 using Backend.Tests.H5Sdk;
 using COM.Model;
+using COM.TradeCore;
 using COM.XmlOperate;
 using DB.Database;
 using Connection::H5SDK.Connection;
@@ -103,6 +104,24 @@ namespace Backend.Tests.Connection
                 Assert.Equal(0, spot.BuyPic);
                 Assert.Equal(0, spot.SellOneAmount);
                 Assert.Equal(au.offerInfos[0].Price, spot.OfferGroup[0].EntrustPx);
+                H5ServiceCaller.H5LoginOut();
+            }
+        }
+
+        [Fact]
+        public void CatchStockFillsTheGoodsFiveLevelsAndItsPushesKeepThemCurrent()
+        {
+            using (Login())
+            {
+                Stock ag = new Stock { ProdCode = "AG01", HqTypeCode = "SPOT.GD", market = 1 };
+                SpotData quote = TradeUtil.Instance.CatchStock(ag, ag.market);
+                Assert.Equal(quote.offerInfos.Select(o => (o.Price, o.Amount)), ag.OfferGroup.Select(r => (r.EntrustPx, r.EntrustAmount)));
+                Assert.Equal(quote.bidInfos.Select(b => (b.Price, b.Amount)), ag.BidGroup.Select(r => (r.EntrustPx, r.EntrustAmount)));
+                ObservableCollection<EntrustInfo> bids = ag.BidGroup;
+                TradeUtil.Instance.SubHQ(ag);
+                QuoteServerProcess.WaitFor(() => ag.BidGroup != bids, "no push applied to the goods");
+                Assert.Equal(5, ag.OfferGroup.Count);
+                H5ServiceCaller.CancelSpotSubOne(ag.market, "AG01", null);
                 H5ServiceCaller.H5LoginOut();
             }
         }

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.Data;
 using System.Linq;
 using System.Text;
@@ -20,6 +21,7 @@ using DB.Database;
 using EIRT.Controls.BizHelper;
 using EIRT.Controls.View;
 using Eirt.Trade.HangCtrl;
+using H5SDK.Connection;
 using TORREBEX.Communication;
 
 namespace EntrustAll.ViewModel
@@ -81,6 +83,7 @@ namespace EntrustAll.ViewModel
         protected string canMsg;
         protected bool isSubmitAll;
         protected TradeAccountModel master;
+        private Stock postionStock;
 
         public HangEntrustViewModel()
         {
@@ -88,7 +91,8 @@ namespace EntrustAll.ViewModel
             master = LstBdSeat.FirstOrDefault() ?? new TradeAccountModel();
             VmHold = new HoldViewModel();
             VmTimeTrust = new TimeEntrustViewModel();
-            LstPostion = new ObservableCollection<FiveStall>();
+            LstPostion = new ObservableCollection<FiveStall>(new[] { 5, 4, 3, 2, 1 }.Select(i => new FiveStall { Title = SdkConnection.Instance.IndexSell[i] })
+                .Concat(new[] { 1, 2, 3, 4, 5 }.Select(i => new FiveStall { Title = SdkConnection.Instance.IndexBuy[i] })));
             OperateParam = new OperateParam();
             HangStart = DateTime.Today.AddHours(9);
             HangEnd = DateTime.Today.AddHours(15);
@@ -253,6 +257,49 @@ namespace EntrustAll.ViewModel
             StockCode = txtCode.Text;
             CurStock = FindStock(StockCode);
             StockName = CurStock == null ? string.Empty : CurStock.ProdName;
+        }
+
+        /// <summary>
+        /// The goods of the code chosen: its quote fills LstPostion, and each push keeps it current
+        /// until another code is chosen.
+        /// </summary>
+        protected override void OnStockCodeChange(string code)
+        {
+            if (postionStock != null)
+                postionStock.PropertyChanged -= OnPostionChanged;
+            postionStock = FindStock(code);
+            if (postionStock != null)
+            {
+                postionStock.PropertyChanged += OnPostionChanged;
+                TradeUtil.Instance.CatchStockAndSubHQ(postionStock);
+            }
+            ShowPostion(postionStock);
+        }
+
+        private void OnPostionChanged(object sender, PropertyChangedEventArgs e)
+        {
+            // SnapShotCaches.copy sets the depth rows, BidGroup last.
+            if (e.PropertyName == "BidGroup" && sender == postionStock)
+                ShowPostion(postionStock);
+        }
+
+        /// <summary>
+        /// Sell levels five to one above buy levels one to five, from the goods' depth rows; zeros without them.
+        /// </summary>
+        private void ShowPostion(Stock stock)
+        {
+            for (int i = 0; i < 5; i++)
+            {
+                ShowStall(LstPostion[4 - i], stock == null ? null : stock.OfferGroup, i);
+                ShowStall(LstPostion[5 + i], stock == null ? null : stock.BidGroup, i);
+            }
+        }
+
+        private static void ShowStall(FiveStall stall, IList<EntrustInfo> levels, int i)
+        {
+            bool has = levels != null && i < levels.Count;
+            stall.Price = has ? (double)levels[i].EntrustPx : 0;
+            stall.Amount = has ? levels[i].EntrustAmount : 0;
         }
 
         /// <summary>
