@@ -153,14 +153,17 @@ namespace TradeShell
         }
 
         /// <summary>
-        /// A goods chosen in the list becomes the goods of the delisting page.
+        /// A goods chosen in the list becomes the goods of the delisting page, which is shown (and so
+        /// listens) first.
         /// </summary>
         private void Goods_DoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             GoodsInfo_ys goods = dgGoods.SelectedItem as GoodsInfo_ys;
             Stock stock = goods == null || Database.AllStockList == null ? null : Database.AllStockList.FirstOrDefault(s => s.ProdCode == goods.GoodCode);
-            if (stock != null)
-                TradeUtil.Instance.GetDelistSell(stock);
+            if (stock == null)
+                return;
+            tabs.SelectedItem = tabDelist;
+            TradeUtil.Instance.GetDelistSell(stock);
         }
     }
 }

@@ -124,6 +124,7 @@ namespace EntrustAll.ViewModel
             set
             {
                 stockCode = value;
+                OnPropertyChanged("StockCode");
                 this.OnStockCodeChange(CurStock);
             }
         }
