@@ -27,14 +27,12 @@ namespace OBDAVIK.OpenApiUty
                     {
                         if (!request.Parameters.Keys[i].IsEmpty() && !request.Parameters.Get(i).IsEmpty())
                         {
-                            // Keys and values are appended without URL encoding, so '&' or '='
-                            // inside a value splits the pair.
-                            buf.Append(string.Format("{0}={1}&", request.Parameters.Keys[i], request.Parameters.Get(i)));
+                            buf.Append(string.Format("{0}={1}&", Uri.EscapeDataString(request.Parameters.Keys[i]), Uri.EscapeDataString(request.Parameters.Get(i))));
                         }
                     }
                     else
                     {
-                        buf.Append(string.Format("{0}={1}&", request.Parameters.Keys[i], request.Parameters.Get(i)));
+                        buf.Append(string.Format("{0}={1}&", Uri.EscapeDataString(request.Parameters.Keys[i] ?? ""), Uri.EscapeDataString(request.Parameters.Get(i) ?? "")));
                     }
                 }
                 // Drops the trailing '&'; for example "a=1&b=2&" becomes "a=1&b=2".

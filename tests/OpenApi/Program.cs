@@ -42,7 +42,7 @@ static class Program
         try
         {
             string url;
-            server = StartServer(name.Contains("refresh") ? "--token-seconds 2" : "", out url);
+            server = StartServer(name.Contains("refresh") ? "--token-seconds 2" : name.Contains("password grant") ? "--password a&b" : "", out url);
             Console.SetOut(output);
             test(url);
             Console.SetOut(console);
@@ -115,7 +115,7 @@ static class Program
     {
         var quote = new QUOTEApi(new RequestFactory(), Config(url, GrantType.Password));
         Throws<UnexpectedResponseException>(() => quote.GetToken(new NameValueCollection { { "username", "10001" }, { "password", "bad" } }), "bad password");
-        var token = quote.GetToken(new NameValueCollection { { "username", "10001" }, { "password", "111111" } });
+        var token = quote.GetToken(new NameValueCollection { { "username", "10001" }, { "password", "a&b" } });
         Check(!string.IsNullOrEmpty(token) && quote.TokenType == "Bearer" && !string.IsNullOrEmpty(quote.RefreshToken), "token, type and refresh token");
         Check(quote.Authorization == "Bearer " + token, "Authorization header");
         Check(quote.MarketList().Status == HttpStatusCode.OK, "call with the token");
