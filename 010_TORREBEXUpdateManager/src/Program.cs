@@ -89,7 +89,7 @@ namespace TORREBEX.UpdateManager
             // value replaces the default "updatebackup".
             LoadSetting();
 
-            if ((!backupPath.Contains(":")))
+            if (!Path.IsPathRooted(backupPath))
             {
                 backupPath = AppDomain.CurrentDomain.BaseDirectory + "\\" + backupPath;
             }

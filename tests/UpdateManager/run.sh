@@ -116,6 +116,9 @@ for name, a in (("1.0.0.1_2026-01-01_010101.zip", "v1"), ("1.0.0.2_2026-02-02_02
         z.writestr("a.txt", a + "-a\n"); z.writestr("sub/b.txt", a + "-b\n")
 PY
   echo junk > "$D/inst/updatebackup/readme.zip"
+  manager_run
+}
+manager_run() {
   (cd "$D/inst" && timeout 120 mono TORREBEX.UpdateManager.exe >"$D/out.txt" 2>&1; echo $? > "$D/rc") &
   MGR=$!
   F=$(wait_win 备份管理)
@@ -146,6 +149,10 @@ settings() {
   for _ in $(seq 25); do grep -q 'key="backupCount" value="7"' "$c" && break; sleep 0.2; done
   grep -q 'key="backupCount" value="7"' "$c" && grep -q "key=\"backupPath\" value=\"$D/bk\"" "$c" \
     && grep -q "key=\"applicationPath\" value=\"$D/inst\"" "$c" || say "config: $(grep 'key=' "$c" | tr -s ' ')"
+  # Restarted, the manager lists the backups of the saved path: the one there is checked and deleted.
+  mkdir "$D/bk"; mv "$D/inst/updatebackup/"1.*.zip "$D/bk/"; manager_exit; manager_run
+  click 250 200; xdotool key Home space; sleep 0.3; click 78 10
+  press Warning && press Info && [ -z "$(ls "$D/bk")" ] || say "after a restart no backup listed from $D/bk"
 }
 manager_exit() {
   click 471 342                     # Exit
