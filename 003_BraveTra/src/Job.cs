@@ -93,9 +93,11 @@ namespace BraveTra
                             // Only the action whose increment brings the count to Actions.Count
                             // runs the completion block. With three actions, that is the third one
                             // to finish, whatever order they started in. A stopped task skips it:
-                            // Stop reports, unloads and requests the exit itself.
+                            // Stop reports, unloads and requests the exit itself; once this block has
+                            // begun, complete passes Actions.Count and Stop leaves those steps to it.
                             if (System.Threading.Interlocked.Increment(ref complete) == Actions.Count && !Task._shouldStop)
                             {
+                                complete++;
                                 this.TaskHost.Report(ReportType.Progress, Common.Communication.ReportStatuType.任务执行完成, "任务执行完成");
 
 
@@ -161,6 +163,7 @@ namespace BraveTra
                     // _shouldStop themselves, because nothing here interrupts them.
                     System.Threading.Tasks.Task.WaitAll(WorkThreadList.ToArray());
                 }
+                if (complete > Actions.Count) return;
 
                 object objOut;
                 Task.Control(ControlCmd.OnUnLoad, null, out  objOut);
