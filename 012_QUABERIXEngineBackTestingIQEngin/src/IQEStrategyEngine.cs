@@ -44,7 +44,7 @@ namespace QUABERIX.Engine.BackTesting.IQEngine
             var resultMessage = e.OfType<ResultMessage>().FirstOrDefault();
             if (resultMessage != null)
             {
-                // The result is stamped with the strategy last passed to StartBacktest and the
+                // The result is stamped with the strategy of the accepted StartBacktest and the
                 // local receive time before listeners see it.
                 base.Result = resultMessage;
                 base.Result.StrategyInfo = _strategy;
@@ -96,11 +96,11 @@ def handle_data(context, bar_dict):
 
         public override bool StartBacktest(StrategyInfo strategy)
         {
-            _strategy = strategy;
-
             if (IsRunning)
                 return false;
 
+            _strategy = strategy;
+            IsRunning = true;
             try
             {
                 // Any exception thrown while starting is swallowed and reported only as a false
@@ -109,6 +109,7 @@ def handle_data(context, bar_dict):
             }
             catch
             {
+                IsRunning = false;
                 return false;
             }
 

@@ -21,9 +21,9 @@ namespace QUABERIX.Core
         public ResultMessage Result { get; protected set; }
 
         /// <summary>
-        /// True from the first messages of a back test until its result.
+        /// True from an accepted start of a back test until its result.
         /// </summary>
-        public bool IsRunning { get; private set; }
+        public bool IsRunning { get; protected set; }
 
         public abstract StrategyInfo CreateDefaultStrategy();
 
@@ -37,7 +37,6 @@ namespace QUABERIX.Core
 
         protected virtual void OnMessageEvent(List<IMessage> messages)
         {
-            IsRunning = true;
             MessageEvent?.Invoke(this, messages);
         }
 

@@ -36,9 +36,9 @@ namespace Backend.Tests.IQEngine
 
         /// <summary>
         /// Starts a back test and collects every message until its result arrives; between, runs
-        /// whileRunning after the first batch.
+        /// afterStart at once and whileRunning after the first batch.
         /// </summary>
-        public (List<IMessage> Messages, ResultMessage Result) Run(StrategyInfo strategy, Action whileRunning = null)
+        public (List<IMessage> Messages, ResultMessage Result) Run(StrategyInfo strategy, Action whileRunning = null, Action afterStart = null)
         {
             var messages = new List<IMessage>();
             var firstBatch = new ManualResetEventSlim();
@@ -51,6 +51,7 @@ namespace Backend.Tests.IQEngine
             try
             {
                 Assert.True(Engine.StartBacktest(strategy));
+                afterStart?.Invoke();
                 if (whileRunning != null)
                 {
                     Assert.True(firstBatch.Wait(TimeSpan.FromSeconds(60)));

@@ -34,7 +34,9 @@ def handle_data(context, bar_dict):
         public void StartBacktest_DefaultAndBuySellStrategies_ReportEachDayAndTheResult()
         {
             var strategy = _fixture.Engine.CreateDefaultStrategy();
-            var (messages, result) = _fixture.Run(strategy);
+            bool secondStart = true;
+            var (messages, result) = _fixture.Run(strategy, afterStart: () => secondStart = _fixture.Engine.StartBacktest(_fixture.Engine.CreateDefaultStrategy()));
+            Assert.False(secondStart);
             var days = messages.OfType<DetailMessage>().Where(m => m.Detail.Positions != null).ToList();
             Assert.Equal(244, days.Count);
             Assert.Equal(new DateTime(2017, 1, 3), days[0].Detail.DateTime);
