@@ -345,12 +345,17 @@ namespace h5sdkCSharp
 
         ~CH5Session() { Dispose(false); }
 
+        /// <summary>Frees the handle under the lock the connects take, so a reconnect from the callback
+        /// thread never reads a freed handle.</summary>
         protected virtual void Dispose(bool disposing)
         {
-            if (m_Session == null) return;
-            S.Close();
-            H5Handle.Free(m_Session);
-            m_Session = null;
+            lock (this)
+            {
+                if (m_Session == null) return;
+                S.Close();
+                H5Handle.Free(m_Session);
+                m_Session = null;
+            }
         }
 
         private SessionCore S { get { return (SessionCore)H5Handle.Target(m_Session); } }
@@ -370,8 +375,8 @@ namespace h5sdkCSharp
             return 0;
         }
 
-        public int AsyncConnect() { return m_Session == null ? Module1.ErrDisconnected : S.AsyncConnect(null, 0); }
-        public int AsyncConnectEx(string ip, ushort port) { return m_Session == null ? Module1.ErrDisconnected : S.AsyncConnect(ip, port); }
+        public int AsyncConnect() { lock (this) return m_Session == null ? Module1.ErrDisconnected : S.AsyncConnect(null, 0); }
+        public int AsyncConnectEx(string ip, ushort port) { lock (this) return m_Session == null ? Module1.ErrDisconnected : S.AsyncConnect(ip, port); }
         public int AsyncSdkLogin(int timeout) { return S.AsyncSdkLogin(timeout); }
         public int Disconnect() { return S.Disconnect(); }
 
