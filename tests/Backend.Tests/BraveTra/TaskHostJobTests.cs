@@ -81,7 +81,7 @@ namespace Backend.Tests.BraveTra
             using (BuiltProgram scheduler = t2.Schedule("Job5"))
             {
                 Assert.Equal(0, scheduler.WaitExit());
-                string[] order = { "status 任务执行完成", "status 任务执行成功", "unloaded after step 3", "exit request", "收到退出进程响应", "host exit code 0" };
+                string[] order = { "status 任务执行完成", "status 任务执行成功", "\"Message\":\"unloaded after step 3\"", "exit request", "收到退出进程响应", "host exit code 0" };
                 for (int i = 1; i < order.Length; i++)
                     Assert.True(scheduler.IndexOf(order[i - 1]) >= 0 && scheduler.IndexOf(order[i - 1]) < scheduler.IndexOf(order[i]), order[i] + " not after " + order[i - 1] + ":\n" + scheduler.Text);
                 Assert.Equal(1, scheduler.Count("\"Operation\":\"OnUnLoad\""));
