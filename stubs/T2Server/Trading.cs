@@ -86,8 +86,12 @@ namespace T2Server
                     decimal frozen = orders.Where(o => o.UserId == user.UserId && o.Open && o.Direction == "1").Sum(o => o.Price * o.Left);
                     return Answer.Table(new[] { "fund_balance", "enable_balance", "frozen_balance" }, new[] { new object[] { user.Balance, user.Balance - frozen, frozen } });
                 }),
-                ["QueryHold"] = f => Locked(() => Answer.Table(new[] { "goods_code", "goods_name", "current_amount", "enable_amount", "trade_account" },
-                    FindUser(f["user_id"]).Holds.Select(h => new object[] { h.Key, FindGoods(h.Key).GoodsName, h.Value, h.Value - SellFrozen(f["user_id"], h.Key), FindUser(f["user_id"]).TradeAccounts[0] }).ToList())),
+                ["QueryHold"] = f => Locked(() =>
+                {
+                    User user = FindUser(f["user_id"]);
+                    return Answer.Table(new[] { "goods_code", "goods_name", "current_amount", "enable_amount", "trade_account" },
+                        user.Holds.Select(h => new object[] { h.Key, FindGoods(h.Key).GoodsName, h.Value, h.Value - SellFrozen(f["user_id"], h.Key), user.TradeAccounts[0] }).ToList());
+                }),
                 ["QuerySellerHold"] = f => Locked(() => Answer.Table(new[] { "goods_code", "goods_name", "current_amount", "frozen_amount" },
                     FindUser(f["user_id"]).Holds.Where(h => SellFrozen(f["user_id"], h.Key) > 0)
                         .Select(h => new object[] { h.Key, FindGoods(h.Key).GoodsName, h.Value, SellFrozen(f["user_id"], h.Key) }).ToList())),
@@ -230,23 +234,23 @@ namespace T2Server
 
         private Answer QueryCancelOrder(Dictionary<string, string> fields)
         {
-            int start = fields.TryGetValue("position_str", out string s) && s != "" ? int.Parse(s) : 0;
-            int count = fields.TryGetValue("request_num", out string n) && n != "" ? int.Parse(n) : int.MaxValue;
-            lock (gate)
-            {
-                return Answer.Table(OrderColumns, orders.Where(o => Owned(o, fields) && o.Open).Skip(start).Take(count).Select(o => o.Row()).ToList());
-            }
+            return OrderPage(fields, o => o.Open);
         }
 
         private Answer QueryTodayOrder(Dictionary<string, string> fields)
         {
             string delist = fields.TryGetValue("delist_flag", out string d) ? d : "";
+            return OrderPage(fields, o => o.Time.Date == DateTime.Today && (delist == "" || o.Goods.DelistFlag.ToString() == delist));
+        }
+
+        /// <summary>The caller's orders that match, from row position_str (empty: 0), request_num of them (empty: all).</summary>
+        private Answer OrderPage(Dictionary<string, string> fields, Func<Order, bool> match)
+        {
             int start = fields.TryGetValue("position_str", out string s) && s != "" ? int.Parse(s) : 0;
             int count = fields.TryGetValue("request_num", out string n) && n != "" ? int.Parse(n) : int.MaxValue;
             lock (gate)
             {
-                return Answer.Table(OrderColumns, orders.Where(o => Owned(o, fields) && o.Time.Date == DateTime.Today
-                    && (delist == "" || o.Goods.DelistFlag.ToString() == delist)).Skip(start).Take(count).Select(o => o.Row()).ToList());
+                return Answer.Table(OrderColumns, orders.Where(o => Owned(o, fields) && match(o)).Skip(start).Take(count).Select(o => o.Row()).ToList());
             }
         }
 
