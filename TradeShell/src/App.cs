@@ -44,11 +44,13 @@ namespace TradeShell
 
             App app = new App();
             app.ShutdownMode = ShutdownMode.OnMainWindowClose;
+            app.Exit += delegate { SpotSaleXmlHelper.SavePreXml(); };
             return app.Run(new MainWindow());
         }
 
         /// <summary>
-        /// The goods of the trading server's goods list and of the quote server's spot code table.
+        /// The goods of the trading server's goods list and of the quote server's spot code table, one per code;
+        /// a goods the quote server lists carries its market and quote type.
         /// </summary>
         private static List<Stock> LoadGoods()
         {
@@ -58,7 +60,13 @@ namespace TradeShell
                 foreach (DataRow dr in dt.Rows)
                     goods.Add(new Stock { ProdCode = Convert.ToString(dr["goods_code"]), ProdName = Convert.ToString(dr["goods_name"]), HqTypeCode = Convert.ToString(dr["hq_type"]) });
             foreach (SpotSecu secu in H5ServiceCaller.GetMarketDataList("SPOT"))
-                goods.Add(new Stock { ProdCode = secu.SecuCode, ProdName = secu.ProdName, HqTypeCode = secu.HqTypeCode, market = secu.MarketNo });
+            {
+                Stock stock = goods.Find(s => s.ProdCode == secu.SecuCode);
+                if (stock == null)
+                    goods.Add(stock = new Stock { ProdCode = secu.SecuCode, ProdName = secu.ProdName });
+                stock.HqTypeCode = secu.HqTypeCode;
+                stock.market = secu.MarketNo;
+            }
             return goods;
         }
     }

@@ -51,8 +51,8 @@ namespace Backend.Tests.Connection
                 Assert.True(XmlGrobal.H5InitSuccess);
                 Assert.Equal("现货市场", caches.AllmarketList.Single(m => m.FinanceMic == "SPOT").FinanceName);
                 Assert.Equal("贵金属", caches.AllplateDic["SPOT"]["SPOT.GD"]);
-                Assert.Equal(new[] { "AG01", "AU01" }, caches.AllsnapshotList["SPOT.GD"].Select(s => s.ProdCode));
-                Assert.Equal(4, caches.AllmarketStockList["SPOT"].Count);
+                Assert.Equal(new[] { "AG01", "AU01", "600003" }, caches.AllsnapshotList["SPOT.GD"].Select(s => s.ProdCode));
+                Assert.Equal(7, caches.AllmarketStockList["SPOT"].Count);
                 int goods = caches.AllstockInfoList.Count;
                 Assert.Equal(caches.AllmarketStockList.Values.Sum(l => l.Count), goods);
                 Stock ag = caches.AllsnapshotList["SPOT.GD"][0];
@@ -65,7 +65,7 @@ namespace Backend.Tests.Connection
 
                 // A second load starts from cleared caches.
                 Assert.Equal(string.Empty, SdkConnection.Instance.GetMarketList());
-                Assert.Equal(4, caches.AllmarketStockList["SPOT"].Count);
+                Assert.Equal(7, caches.AllmarketStockList["SPOT"].Count);
                 Assert.Equal(goods, caches.AllstockInfoList.Count);
                 H5ServiceCaller.H5LoginOut();
             }

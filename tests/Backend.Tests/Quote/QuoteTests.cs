@@ -219,7 +219,7 @@ namespace Backend.Tests.Quote
             using (Login())
             {
                 List<StockBase> desc = H5ServiceCaller.SetDataGridSort("SPOT", new List<StockBase>(), "preclose_px", 1);
-                Assert.Equal(new[] { "AU01", "CF01", "SB01", "AG01" }, desc.Select(s => s.ProdCode));
+                Assert.Equal(new[] { "AU01", "600003", "600002", "CF01", "600001", "SB01", "AG01" }, desc.Select(s => s.ProdCode));
                 List<StockBase> asc = H5ServiceCaller.SetDataGridSort("SPOT", new List<StockBase> { new StockBase { ProdCode = "AU01" }, new StockBase { ProdCode = "AG01" } }, "prod_code", 0);
                 Assert.Equal(new[] { "AG01", "AU01" }, asc.Select(s => s.ProdCode));
                 Assert.Empty(H5ServiceCaller.SetDataGridSort("SPOT", new List<StockBase>(), "no_field", 0));
@@ -239,10 +239,10 @@ namespace Backend.Tests.Quote
                 Assert.Equal("贵金属", markets[0].HQTypeGroup[0].HQTypeName);
 
                 List<SpotSecu> gold = H5ServiceCaller.GetMarketDataList(new List<string> { "SPOT.GD", "FUTR.FU" });
-                Assert.Equal(new[] { "AG01", "AU01", "AG2606", "CU2606" }, gold.Select(s => s.SecuCode));
+                Assert.Equal(new[] { "AG01", "AU01", "600003", "AG2606", "CU2606" }, gold.Select(s => s.SecuCode));
                 Assert.Equal("BYXH", gold[0].ChiSpellingGroup.Single().chiSpelling);
                 Assert.Equal("SPOT.GD", gold[0].HqTypeCode);
-                Assert.Equal(Futures, gold[2].MarketNo);
+                Assert.Equal(Futures, gold[3].MarketNo);
 
                 Assert.Equal(new[] { "AG01", "AG2606" }, H5ServiceCaller.GetKeybordWizard("by", 10, new List<string> { "SPOT", "FUTR" }).Select(s => s.SecuCode));
                 Assert.Equal(new[] { "AU01" }, H5ServiceCaller.GetKeybordWizard("AU", 10, new List<string> { "SPOT" }).Select(s => s.SecuCode));
