@@ -5,8 +5,8 @@ namespace COM.Model.TradeModel
     public partial class HangPreBuyModel : ViewModelBase
     {
         /// <summary>
-        /// Only IsCheck notifies; the other properties are plain auto-properties, so the UI does
-        /// not see later changes to them.
+        /// IsCheck notifies, as do IsSelect, Log and SubmitFlag of the other part; the other properties
+        /// are plain auto-properties, so the UI does not see later changes to them.
         /// </summary>
         private bool isCheck = false;
         public bool IsCheck

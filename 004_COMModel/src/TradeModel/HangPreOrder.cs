@@ -14,8 +14,9 @@ namespace COM.Model.TradeModel
 
     /// <summary>
     /// What a pre-sell order (seat, prices, listing time) and a held pre-buy line (its market line's
-    /// index, side, price range and quantity, and what became of it) add to a pre-order. A held line's
-    /// high price and quantity are the pre-order's OrderPrice and OrderAmount, which the pre-order file keeps.
+    /// index, side, price range and quantity, and what became of it) add to a pre-order. A pre-sell's sell
+    /// price and a held line's high price and quantity are the pre-order's OrderPrice and OrderAmount,
+    /// which the pre-order file keeps.
     /// </summary>
     public partial class HangPreBuyModel
     {
@@ -25,7 +26,7 @@ namespace COM.Model.TradeModel
         public string StockPwd { get; set; }
         public string EntrustPwd { get; set; }
         public decimal InPrice { get; set; }
-        public decimal OutPrice { get; set; }
+        public decimal OutPrice { get { return OrderPrice; } set { OrderPrice = value; } }
         public string HangSerialNo { get; set; }
         public string EntrustProp { get; set; }
         public string StartTime { get; set; }
@@ -40,8 +41,8 @@ namespace COM.Model.TradeModel
         public float highPrice { get { return (float)OrderPrice; } set { OrderPrice = (decimal)value; } }
         public decimal UsableQty { get { return OrderAmount; } set { OrderAmount = (int)value; } }
         public decimal Balance { get; set; }
-        public string Log { get; set; }
-        public bool SubmitFlag { get; set; }
+        public string Log { get { return GetValue(() => Log); } set { SetValue(() => Log, value); } }
+        public bool SubmitFlag { get { return GetValue(() => SubmitFlag); } set { SetValue(() => SubmitFlag, value); } }
 
         public bool IsSelect
         {
