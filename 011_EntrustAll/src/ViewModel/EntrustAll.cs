@@ -26,7 +26,7 @@ namespace EntrustAll.ViewModel
         private RelayCommand<object> submitPreCmd;
         public PreSellViewModel() : base()
         {
-            LstPreBuy = new ObservableCollection<HangPreBuyModel>();
+            LstPreBuy = COM.XmlOperate.SpotSaleXmlHelper.GetPreLst(GetUseFor());
         }
 
         protected override System.Collections.Generic.IList<HangPreBuyModel> PreOrders

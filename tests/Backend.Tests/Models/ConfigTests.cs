@@ -44,6 +44,8 @@ namespace Backend.Tests.Models
             lst.Clear();
             // A held pre-buy line keeps its price and quantity as the hold sets them (highPrice, UsableQty).
             lst.Add(new HangPreBuyModel { StockCode = "600001", StockName = "Goods", TradeAccount = "100001", highPrice = 12.5f, UsableQty = 300, IsNoName = true, MarkOrTransfer = "1" });
+            // A pre-sell keeps its sell price (OutPrice).
+            SpotSaleXmlHelper.GetPreLst("预售").Add(new HangPreBuyModel { StockCode = "600002", TradeAccount = "100002", OutPrice = 89.07m, OrderAmount = 20 });
             SpotSaleXmlHelper.SavePreXml();
             // Saving again rewrites this user's entry in place.
             SpotSaleXmlHelper.SavePreXml();
@@ -59,6 +61,8 @@ namespace Backend.Tests.Models
             Assert.Equal((12.5f, 300m, "100001"), (m.highPrice, m.UsableQty, m.TradeAccount));
             Assert.True(m.IsNoName);
             Assert.Equal(string.Empty, m.JqNoInfo);
+            HangPreBuyModel sell = Assert.Single(SpotSaleXmlHelper.GetPreLst("预售"));
+            Assert.Equal((89.07m, 20, "100002"), (sell.OutPrice, sell.OrderAmount, sell.TradeAccount));
         }
 
         [Fact]
