@@ -287,11 +287,8 @@ namespace EntrustAll.View
                 vm.OperateParam.StockID = tradeaccount_cmb.Text;
                 vm.OperateParam.Price = Convert.ToDouble(txtPrice.Text);
                 vm.OperateParam.Volume = Convert.ToInt32(txtAmount.Value);
+                // The scan has ended when this returns, so pick and scan stay usable.
                 vm.ExecuteScanCmd();
-                // Both buttons are disabled once a scan starts. Nothing in this page enables them
-                // again.
-                btnPick.IsEnabled = false;
-                btnScan.IsEnabled = false;
             }
         }
 
