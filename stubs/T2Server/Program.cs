@@ -127,9 +127,16 @@ namespace T2Server
         }
     }
 
-    /// <summary>An answer body: error number and text, or a table of columns and rows.</summary>
+    /// <summary>An answer body: error number and text, or a table of columns and rows; a column's type goes by its name.</summary>
     public class Answer
     {
+        /// <summary>The fields whose values are numbers; every other field is text.</summary>
+        private static readonly HashSet<string> NumberFields = new HashSet<string>
+        {
+            "entrust_price", "entrust_amount", "business_price", "business_amount", "delist_flag", "issue_price_t", "jybd_price",
+            "fund_balance", "enable_balance", "frozen_balance", "current_amount", "enable_amount", "frozen_amount",
+        };
+
         public int ErrorNo;
         public string ErrorInfo = "";
         public List<string> Columns = new List<string>();
@@ -154,7 +161,8 @@ namespace T2Server
         {
             return JsonSerializer.Serialize(new Dictionary<string, object>
             {
-                ["error_no"] = ErrorNo, ["error_info"] = ErrorInfo, ["columns"] = Columns, ["rows"] = Rows,
+                ["error_no"] = ErrorNo, ["error_info"] = ErrorInfo, ["columns"] = Columns,
+                ["types"] = Columns.ConvertAll(c => NumberFields.Contains(c) ? "number" : "text"), ["rows"] = Rows,
             });
         }
     }

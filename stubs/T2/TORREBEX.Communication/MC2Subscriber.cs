@@ -4,7 +4,8 @@
 //                     -> {"error_no":0,"subscribe_id":N}
 //   620011 cancel     {"topic"} -> {"error_no":0}
 //   620020 push       server -> client {"subscribe_id":N,"topic":"...","data":"<base64 of a packed message>"}
-// A packed message (T2UnPacker) is the UTF-8 JSON {"columns":[...],"rows":[[...],...]}.
+// A packed message (T2UnPacker) is the UTF-8 JSON {"columns":[...],"rows":[[...],...]}; without "types" its
+// columns are all text.
 using System;
 using System.Collections.Generic;
 using System.Data;

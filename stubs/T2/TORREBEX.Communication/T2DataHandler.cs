@@ -2,8 +2,9 @@
 // function id as DataTables over the process's one T2.T2Connection (shared with Alnonex.Framework.Communication).
 //
 // Request body:  {"system_no":N,"fields":{"name":value,...}}
-// Answer body:   {"error_no":0,"error_info":"","columns":["a",...],"rows":[[v,...],...]}; error_no other than 0
-//                is the server's error and is thrown as T2Exception.
+// Answer body:   {"error_no":0,"error_info":"","columns":["a",...],"types":["number"|"text",...],"rows":[[v,...],...]};
+//                error_no other than 0 is the server's error and is thrown as T2Exception. A "number" column is
+//                decimal, any other (and every column when "types" is missing) text, with rows or without.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -124,7 +125,7 @@ namespace TORREBEX.Communication
         {
         }
 
-        /// <summary>Columns and rows of an answer or a packed message; a column is decimal when its first value is a number, else text.</summary>
+        /// <summary>Columns and rows of an answer or a packed message; a column is decimal when its type is "number", else text.</summary>
         internal static DataTable ToDataTable(JsonElement root)
         {
             DataTable table = new DataTable();
@@ -133,11 +134,11 @@ namespace TORREBEX.Communication
                 return table;
             }
             JsonElement rows = root.GetProperty("rows");
+            bool typed = root.TryGetProperty("types", out JsonElement types);
             int index = 0;
             foreach (JsonElement column in columns.EnumerateArray())
             {
-                JsonElement first = rows.GetArrayLength() > 0 ? rows[0][index] : default(JsonElement);
-                Type type = first.ValueKind == JsonValueKind.Number ? typeof(decimal) : typeof(string);
+                Type type = typed && types[index].GetString() == "number" ? typeof(decimal) : typeof(string);
                 table.Columns.Add(column.GetString(), type);
                 index++;
             }
