@@ -1,14 +1,15 @@
 // The trading state of the trading-server stand-in, loaded from data.json beside the program: users with
-// their tokens, trade accounts, cash and holdings, goods with issue prices, and the orders and deals made
-// since the start. An order is matched at once against the other users' open counter orders of the same
-// goods at its price or better (the resting order's price, oldest first); what is left stays open.
+// their tokens, trade accounts, cash and holdings (per trade account, each account listed), goods with
+// issue prices, and the orders and deals made since the start. An order is matched at once against the
+// other users' open counter orders of the same goods at its price or better (the resting order's price,
+// oldest first); what is left stays open.
 // Functions (request fields -> answer columns); every error is error_no/error_info:
 //   314322 login check code      token (a trailing business type "pcClient" is allowed) -> check_code
 //   305681 goods/IPO query       trade_user_id, trade_account, goods_code (empty: all), goods_mode (10 and 20
 //                                answered alike) -> goods_code, goods_name, issue_price_t
 //   By name, with the id the client's function table gives:
 //   SubmitEntrust      user_id, trade_account, goods_code, entrust_bs (1 buy, 2 sell), entrust_price,
-//                      entrust_amount -> entrust_no; refused without the funds or holding it needs
+//                      entrust_amount -> entrust_no; refused without the funds or the holding of that account it needs
 //   QueryCancelOrder   trade_account or user_id, position_str (row offset, empty: 0), request_num
 //                      -> the open orders of that account or user (OrderColumns)
 //   SubmitCancel       trade_account, entrust_no -> withdraw_no
@@ -19,8 +20,8 @@
 //   QueryTodayDeal     user_id -> business_no, entrust_no, goods_code, goods_name, entrust_bs, business_price,
 //                      business_amount, trade_account, business_time
 //   QueryAsset         user_id -> fund_balance, enable_balance, frozen_balance
-//   QueryHold          user_id -> goods_code, goods_name, current_amount, enable_amount, trade_account (the user's first)
-//   QuerySellerHold    user_id -> the holdings open sell orders freeze: goods_code, goods_name, current_amount, frozen_amount
+//   QueryHold          user_id -> goods_code, goods_name, current_amount, enable_amount, trade_account (the account holding it)
+//   QuerySellerHold    user_id -> the holdings open sell orders freeze, per account: goods_code, goods_name, current_amount, frozen_amount
 //   QueryGoodInfo      -> hq_type, goods_code, goods_name, exch_code, delist_flag, jybd_price
 // Entering, filling and cancelling an order publishes "exchange.uft.entrust.status" (user_id, entrust_no,
 // withdraw_no, entrust_status: 2 open, 7 part filled, 8 filled, 6 cancelled) through the broker.
@@ -90,11 +91,11 @@ namespace T2Server
                 {
                     User user = FindUser(f["user_id"]);
                     return Answer.Table(new[] { "goods_code", "goods_name", "current_amount", "enable_amount", "trade_account" },
-                        user.Holds.Select(h => new object[] { h.Key, FindGoods(h.Key).GoodsName, h.Value, h.Value - SellFrozen(f["user_id"], h.Key), user.TradeAccounts[0] }).ToList());
+                        user.Holds.SelectMany(a => a.Value.Select(h => new object[] { h.Key, FindGoods(h.Key).GoodsName, h.Value, h.Value - SellFrozen(a.Key, h.Key), a.Key })).ToList());
                 }),
                 ["QuerySellerHold"] = f => Locked(() => Answer.Table(new[] { "goods_code", "goods_name", "current_amount", "frozen_amount" },
-                    FindUser(f["user_id"]).Holds.Where(h => SellFrozen(f["user_id"], h.Key) > 0)
-                        .Select(h => new object[] { h.Key, FindGoods(h.Key).GoodsName, h.Value, SellFrozen(f["user_id"], h.Key) }).ToList())),
+                    FindUser(f["user_id"]).Holds.SelectMany(a => a.Value.Where(h => SellFrozen(a.Key, h.Key) > 0)
+                        .Select(h => new object[] { h.Key, FindGoods(h.Key).GoodsName, h.Value, SellFrozen(a.Key, h.Key) })).ToList())),
                 ["QueryGoodInfo"] = f => Answer.Table(new[] { "hq_type", "goods_code", "goods_name", "exch_code", "delist_flag", "jybd_price" },
                     goods.Select(g => new object[] { g.HqType, g.GoodsCode, g.GoodsName, g.ExchCode, g.DelistFlag, g.IssuePrice })),
             };
@@ -118,9 +119,9 @@ namespace T2Server
             return goods.First(g => g.GoodsCode == code);
         }
 
-        private decimal SellFrozen(string userId, string code)
+        private decimal SellFrozen(string tradeAccount, string code)
         {
-            return orders.Where(o => o.UserId == userId && o.Open && o.Direction == "2" && o.Goods.GoodsCode == code).Sum(o => o.Left);
+            return orders.Where(o => o.TradeAccount == tradeAccount && o.Open && o.Direction == "2" && o.Goods.GoodsCode == code).Sum(o => o.Left);
         }
 
         private Answer LoginCheckCode(Dictionary<string, string> fields)
@@ -184,7 +185,7 @@ namespace T2Server
                 {
                     return Answer.Error(-109, "not enough funds");
                 }
-                if (direction == "2" && (user.Holds.TryGetValue(good.GoodsCode, out decimal held) ? held : 0) - SellFrozen(user.UserId, good.GoodsCode) < amount)
+                if (direction == "2" && (user.Holds[fields["trade_account"]].TryGetValue(good.GoodsCode, out decimal held) ? held : 0) - SellFrozen(fields["trade_account"], good.GoodsCode) < amount)
                 {
                     return Answer.Error(-110, "not enough holding");
                 }
@@ -224,7 +225,8 @@ namespace T2Server
                 User user = FindUser(order.UserId);
                 decimal sign = order.Direction == "1" ? 1 : -1;
                 user.Balance -= sign * price * amount;
-                user.Holds[order.Goods.GoodsCode] = (user.Holds.TryGetValue(order.Goods.GoodsCode, out decimal held) ? held : 0) + sign * amount;
+                Dictionary<string, decimal> holds = user.Holds[order.TradeAccount];
+                holds[order.Goods.GoodsCode] = (holds.TryGetValue(order.Goods.GoodsCode, out decimal held) ? held : 0) + sign * amount;
                 order.Business += amount;
                 order.Status = order.Left == 0 ? "8" : "7";
                 deals.Add(new object[] { businessNo, order.EntrustNo, order.Goods.GoodsCode, order.Goods.GoodsName, order.Direction, price, amount,
@@ -306,7 +308,7 @@ namespace T2Server
 
             public decimal Balance { get; set; }
 
-            public Dictionary<string, decimal> Holds { get; set; }
+            public Dictionary<string, Dictionary<string, decimal>> Holds { get; set; }
 
             public string CheckCode;
         }
