@@ -17,7 +17,7 @@ namespace COM.T2
         public static string Encrypt(string stringToEncrypt, string sKey)
         {
 
-            DESCryptoServiceProvider DES = new DESCryptoServiceProvider();
+            using DESCryptoServiceProvider DES = new DESCryptoServiceProvider();
 
 
             byte[] inputByteArray = new UTF8Encoding(false).GetBytes(stringToEncrypt);
@@ -25,10 +25,11 @@ namespace COM.T2
             DES.Key = ASCIIEncoding.UTF8.GetBytes(sKey);
             DES.IV = ASCIIEncoding.UTF8.GetBytes(sKey);
 
-            MemoryStream mStream = new MemoryStream();
+            using ICryptoTransform encryptor = DES.CreateEncryptor();
+            using MemoryStream mStream = new MemoryStream();
 
-            CryptoStream cStream = new CryptoStream(mStream,
-                DES.CreateEncryptor(), CryptoStreamMode.Write);
+            using CryptoStream cStream = new CryptoStream(mStream,
+                encryptor, CryptoStreamMode.Write);
 
             cStream.Write(inputByteArray, 0, inputByteArray.Length);
 
@@ -54,7 +55,7 @@ namespace COM.T2
         public static string Decrypt(string stringToDecrypt, string sKey)
         {
 
-            DESCryptoServiceProvider DES = new DESCryptoServiceProvider();
+            using DESCryptoServiceProvider DES = new DESCryptoServiceProvider();
 
 
             byte[] inputByteArray = new byte[stringToDecrypt.Length / 2];
@@ -67,8 +68,9 @@ namespace COM.T2
 
             DES.Key = ASCIIEncoding.UTF8.GetBytes(sKey);
             DES.IV = ASCIIEncoding.UTF8.GetBytes(sKey);
-            MemoryStream mStream = new MemoryStream();
-            CryptoStream cStream = new CryptoStream(mStream, DES.CreateDecryptor(),
+            using ICryptoTransform decryptor = DES.CreateDecryptor();
+            using MemoryStream mStream = new MemoryStream();
+            using CryptoStream cStream = new CryptoStream(mStream, decryptor,
             CryptoStreamMode.Write);
 
 
@@ -77,7 +79,7 @@ namespace COM.T2
 
             StringBuilder ret = new StringBuilder();
 
-            return Encoding.Default.GetString(mStream.ToArray());
+            return new UTF8Encoding(false).GetString(mStream.ToArray());
         }
         #endregion
     }
