@@ -37,14 +37,16 @@ namespace COM.T2
                     subscriber.OnPublished += new OnReceivedPubMsgEventHandler(Recieved);
                     //订阅主题                    
                     SubTopic(subscriber, topic);
-                    // The topic is cached only after GetSubscriber and the handler hookup succeed.
-                    // If an MC2Exception is thrown first, nothing is cached and null is returned,
-                    // so a later call retries.
+                    // The topic is cached only after GetSubscriber, the handler hookup and the
+                    // subscribe succeed. If an MC2Exception is thrown first, nothing is cached and
+                    // null is returned, so a later call retries.
                     dicMc.Add(topic, subscriber);
                 }
                 catch (MC2Exception mcEx)
                 {
                     UcfContext.LogError(mcEx.ToString(), null);
+                    subscriber?.Dispose();
+                    subscriber = null;
                 }
             }
             else
@@ -202,13 +204,9 @@ namespace COM.T2
             }
             try
             {
-                // A failed subscribe is only logged. InitMCSubscriber still caches the subscriber,
-                // so a later call for the same topic will not retry.
+                // A failed subscribe throws to InitMCSubscriber, which logs it and caches nothing,
+                // so a later call for the same topic retries.
                 subscriber.Subscribe(subParameter, 3000u);
-            }
-            catch (MC2Exception mcEx)
-            {
-                UcfContext.LogError(mcEx.ToString(), null);
             }
             finally
             {
@@ -244,7 +242,7 @@ namespace COM.T2
             {
                 subscriber = dicMc[topicName];
                 // The entry is removed before cancelling, so a failed cancel still leaves the
-                // topic uncached. This subscriber is not disposed here, unlike in CancelAllTopic.
+                // topic uncached.
                 dicMc.Remove(topicName);
             }
             else
@@ -258,6 +256,10 @@ namespace COM.T2
             catch (TORREBEX.Communication.MC2Exception mcEx)
             {
                 UcfContext.LogError(mcEx.ToString(), null);
+            }
+            finally
+            {
+                subscriber.Dispose();
             }
         }
     }
