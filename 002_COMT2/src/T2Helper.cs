@@ -25,12 +25,15 @@ namespace COM.T2
                 {
                     FunctionID = functionId, Description = descripe, SendMsg = funcPara, SendMsgValue = funcValue, Date = DateTime.Now
                 };
-                if (lstT2CMD == null)
+                // Made under lockObj, as ChangeCMDDateTable removes under it.
+                lock (lockObj)
                 {
-                    lstT2CMD = new List<COM.Model.TradeModel.WinT2MessageModel>();
+                    if (lstT2CMD == null)
+                    {
+                        lstT2CMD = new List<COM.Model.TradeModel.WinT2MessageModel>();
+                    }
+                    lstT2CMD.Add(msg);
                 }
-                // This add is made without lockObj, while ChangeCMDDateTable removes under it.
-                lstT2CMD.Add(msg);
                 WinT2MessageViewModel.GetInstance(null).AddModel(msg);
 	        }
         }

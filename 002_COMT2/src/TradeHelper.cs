@@ -324,8 +324,9 @@ namespace COM.T2
                         return entrustResult;
                     }
                 }
-                catch
+                catch (System.Exception ex)
                 {
+                    HsMessageBox.Show("操作失败【" + ex.Message + "】", "撤销确认", MessageBoxButton.OK);
                     return entrustResult;
                 }
                 finally
