@@ -128,7 +128,7 @@ namespace COM.Model
 
         public void Execute(object parameter)
         {
-            // Runs whenever an action is set, because CanExecute here always returns true.
+            // Runs only when an action is set and the predicate, if any, allows the parameter.
             if (execute != null && CanExecute(parameter))
             {
                 // Throws InvalidCastException if the parameter is not a T. It throws
@@ -139,8 +139,8 @@ namespace COM.Model
 
         public bool CanExecute(object parameter)
         {
-            // Returns true for any parameter, whatever predicate was passed in.
-            return true;
+            // A null predicate means the command can always run.
+            return canExecute == null || canExecute((T)parameter);
         }
 
         #endregion

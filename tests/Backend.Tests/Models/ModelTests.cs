@@ -109,5 +109,16 @@ namespace Backend.Tests.Models
             Assert.Equal("Title", n.NoticeTitle);
             Assert.Equal(string.Empty, n.MarketId);
         }
+
+        [Fact]
+        public void TypedCommandAsksItsPredicate()
+        {
+            var run = new List<string>();
+            var cmd = new UserCommand<string>(s => run.Add(s), s => s != "");
+            Assert.False(cmd.CanExecute(""));
+            cmd.Execute("");
+            cmd.Execute("ok");
+            Assert.Equal(new[] { "ok" }, run);
+        }
     }
 }
