@@ -27,7 +27,7 @@ namespace COM.TradeCore
             return true;
         }
         /// <summary>
-        /// The account check runs first; if it fails, focus is left unchanged.
+        /// The account check runs first; if it fails, focus goes to the account box.
         /// </summary>
         public static bool CheckXHTYInput(IXHTYCheckInput checker, IXHTYSetFocus focuser, ref string str)
         {
@@ -37,11 +37,10 @@ namespace COM.TradeCore
                 {
                     return true;
                 }
-                // Focus goes to the account box only when a later field check fails, after that
-                // field has already taken focus.
-                focuser.SetTradeAccountFocus();
+                // A later field check that fails has already moved focus to its field.
                 return false;
             }
+            focuser.SetTradeAccountFocus();
             return false;
         }
     }
