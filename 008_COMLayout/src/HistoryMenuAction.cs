@@ -69,12 +69,12 @@ namespace COM.Layout
         public static void Add(HistoryMenu h)
         {
             //当前的菜单是历史菜单，忽略
-            LinkedListNode<HistoryMenu> LastNode = HistoryList.First;
+            LinkedListNode<HistoryMenu> LastNode = HistoryCurrentNode;
 
             if (LastNode != null)
             {
-                // Only the head of the list is checked, so re-adding the newest menu is ignored
-                // even if the current position has moved back.
+                // Only the menu at the current position is ignored; after moving back, opening the
+                // newest menu again adds it as a new entry.
                 if (LastNode.Value.MenuID == h.MenuID)
                 {
                     return;

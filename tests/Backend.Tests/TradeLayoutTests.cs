@@ -90,6 +90,8 @@ namespace Backend.Tests
             Assert.False(HistoryMenuAction.IsGo);
             HistoryMenuAction.Back();
             Assert.Equal(2, HistoryMenuAction.CurrentHistory.MenuID);
+            HistoryMenuAction.Add(new HistoryMenu("d", 4));
+            Assert.Equal(4, HistoryMenuAction.CurrentHistory.MenuID);
         }
 
         [Fact]
