@@ -204,9 +204,14 @@ namespace COM.T2
             }
             try
             {
-                // A failed subscribe throws to InitMCSubscriber, which logs it and caches nothing,
-                // so a later call for the same topic retries.
+                // A failed subscribe is logged and thrown on to InitMCSubscriber, which caches
+                // nothing, so a later call for the same topic retries.
                 subscriber.Subscribe(subParameter, 3000u);
+            }
+            catch (MC2Exception mcEx)
+            {
+                UcfContext.LogError(mcEx.ToString(), null);
+                throw;
             }
             finally
             {
