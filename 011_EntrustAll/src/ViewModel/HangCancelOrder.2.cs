@@ -118,8 +118,9 @@ namespace EntrustAll.ViewModel
             this.Visloading = Visibility.Visible;
             if (!T2Func.QueryCancel(CallbackMore, "26", index))
             {
-                // If the request could not be sent, the offset stays advanced. Clearing
-                // isMoreGetting lets another load-more attempt start.
+                // If the request could not be sent, the offset goes back, so the next attempt asks
+                // for the same page. Clearing isMoreGetting lets another load-more attempt start.
+                index -= T2Data.OnceQueryAmount;
                 isLast = false;
                 isMoreGetting = false;  
                 this.Visloading = Visibility.Collapsed;
@@ -153,8 +154,8 @@ namespace EntrustAll.ViewModel
                 isLast = false;
             }
             ObservableCollection<CancelModel> tmp = DealDt(dataTable);
-            // When LstApply is null, the fetched rows are dropped and neither the loading
-            // indicator nor isMoreGetting is reset on this path.
+            // When LstApply is null, the fetched rows are dropped; the loading indicator and
+            // isMoreGetting are reset all the same.
             if (tmp != null && LstApply != null)
             {
                 // The current collection is captured before marshalling, so rows are appended to
@@ -172,6 +173,11 @@ namespace EntrustAll.ViewModel
                     this.Visloading = Visibility.Collapsed;
                     isMoreGetting = false;  
                 }));
+            }
+            else
+            {
+                this.Visloading = Visibility.Collapsed;
+                isMoreGetting = false;
             }
         }
         /// <summary>
@@ -569,12 +575,13 @@ namespace EntrustAll.ViewModel
                 }
             }
             // The submissions run off the UI thread so the blocking SubmitCancel calls and the
-            // areWork wait do not freeze the window. LstApply is read here, so replacing the
-            // collection while the task runs changes what is walked.
+            // areWork wait do not freeze the window. The task walks a copy of LstApply, so a page
+            // loaded or a requery while it runs does not change what is walked.
+            List<CancelModel> lst = LstApply.ToList();
             Task.Factory.StartNew(() =>
             {
                 isAllSuccess = true;
-                foreach (CancelModel tmpModel in LstApply)
+                foreach (CancelModel tmpModel in lst)
                 {
                     if (tmpModel.IsCheck)
                     {
@@ -646,10 +653,9 @@ namespace EntrustAll.ViewModel
                 if (isContinue)
                 {
                     // A retry calls this method again for the same order, so every further failure
-                    // shows another prompt. The result of the retry is discarded and false is
-                    // still returned, so the calling loop stops after this order even if the retry
-                    // succeeds.
-                    CancelOneOrder(model);
+                    // shows another prompt. The retry's result is returned, so the calling loop
+                    // goes on with the next order once the retry succeeds.
+                    return CancelOneOrder(model);
                 }
                 return false;
             }
@@ -701,11 +707,12 @@ namespace EntrustAll.ViewModel
                 return;
             }
             LoadingHelper.IsBusy = true;
+            List<CancelModel> lst = LstApply.ToList();
             Task.Factory.StartNew(() =>
             {
                 isAllSuccess = true;
                 // Only orders whose EntrustWay matches are submitted, whatever their tick state.
-                foreach (CancelModel tmpModel in LstApply)
+                foreach (CancelModel tmpModel in lst)
                 {
                     if (tmpModel.EntrustWay == way)
                     {
@@ -743,12 +750,13 @@ namespace EntrustAll.ViewModel
                 return;
             }
             LoadingHelper.IsBusy = true;
+            List<CancelModel> lst = LstApply.ToList();
             Task.Factory.StartNew(() =>
             {
                 isAllSuccess = true;
                 // Every loaded order is submitted whatever its tick state, stopping at the first
                 // failure. Orders on pages not yet loaded are not included.
-                foreach (CancelModel tmpModel in LstApply)
+                foreach (CancelModel tmpModel in lst)
                 {
                     if (!CancelOneOrder(tmpModel))
                     {
