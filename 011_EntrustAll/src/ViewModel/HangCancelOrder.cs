@@ -52,13 +52,12 @@ namespace EntrustAll.ViewModel
                 eventName: "NetMessageRecieveEvent", handler: QueryCallBackFunc);
 
             // Switching to Level2 before resubscribing marks the next reply as a continuation page
-            // rather than a fresh query.
+            // rather than a fresh query; QueryData is not called, as it clears the rows shown and
+            // goes back to Level1.
             this.netType = ELoadMoreType.Level2;
 
             WeakEventManager<TradeApi, NetMessageRecieveEventArgs>.AddHandler(TradeApi.Instance,
                 "NetMessageRecieveEvent", QueryCallBackFunc);
-
-            this.QueryData();
         }
         private void CallbackMore(IT2ESBMessage esbmsg,DataTable dataTable)
         {
@@ -91,7 +90,7 @@ namespace EntrustAll.ViewModel
             PageCache.Instance.LastPosInfo[this.ViewModelTypeName] = esbmsg["position_str"];
             // The server returns "-1" as position_str when the paged result is exhausted; the
             // cached value is the start point for the next Level2 request of this view model type.
-            this.IsHave_more = (PageCache.Instance.LastPosInfo[this.ViewModelTypeName] == "-1");
+            this.IsHave_more = (PageCache.Instance.LastPosInfo[this.ViewModelTypeName] != "-1");
 
             // 加载更多数据
             foreach (DataRow dataRow in dataTable.Rows)
