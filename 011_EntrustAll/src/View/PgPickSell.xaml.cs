@@ -125,8 +125,8 @@ namespace EntrustAll.View
                         {
 
                             // The text is set through the dispatcher so it lands after the paste
-                            // event finishes. Handled stops the raw clipboard text from being
-                            // inserted.
+                            // event finishes. CancelCommand below stops the raw clipboard text from
+                            // being inserted.
                             Dispatcher.BeginInvoke(new Action(delegate
                             {
                                 txtCode.Text = code;
@@ -138,6 +138,7 @@ namespace EntrustAll.View
                         {
                             MessageBox.Show("请输入正确的价格");
                             e1.Handled = true;
+                            e1.CancelCommand();
                             return;
                         }
                     }
@@ -159,7 +160,7 @@ namespace EntrustAll.View
             this.dgHold.ItemsSource = vm.holdSource;
             this.dgSellerHold.ItemsSource = vm.retainHoldSource;
             this.dgHold.AutoGenerateColumns = vm.dealSourceColumns;
-            this.dgHold.AutoGenerateColumns = vm.dealSourceColumns;
+            this.dgDeal.AutoGenerateColumns = vm.dealSourceColumns;
             txtPrice.KeyDown += this.ShowKeyboardWizard;
             txtAmount.KeyDown += this.ShowKeyboardWizard;
             txtCode.Focus();
@@ -216,7 +217,7 @@ namespace EntrustAll.View
         }
         /// <summary>
         /// Double-clicking a holding row fills in code, account and sellable volume, then submits a
-        /// sell immediately.
+        /// sell immediately, unless nothing is sellable. An empty price box is sent as 0.
         /// </summary>
         private void dgHold_MouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
@@ -237,7 +238,7 @@ namespace EntrustAll.View
             vm.OperateParam.QueryOverTime = ctrlTime.vm.QueryOverTime;
             vm.OperateParam.StockCode = this.txtCode.Text;
             vm.OperateParam.StockID = tradeaccount_cmb.Text;
-            vm.OperateParam.Price = Convert.ToDouble(txtPrice.Text);
+            vm.OperateParam.Price = Convert.ToDouble(txtPrice.Value);
             vm.OperateParam.Volume = Convert.ToInt32(txtAmount.Value);
             // Whole thousands are kept and the rest is dropped. 2500 becomes 2000, and 800 stays
             // 800 because there is no whole thousand.
@@ -251,11 +252,17 @@ namespace EntrustAll.View
             {
                 vm.OperateParam.Volume = remain;
             }
+            if (vm.OperateParam.Volume == 0)
+            {
+                MessageBox.Show("请检查下单数量！", "提示");
+                return;
+            }
             vm.ExecuteOPerateCmd();
 
         }
         /// <summary>
-        /// An empty box and the forms "0" and "0.00" all count as no volume.
+        /// An empty box and the forms "0" and "0.00" all count as no volume. An empty price box,
+        /// which an account whose price is read-only may leave, is sent as 0.
         /// </summary>
         private void btnPick_Click(object sender, RoutedEventArgs e)
         {
@@ -269,7 +276,7 @@ namespace EntrustAll.View
                 vm.OperateParam.QueryOverTime = ctrlTime.vm.QueryOverTime;
                 vm.OperateParam.StockCode = txtCode.Text;
                 vm.OperateParam.StockID = tradeaccount_cmb.Text;
-                vm.OperateParam.Price = Convert.ToDouble(txtPrice.Text);
+                vm.OperateParam.Price = Convert.ToDouble(txtPrice.Value);
                 vm.OperateParam.Volume = Convert.ToInt32(txtAmount.Value);
                 vm.ExecuteOPerateCmd();
             }
@@ -285,7 +292,7 @@ namespace EntrustAll.View
             {
                 vm.OperateParam.StockCode = txtCode.Text;
                 vm.OperateParam.StockID = tradeaccount_cmb.Text;
-                vm.OperateParam.Price = Convert.ToDouble(txtPrice.Text);
+                vm.OperateParam.Price = Convert.ToDouble(txtPrice.Value);
                 vm.OperateParam.Volume = Convert.ToInt32(txtAmount.Value);
                 // The scan has ended when this returns, so pick and scan stay usable.
                 vm.ExecuteScanCmd();

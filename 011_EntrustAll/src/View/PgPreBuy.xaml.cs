@@ -105,6 +105,7 @@ namespace EntrustAll.View
                       {
                           MessageBox.Show("请输入正确的价格");
                           e1.Handled = true;
+                          e1.CancelCommand();
                           return;
                       }
                   }
@@ -163,18 +164,24 @@ namespace EntrustAll.View
                 this.vm.ExecuteOperate(ref kArgs, ref mArgs);
             }
 
-            // F1 and F3 both submit the order, and both are passed on as F3. The price text must
-            // parse as a number, or Convert throws.
+            // F1 and F3 both submit the order, and both are passed on as F3. A price text that is
+            // not a number rejects the order.
             if (e.Key == Key.F1 || e.Key == Key.F3)
             {
                 this.btnSubmit.Focus();
+                double price;
+                if (!double.TryParse(this.txtPrice.Text, out price))
+                {
+                    MessageBox.Show("请输入正确的价格");
+                    return;
+                }
 
                 KeyEventArgs kArgs = e;
                 this.vm.OperateParam.OP_Query = 0;
                 Key key = Key.F3;
                 this.vm.OperateParam.StockCode = this.txtCode.Text;
                 this.vm.OperateParam.StockID = this.cmbAccount.Text;
-                this.vm.OperateParam.Price = Convert.ToDouble(this.txtPrice.Text);
+                this.vm.OperateParam.Price = price;
                 this.vm.OperateParam.Volume = Convert.ToInt32(this.txtAmount.Value);
                 this.vm.OperateParam.QueryOverTime = this.ctrlTime.vm.QueryOverTime;
                 this.vm.OperateParam.OP_Operate = key;
