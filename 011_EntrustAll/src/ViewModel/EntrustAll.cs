@@ -137,15 +137,14 @@ namespace EntrustAll.ViewModel
             // The export data, default file name and sheet name are gathered before any path is
             // chosen, so the save dialog can offer that file name.
             GetExportData(out DataTable dt, out string fileName, out string sheetName);
-            // With no file given the user picks a path. An empty pick returns true with a
-            // fixed-text message, so cancelling the dialog is not reported as a failure.
+            // With no file given the user picks a path. Cancelling the dialog exports nothing
+            // and returns false with an empty result.
             if (string.IsNullOrEmpty(file))
             {
                 file = new SelectSavePath().GetPath(fileName);
                 if (string.IsNullOrEmpty(file))
                 {
-                    result = $"成功导出数据{2}行!";
-                    return true;
+                    return false;
                 }
             }
             if (Help.DataTable2Excel(dt, file, out string msg, sheetName))

@@ -64,8 +64,8 @@ namespace EntrustAll.ViewModel
                                 });
                         }
                         );
-                // The continuation replaces LstGoodsInfo; if the task faults, reading Result
-                // rethrows there.
+                // The continuation replaces LstGoodsInfo; if the task faults, the error is logged
+                // and the list kept.
                 t.ContinueWith(OnGoodsInfoLoaded);
                 t.Start();
             }
@@ -103,6 +103,11 @@ namespace EntrustAll.ViewModel
         }
         void OnGoodsInfoLoaded(Task<ObservableCollection<GoodsInfo_ys>> t)
         {
+              if (t.IsFaulted)
+              {
+                  logger.Error("GoodsInfoViewModel_YS查询商品信息失败：" + t.Exception.GetBaseException().Message);
+                  return;
+              }
               this.LstGoodsInfo = t.Result;
         }
     }

@@ -428,18 +428,19 @@ namespace EntrustAll.ViewModel
 
             SetBusy(true);
             // Submission runs on a thread-pool thread, and the finally block always clears the
-            // busy indicator. A failure is only written to the log; the user gets no message box.
+            // busy indicator. A failure is written to the log and shown to the user.
+            // The selection is read here, when the user confirmed, and not on the worker thread.
+            List<HangPreBuyModel> selected = lst.ToList();
             ThreadPool.QueueUserWorkItem(p =>
             {
                 try
                 {
-                    // lst is a deferred query, so the selection is read here on the worker thread
-                    // at the moment ToList runs, not when the user confirmed.
-                    SubmitList(lst.ToList());
+                    SubmitList(selected);
                 }
                 catch (Exception ex)
                 {
                     COM.Logger.Wirte(COM.LogType.Error, "提交预委托" + ex.Message + "\r\n" + ex.StackTrace);
+                    MsgHelper.ShowMsg("提交预委托失败：" + ex.Message);
                 }
                 finally
                 {
@@ -464,15 +465,17 @@ namespace EntrustAll.ViewModel
             }
 
             SetBusy(true);
+            List<HangPreBuyModel> selected = lst.ToList();
             ThreadPool.QueueUserWorkItem(p =>
             {
                 try
                 {
-                    SubmitList(lst.ToList());
+                    SubmitList(selected);
                 }
                 catch (Exception ex)
                 {
                     COM.Logger.Wirte(COM.LogType.Error, "提交预委托" + ex.Message + "\r\n" + ex.StackTrace);
+                    MsgHelper.ShowMsg("提交预委托失败：" + ex.Message);
                 }
                 finally
                 {
