@@ -302,19 +302,20 @@ namespace EntrustAll.View
         /// <summary>
         /// Suggested volume. If price times volume reaches 50000, the entered volume is shown.
         /// Otherwise it shows the smallest multiple of 10 whose value reaches 50000. Example: price
-        /// 12.5 gives Ceiling(50000/125)*10 = 4000, and 4000 x 12.5 = 50000.
+        /// 12.5 gives Ceiling(50000/125)*10 = 4000, and 4000 x 12.5 = 50000. A price that is empty,
+        /// 0 or not a number gives no suggestion.
         /// </summary>
         private void txtAmount_LostFocus(object sender, RoutedEventArgs e)
         {
-            if (this.txtPrice.Text != null && this.txtPrice.Text != "" && this.txtAmount.Value != 0)
+            if (this.txtPrice.Value != 0 && this.txtAmount.Value != 0)
             {
-                if (Convert.ToDouble(this.txtPrice.Text) * Convert.ToDouble(this.txtAmount.Value) - 50000 >= 0)
+                if (Convert.ToDouble(this.txtPrice.Value) * Convert.ToDouble(this.txtAmount.Value) - 50000 >= 0)
                 {
                     txtBalanceValue.Text = Convert.ToString(Math.Floor(Convert.ToDouble(txtAmount.Value)));
                 }
                 else
                 {
-                    this.txtBalanceValue.Text = Convert.ToString(Math.Ceiling(50000 / (Convert.ToDouble(this.txtPrice.Text) * 10)) * 10);
+                    this.txtBalanceValue.Text = Convert.ToString(Math.Ceiling(50000 / (Convert.ToDouble(this.txtPrice.Value) * 10)) * 10);
                 }
             }
         }
