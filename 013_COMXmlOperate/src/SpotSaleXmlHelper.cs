@@ -84,7 +84,7 @@ namespace COM.XmlOperate
                 }
                 // A match deeper in the tree still returns the index of the top-level ancestor,
                 // not the depth or the child's position.
-                if (IsInChild(d.Children, id, out mi))
+                if (d.Children != null && IsInChild(d.Children, id, out mi))
                     return i;
                 else
                     i++;
@@ -230,22 +230,31 @@ namespace COM.XmlOperate
 
                             foreach (XmlNode xn2 in xn1.ChildNodes)
                             {
-                                HangPreBuyModel m = new HangPreBuyModel();
-                                // The text must be "True" or "False", as written by bool.ToString
-                                // in SavePreXml. A missing attribute or bad text throws and stops
-                                // the load.
-                                m.IsNoName = Convert.ToBoolean(xn2.Attributes[strIsNoName].Value);
-                                m.StockCode = xn2.Attributes[strStockCode].Value;
-                                m.StockName = xn2.Attributes[strStockName].Value;
-                                m.TradeAccount = xn2.Attributes[strTradeAccount].Value;
-                                m.OrderAmount = Convert.ToInt32(xn2.Attributes[strAmount].Value);
-                                // Price is parsed with the current culture, matching the culture
-                                // used by decimal.ToString when saving. Files written under
-                                // another culture may fail to parse or parse differently.
-                                m.OrderPrice = Convert.ToDecimal(xn2.Attributes[strPrice].Value);
-                                m.JqNoInfo = Convert.ToString(xn2.Attributes[strjqNo].Value);
-                                m.MarkOrTransfer = xn2.Attributes[strMarkOrTransfer].Value;
-                                lst.Add(m);
+                                try
+                                {
+                                    HangPreBuyModel m = new HangPreBuyModel();
+                                    // The text must be "True" or "False", as written by bool.ToString
+                                    // in SavePreXml. A missing attribute or bad text throws; that order
+                                    // alone is logged and left out (the next save does not write it
+                                    // back), and the others still load.
+                                    m.IsNoName = Convert.ToBoolean(xn2.Attributes[strIsNoName].Value);
+                                    m.StockCode = xn2.Attributes[strStockCode].Value;
+                                    m.StockName = xn2.Attributes[strStockName].Value;
+                                    m.TradeAccount = xn2.Attributes[strTradeAccount].Value;
+                                    m.OrderAmount = Convert.ToInt32(xn2.Attributes[strAmount].Value);
+                                    // Price is parsed with the current culture, matching the culture
+                                    // used by decimal.ToString when saving. Files written under
+                                    // another culture may fail to parse or parse differently.
+                                    m.OrderPrice = Convert.ToDecimal(xn2.Attributes[strPrice].Value);
+                                    m.JqNoInfo = Convert.ToString(xn2.Attributes[strjqNo].Value);
+                                    m.JqNumInfo = Convert.ToString(xn2.Attributes[strjqNum].Value);
+                                    m.MarkOrTransfer = xn2.Attributes[strMarkOrTransfer].Value;
+                                    lst.Add(m);
+                                }
+                                catch (Exception ex)
+                                {
+                                    UcfContext.LogError(ex.ToString());
+                                }
                             }
                             lstPreEntrust.Add(apply, lst);
                         }

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Xml;
 using COM.Model;
 using COM.Model.TradeModel;
 using COM.XmlOperate;
@@ -43,7 +45,7 @@ namespace Backend.Tests.Models
             Assert.Same(lst, SpotSaleXmlHelper.GetPreLst("PreBuy"));
             lst.Clear();
             // A held pre-buy line keeps its price and quantity as the hold sets them (highPrice, UsableQty).
-            lst.Add(new HangPreBuyModel { StockCode = "600001", StockName = "Goods", TradeAccount = "100001", highPrice = 12.5f, UsableQty = 300, IsNoName = true, MarkOrTransfer = "1" });
+            lst.Add(new HangPreBuyModel { StockCode = "600001", StockName = "Goods", TradeAccount = "100001", highPrice = 12.5f, UsableQty = 300, IsNoName = true, MarkOrTransfer = "1", JqNumInfo = "7" });
             // A pre-sell keeps its sell price (OutPrice).
             SpotSaleXmlHelper.GetPreLst("预售").Add(new HangPreBuyModel { StockCode = "600002", TradeAccount = "100002", OutPrice = 89.07m, OrderAmount = 20 });
             SpotSaleXmlHelper.SavePreXml();
@@ -61,8 +63,31 @@ namespace Backend.Tests.Models
             Assert.Equal((12.5f, 300m, "100001"), (m.highPrice, m.UsableQty, m.TradeAccount));
             Assert.True(m.IsNoName);
             Assert.Equal(string.Empty, m.JqNoInfo);
+            Assert.Equal("7", m.JqNumInfo);
             HangPreBuyModel sell = Assert.Single(SpotSaleXmlHelper.GetPreLst("预售"));
             Assert.Equal((89.07m, 20, "100002"), (sell.OutPrice, sell.OrderAmount, sell.TradeAccount));
+        }
+
+        [Fact]
+        public void PreOrderMissingItsPriceDoesNotDropTheOthers()
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.Load("Config/user/UserAccount.xml");
+            foreach (XmlNode earlier in doc.SelectNodes("OperatorList/PreOrders/PreOrder[@Account='no-price-user']")) earlier.ParentNode.RemoveChild(earlier);
+            XmlElement pre = doc.CreateElement("PreOrder");
+            pre.SetAttribute("Account", "no-price-user");
+            pre.InnerXml = "<Orders Apply=\"PreBuy\">"
+                + "<Order StockCode=\"600001\" StockName=\"A\" IsNoName=\"False\" TradeAccount=\"100001\" Amount=\"100\" JQNo=\"\" JQNum=\"\" MarkOrTransfer=\"\" />"
+                + "<Order StockCode=\"600003\" StockName=\"C\" IsNoName=\"False\" TradeAccount=\"100001\" Price=\"8.5\" Amount=\"200\" JQNo=\"\" JQNum=\"\" MarkOrTransfer=\"\" />"
+                + "</Orders>";
+            doc.SelectSingleNode("OperatorList/PreOrders").AppendChild(pre);
+            doc.Save("Config/user/UserAccount.xml");
+
+            GlobalData.UserId = "no-price-user";
+            SpotSaleXmlHelper.LoadPreXml();
+            SpotSaleXmlHelper.SavePreXml();
+            SpotSaleXmlHelper.LoadPreXml();
+            Assert.Equal("600003", Assert.Single(SpotSaleXmlHelper.GetPreLst("PreBuy")).StockCode);
         }
 
         [Fact]
