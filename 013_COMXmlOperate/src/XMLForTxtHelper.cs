@@ -82,8 +82,8 @@ namespace COM.XmlOperate
         /// <returns></returns>
         public static string GetMainContent(string xpath, string apply)
         {
-            // Until SaveMainTxt has run, LstArrayMain is null, so a known xpath indexes a null
-            // array here.
+            // Until SaveMainTxt has run, LstArrayMain is null, and GetContent then returns an
+            // empty text.
             return GetContent(xpath, apply, lstXpath, LstArrayMain);
         }
 
@@ -109,11 +109,11 @@ namespace COM.XmlOperate
         /// <returns></returns>
         private static string GetContent(string xpath, string apply, string[] xpathArray, List<DisplayModel>[] lst)
         {
-            // Array slots can be null when decryption or parsing stopped partway, so reading
-            // lst[i] here can fail.
+            // The array is null before loading, and slots are null when decryption or parsing
+            // stopped partway; both give an empty text.
             int i = GetIndex(xpathArray, xpath);
             string result = string.Empty;
-            if (i > -1)
+            if (i > -1 && lst != null && lst[i] != null)
             {
                 // When several entries share an Apply value, the first one in file order wins.
                 DisplayModel model = lst[i].FirstOrDefault(a => a.Apply == apply);
@@ -139,7 +139,7 @@ namespace COM.XmlOperate
             int i = GetIndex(xpathArray, xpath);
             string result = string.Empty;
 
-            if (i > -1)
+            if (i > -1 && lst != null && lst[i] != null)
             {
                 // Dictionary.Add throws on a repeated Apply value, so the Apply names within one
                 // Display list must be unique.

@@ -38,6 +38,24 @@ namespace Backend.Tests.Models
         }
 
         [Fact]
+        public void MainTextsAreEmptyWhenTheFileIsMissing()
+        {
+            string dir = Directory.GetCurrentDirectory();
+            try
+            {
+                Directory.SetCurrentDirectory(Directory.CreateTempSubdirectory().FullName);
+                XMLForTxtHelper.SaveMainTxt();
+                Assert.Equal(string.Empty, XMLForTxtHelper.GetMainContent(TxtPathAndXPath.xpathFiveBuy, "1"));
+                Assert.Empty(XMLForTxtHelper.GetMainDictionary(TxtPathAndXPath.xpathBuySellFlag));
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(dir);
+                XMLForTxtHelper.SaveMainTxt();
+            }
+        }
+
+        [Fact]
         public void PreOrdersRoundTripPerUser()
         {
             GlobalData.UserId = "pre-user";
