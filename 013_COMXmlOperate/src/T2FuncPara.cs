@@ -14,7 +14,7 @@ namespace COM.XmlOperate
     {
         /// <summary>
         /// Maps each function number to its parameter list, in file order. It stays null until
-        /// ReadT2Para runs, and GetT2Para treats null as "no parameters".
+        /// ReadT2Para has loaded the file, and GetT2Para treats null as "no parameters".
         /// </summary>
         static LeftLeaningRedBlackTree<int, List<T2ParaModel>> t2paraTree;
 
@@ -131,7 +131,7 @@ namespace COM.XmlOperate
         }
 
         /// <summary>
-        /// Loads only once per process; later calls with any path do nothing.
+        /// Loads once per process; once a file has loaded, later calls with any path do nothing.
         /// </summary>
         public static void ReadT2Para(string xmlPath)
         {
@@ -139,10 +139,9 @@ namespace COM.XmlOperate
             {
                 return;
             }
-            // The tree is created before the document is loaded, so a failed load still leaves a
-            // non-null, empty tree. That blocks any retry and makes every GetT2Para call return an
-            // empty list.
-            t2paraTree = new LeftLeaningRedBlackTree<int, List<T2ParaModel>>(new Comparison<int>(delegate(int a, int b)
+            // The tree is filled on the side and kept only once the whole file has loaded, so a
+            // missing file or a bad entry leaves t2paraTree null and a later call loads again.
+            var tree = new LeftLeaningRedBlackTree<int, List<T2ParaModel>>(new Comparison<int>(delegate(int a, int b)
             {
                 return a.CompareTo(b);
             }));
@@ -170,7 +169,7 @@ namespace COM.XmlOperate
                 }
                 // The tree is filled for every FunctionID, named or not. Only the names listed in
                 // the switch also set a static field.
-                t2paraTree.Add(functionID, lst);
+                tree.Add(functionID, lst);
                 switch (fullname)
                 {
                     case "Login":
@@ -374,6 +373,7 @@ namespace COM.XmlOperate
 
                 }
             }
+            t2paraTree = tree;
         }
     }
 
@@ -436,11 +436,13 @@ namespace COM.XmlOperate
 
             foreach (XmlNode xn in hsr.GetXmlNodeList("trade/KeyValues"))
             {
-                // Every child of a KeyValues node is tagged with that node's Name. A child lacking
-                // a Key or Value attribute throws, and the exception is not caught.
+                // Every child of a KeyValues node is tagged with that node's Name; comments are
+                // skipped. A child lacking a Key or Value attribute throws, and the exception is not
+                // caught.
                 string dictioKey = xn.Attributes["Name"].Value;
                 foreach (XmlNode xn2 in xn.ChildNodes)
                 {
+                    if (xn2.NodeType == XmlNodeType.Comment) continue;
                     TradeKeyValueModel tm = new TradeKeyValueModel();
                     tm.Name = dictioKey;
                     tm.Key = xn2.Attributes["Key"].Value;
