@@ -189,7 +189,9 @@ namespace BraveTra
             catch (Exception ex) 
             {
                 Common.Log.Log.TaskHostWriteLog(Alnonex.Framework.Data.LogLevel.Error, ID, "加载TaskHost<%执行异常%>", ex.Message + "\n" + ex.StackTrace);
-            
+                // A host that failed to load has no jobs to run: it ends, with exit code 1.
+                WaitLogThread();
+                Environment.Exit(1);
             }
         }
 
@@ -471,8 +473,9 @@ namespace BraveTra
 
         static void Main(string[] args)
         {
-            // The handler is registered before the Program is built, so a failure during
-            // construction also ends the process with exit code 0.
+            // The handler is registered before the Program is built. A failure during construction
+            // is caught there and ends the process with exit code 1; an unhandled one ends it
+            // with exit code 0.
             AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(UnhandledExceptionEventHandler);
 
             Program p = new Program(args);

@@ -149,5 +149,15 @@ namespace Backend.Tests.BraveTra
                 Assert.DoesNotContain("status ", scheduler.Text);
             }
         }
+
+        [Fact]
+        public void Job10_MalformedTaskConfig_EndsTheHost()
+        {
+            using (BuiltProgram host = new BuiltProgram("003_BraveTra", "BraveTra.dll", null, "127.0.0.1", "127.0.0.1", "1", "%7B", "%7B"))
+            {
+                Assert.Equal(1, host.WaitExit());
+                Assert.Contains("加载TaskHost<%执行异常%>", host.Text);
+            }
+        }
     }
 }
