@@ -79,6 +79,11 @@ namespace BraveTra
         /// 是否自动启动
         /// </summary>
         private bool isAutoStart = true;
+
+        /// <summary>
+        /// 调度器已接受身份标识
+        /// </summary>
+        private bool isConnected;
         public Program(string[] args)
         {
             try {
@@ -354,10 +359,10 @@ namespace BraveTra
             switch (funcid)
             {
                 case (int)PackFunc.应答:
-                    DoConnect(hsSocket, lengthAndCheckNo, funcid, buffer);
-                    // Every reply packet runs DoConnect and then DoStartTask, so the jobs start on
-                    // any reply, including a refusal.
-                    DoStartTask(hsSocket, lengthAndCheckNo, funcid, buffer);
+                    // The jobs start on the first reply that accepts the identity; a refusal or a
+                    // later reply starts nothing.
+                    if (DoConnect(hsSocket, lengthAndCheckNo, funcid, buffer))
+                        DoStartTask(hsSocket, lengthAndCheckNo, funcid, buffer);
                     break;
                 case (int)PackFunc.停止任务:
                     DoStopTask(hsSocket, lengthAndCheckNo, funcid, buffer);
@@ -391,13 +396,13 @@ namespace BraveTra
                 string message = string.Format("收到执行任务命令");
 
                 string method = string.Format("开始执行");
-                // Jobs start in order, and the first failed start stops the rest. The "start
-                // complete" reports are still sent afterwards.
+                // Jobs start in order, and the first failed start stops the rest; the "start
+                // complete" reports are then not sent.
                 for (int i = 0; i < jobs.Count; i++)
                 {
                     if (!jobs[i].Start())
                     {
-                        break;
+                        return;
                     }
                 }
                 message = string.Format("<%启动完成%>");
@@ -461,14 +466,17 @@ namespace BraveTra
         /// <param name="lengthAndCheckNo"></param>
         /// <param name="funcid"></param>
         /// <param name="buffer"></param>
-        private void DoConnect(HSSocket hsSocket, int lengthAndCheckNo, int funcid, byte[] buffer)
+        private bool DoConnect(HSSocket hsSocket, int lengthAndCheckNo, int funcid, byte[] buffer)
         {
             Dictionary<string, object> dic = ReplyDataPacker.UnpackerToReply(buffer);
 
-            if (dic["应答状态"].ToString() == "0")
+            if (dic["应答状态"].ToString() == "0" && !isConnected)
             {
+                isConnected = true;
                 ShowMsg(string.Format("{0} 调度器连接成功!", ID), true);
+                return true;
             }
+            return false;
         }
 
         static void Main(string[] args)

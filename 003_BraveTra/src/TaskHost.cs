@@ -63,10 +63,10 @@ namespace BraveTra
         {
             try
             {
-                // This assumes ID and TaskDllName are registered. If either is missing, GetObject
-                // returns null and ToString throws.
-                string taskid = GetObject(ObjectKey.ID).ToString();
-                string tasTaskDllNamekorder = GetObject(ObjectKey.TaskDllName).ToString();
+                // Before ID and TaskDllName are registered (as during the constructor's T2 connect),
+                // they are written as empty texts.
+                string taskid = Convert.ToString(GetObject(ObjectKey.ID));
+                string tasTaskDllNamekorder = Convert.ToString(GetObject(ObjectKey.TaskDllName));
 
                 LogEntity logEntity = Log.TaskDllWriteLog(level, taskid, tasTaskDllNamekorder, "",msg);
                 
@@ -242,7 +242,7 @@ namespace BraveTra
             ConsoleWrite.Instance.WriteLine(string.Format("{0}  Exception :{1}", (string)obj0, excinfo));
             DoExecException(ex, (string)obj0);
             //发生异常，记录异常信息
-            LogWrite(0, Alnonex.Framework.Data.LogLevel.Info, excinfo);
+            LogWrite(0, Alnonex.Framework.Data.LogLevel.Error, excinfo);
         }
 
         /// <summary>
