@@ -496,8 +496,9 @@ namespace Alnonex.H5.SDK
                 catch (Exception ex)
                 {
                     // Exceptions are only traced because they would otherwise be lost on the async
-                    // thread; IsBusy then stays true.
+                    // thread; IsBusy is cleared so StartAllSessions stops waiting.
                     System.Diagnostics.Trace.WriteLine("An exception occurs in " + this.GetType().FullName + "._sdkCallback_OnLogin ", ex.ToString());
+                    this.IsBusy = false;
                 }
             }
         }
@@ -569,16 +570,16 @@ namespace Alnonex.H5.SDK
                 this.Logon = false;
                 this.IsBusy = false;
 
-                // Reconnection starts before listeners are notified; a reconnect error is caught
-                // below and then skips the OnCloseEvent notification.
-                this.InnerAsyncConnect();
-
                 if (this.OnCloseEvent != null)
                 {
                     var handler = this.OnCloseEvent;
                     var code = Convert(reason);
                     System.Threading.Tasks.Task.Run(() => handler(this, code));
                 }
+
+                // Reconnection starts after listeners are notified, so a reconnect error caught
+                // below does not skip the OnCloseEvent notification.
+                this.InnerAsyncConnect();
             }
             catch (Exception ex)
             {
@@ -617,13 +618,13 @@ namespace Alnonex.H5.SDK
                 this.Logon = false;
                 this.IsBusy = false;
 
-                this.InnerAsyncConnect();
-
                 if (this.OnCoreEvent != null)
                 {
                     var handler = this.OnCoreEvent;
                     System.Threading.Tasks.Task.Run(() => handler(this));
                 }
+
+                this.InnerAsyncConnect();
             }
             catch (Exception ex)
             {

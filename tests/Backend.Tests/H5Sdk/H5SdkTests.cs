@@ -148,10 +148,12 @@ namespace Backend.Tests.H5Sdk
                 IH5SdkAdapter unknown = H5SDK.CreateH5SdkAdapter("no-such-app", AppSecret);
                 ISession refused = unknown.CreateSession(Options(unknown, server.Port));
                 refused.OnErrorEvent += (s, code) => errors.Add(code);
+                refused.OnErrorEvent += (s, code) => errors.Add(code);
                 Assert.Equal(0, StartAll(unknown));
                 Assert.False(refused.Logon);
                 Assert.True(errors.TryTake(out error, 10000));
                 Assert.Equal(H5SDK.ErrorCode.Unauthorized, error);
+                Assert.True(errors.TryTake(out error, 10000), "the second error handler was not called");
                 Assert.Contains("unknown app key no-such-app", File.ReadAllText(Path.Combine(log, "h5sdk.log")));
                 unknown.StopAllSessions();
             }
@@ -174,12 +176,13 @@ namespace Backend.Tests.H5Sdk
                 Assert.NotEqual(0, session.ChangeIpAndPort(5, "127.0.0.1", 1));
                 int closes = 0;
                 session.OnCloseEvent += (s, reason) => Interlocked.Increment(ref closes);
+                session.OnCloseEvent += (s, reason) => Interlocked.Increment(ref closes);
                 Assert.Equal(1, StartAll(adapter));
                 Assert.Equal(first.Port, session.PeerPort);
 
                 first.Dispose();
                 WaitFor(() => session.Logon && session.PeerPort == second.Port, "no new login at the second address");
-                WaitFor(() => closes == 1, "no close event for the drop");
+                WaitFor(() => closes == 2, "no close event for the drop to each handler");
 
                 Assert.Equal(0, session.Disconnect());
                 WaitFor(() => !session.Connected, "still connected after Disconnect");
@@ -197,6 +200,24 @@ namespace Backend.Tests.H5Sdk
                 }
                 adapter.StopAllSessions();
             }
+        }
+
+        [Fact]
+        public void Job5_CloseIsReportedWhenNoReconnectIsLeft()
+        {
+            QuoteServerProcess server = new QuoteServerProcess();
+            IH5SdkAdapter adapter = H5SDK.CreateH5SdkAdapter(AppKey, AppSecret);
+            ISessionOptions options = Options(adapter, server.Port);
+            options.ReconnRetries = 0;
+            ISession session = adapter.CreateSession(options);
+            int closes = 0;
+            session.OnCloseEvent += (s, reason) => Interlocked.Increment(ref closes);
+            Assert.Equal(1, StartAll(adapter));
+
+            server.Dispose();
+            WaitFor(() => closes == 1, "no close event when the reconnect is refused");
+            Assert.False(session.Connected);
+            adapter.StopAllSessions();
         }
 
         [Fact]
