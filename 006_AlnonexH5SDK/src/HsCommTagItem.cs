@@ -258,8 +258,7 @@ namespace Alnonex.H5.SDK
         /// <param name="value"></param>
         public void SetIPV6(string value)
         {
-            // Calls SetIPV4 with the value, as SetIPV4 itself does.
-            _mgrHsCommTagItem.SetIPV4(value);
+            _mgrHsCommTagItem.SetIPV6(value);
         }
 
         /// <summary>
@@ -268,8 +267,7 @@ namespace Alnonex.H5.SDK
         /// <param name="value"></param>
         public void SetMac(string value)
         {
-            // Calls SetIPV4 with the value, as SetIPV4 itself does.
-            _mgrHsCommTagItem.SetIPV4(value);
+            _mgrHsCommTagItem.SetMac(value);
         }
 
         /// <summary>
@@ -287,7 +285,6 @@ namespace Alnonex.H5.SDK
         /// <returns></returns>
         public string GetIPV6()
         {
-            // Calls the native IPv6 getter, unlike SetIPV6.
             return _mgrHsCommTagItem.GetIPV6();
         }
 

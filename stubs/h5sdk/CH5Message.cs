@@ -251,6 +251,8 @@ namespace h5sdkCSharp
         public int First() { I.Cursor = 0; return I.Values.Count > 0 ? 1 : 0; }
         public int Next() { return ++I.Cursor < I.Values.Count ? 1 : 0; }
         public void SetIPV4(string value) { SetString(value, 0); }
+        public void SetIPV6(string value) { SetString(value, 0); }
+        public void SetMac(string value) { SetString(value, 0); }
         public string GetIPV4() { return I.GetString(0); }
         public string GetIPV6() { return I.GetString(0); }
         public string GetMac() { return I.GetString(0); }
