@@ -180,9 +180,11 @@ namespace Alnonex.H5.SDK
         /// <param name="groupTag"></param>
         public void RemoveGroup(int groupTag)
         {
-             // The native return code is ignored here, unlike RemoveTag, so a failure does not
-             // throw.
-             _mgrRecord.RemoveGroup(groupTag);
+             int nRtn = _mgrRecord.RemoveGroup(groupTag);
+            if (nRtn != 0)
+            {
+                throw new H5MessageException(nRtn, _ownerHsCommMessage.GetLastErrInfo(), _ownerHsCommMessage.BizID, _ownerHsCommMessage.FunctionID);
+            }
         }
 
        
