@@ -87,9 +87,7 @@ namespace Alnonex.Framework.H5Service
             catch (Exception ex)
             {
                 // An exception whose message is exactly "Timeout" is logged at info level with the
-                // product code. Every failure, timeout included, is then also written at error
-                // level by the line after the branch, so a timeout produces two log entries and
-                // any other failure produces the same error twice.
+                // product code; any other failure is written once at error level.
                 if (ex.Message == "Timeout")
                 {
                     UcfContext.LogInfo("股票:" + spotData.ProdCode + "的SetLatestTick请求超时");
@@ -98,7 +96,6 @@ namespace Alnonex.Framework.H5Service
                 {
                     UcfContext.LogError(ex.ToString());
                 }
-                UcfContext.LogError(ex.ToString());
             }
         }
 
@@ -147,12 +144,13 @@ namespace Alnonex.Framework.H5Service
 
             try
             {
-                // On failure the empty list is returned, not the input list, so a failed sort
-                // leaves a caller that replaces its grid source with no rows.
+                // On failure the input list is returned, so a caller that replaces its grid
+                // source keeps its rows.
                 prodGrpResult = QuoteService.SynGetSortGroup(formatedMic, prodGrp, sortFieldName, sortType);
             }
             catch (Exception ex)
             {
+                prodGrpResult = prodGrp;
                 UcfContext.LogError(ex.ToString());
             }
 
