@@ -317,14 +317,16 @@ namespace H5SDK.Connection
             }
 
             // The market data list is fetched a second time here rather than reused from
-            // IntialStockData, and snapList is indexed by the position of each cached stock. This
-            // relies on the server returning the same securities in the same order both times and
-            // on the snapshot list being at least as long as tmpStocks, otherwise stocks get the
-            // wrong quote or the indexer throws.
+            // IntialStockData; each cached stock takes the snapshot of its own code, and a stock
+            // the snapshot list lacks keeps its values.
             List<SpotData> snapList = H5ServiceCaller.GetSpotQuoteList(H5ServiceCaller.GetMarketDataList(mic));
             for (int i = 0; i < tmpStocks.Count; i++)
             {
-                SnapShotCaches.Instance.copy(tmpStocks[i], snapList[i]);
+                SpotData snap = snapList.FirstOrDefault(q => q.ProdCode == tmpStocks[i].ProdCode);
+                if (snap != null)
+                {
+                    SnapShotCaches.Instance.copy(tmpStocks[i], snap);
+                }
             }
         }
     }

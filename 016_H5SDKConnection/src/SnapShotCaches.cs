@@ -560,7 +560,7 @@ namespace H5SDK.Connection
                     }
                 }
             }
-            for (int n = 0; n < tempList.Count; n++)
+            for (int n = 0; n < tempList.Count && n < PreFiveInfos.Count; n++)
             {
                 PreFiveInfos[n].EntrustStr = tempList[n].EntrustStr;
                 PreFiveInfos[n].AmountDiff = tempList[n].AmountDiff;
@@ -613,7 +613,7 @@ namespace H5SDK.Connection
                 {
                     PreFiveInfos = tempList;
                 }
-                for (int n = 0; n < tempList.Count; n++)
+                for (int n = 0; n < tempList.Count && n < PreFiveInfos.Count; n++)
                 {
                     PreFiveInfos[n].EntrustAmount = tempList[n].EntrustAmount;
                     PreFiveInfos[n].EntrustPx = tempList[n].EntrustPx;
@@ -841,7 +841,7 @@ namespace H5SDK.Connection
                     }
                 }
             }
-            for (int n = 0; n < tempList.Count; n++)
+            for (int n = 0; n < tempList.Count && n < PreFiveInfos.Count; n++)
             {
                 PreFiveInfos[n].EntrustStr = tempList[n].EntrustStr;
                 PreFiveInfos[n].AmountDiff = tempList[n].AmountDiff;

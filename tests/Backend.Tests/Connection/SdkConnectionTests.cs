@@ -92,6 +92,10 @@ namespace Backend.Tests.Connection
                 future.LastPx = fu.last + 1;
                 SnapShotCaches.Instance.copy(future, fu);
                 Assert.Equal(-1, future.ChangeCor);
+                // A book that had fewer levels than the new snapshot takes all five.
+                Stock thin = new Stock { ProdCode = "CU2606", HqTypeCode = "FUTR.FU", BidGroup = new ObservableCollection<EntrustInfo> { new EntrustInfo() } };
+                SnapShotCaches.Instance.copy(thin, fu);
+                Assert.Equal(fu.bidInfos[4].Amount, thin.BuyFiveAmount);
 
                 SpotData au = H5ServiceCaller.GetSpotQuoteOne("AU01", 1);
                 Stock spot = new Stock { ProdCode = "AU01", HqTypeCode = "SPOT.GD", LastPx = au.last - 1 };
@@ -152,6 +156,11 @@ namespace Backend.Tests.Connection
                 Assert.Equal(0.01m, moved[0].PriceDiff);
                 Assert.Equal(300, moved[1].AmountDiff);
                 Assert.Equal(next[1].Amount, buy[1].EntrustAmount);
+                // A previous book with fewer levels than the new list.
+                ObservableCollection<EntrustInfo> thin = new ObservableCollection<EntrustInfo> { new EntrustInfo() };
+                Assert.Equal(5, caches.copy(next, 1, thin, 100m).Count);
+                Assert.Equal(next[0].Price, thin[0].EntrustPx);
+                Assert.Equal(5, caches.copy(next, 1, new ObservableCollection<EntrustInfo> { new EntrustInfo() }).Count);
 
                 // The delisting market as the trading side sees it: its own labels, every priced row takeable.
                 GlobalData.SetMarketChangePara(11115);
