@@ -402,7 +402,8 @@ namespace TORREBEX.UpdateManager
                 WaitWindowEventArgs wwea = new WaitWindowEventArgs(ww, list);
                 string backuping = string.Format("{0}", Properties.Resources.infoBeingBackup);
                 // Runs the worker overload below. Any failure is reported through wwea.Result, not
-                // thrown.
+                // thrown; a worker that could not run (SharpZipLib missing) leaves no Result, and
+                // the cast below fails into the catch.
                 ww.Show(BackUp, backuping, false, wwea);
                 ww = null;
                 int result = (int)wwea.Result;
@@ -556,7 +557,7 @@ namespace TORREBEX.UpdateManager
                     // logged as a warning.
                     string filename = xn.Attributes["filename"].Value;
                     string subpath = xn.Attributes["subpath"].Value;
-                    string status = xn.Attributes["status"].Value;
+                    string status = xn.Attributes["status"]?.Value;
 
                     string subDestPath = string.Format("{0}\\{1}", destPath, subpath);
                     if (!Directory.Exists(subDestPath))
@@ -637,13 +638,13 @@ namespace TORREBEX.UpdateManager
         }
         /// <summary>
         /// Worker run by WaitWindow with arguments (source, destination). Result is FinishUpdate
-        /// when CopyFiles reports a failure or cancel.
+        /// when CopyFiles reports a failure or cancel, or throws.
         /// </summary>
         static void Copy(object arg)
         {
             WaitWindowEventArgs wwea = arg as WaitWindowEventArgs;
             List<object> paras = wwea.Arguments;
-            wwea.Result = (int)UpdaterErrInfo.NoError;
+            wwea.Result = (int)UpdaterErrInfo.FinishUpdate;
 
             string src = paras[0] as string;
             string dest = paras[1] as string;

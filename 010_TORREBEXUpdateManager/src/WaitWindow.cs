@@ -116,6 +116,8 @@ namespace TORREBEX.UpdateManager
             if (parent == null)
             {
                 _GUI.ShowDialog();
+                // A closed modal form is not disposed by closing it.
+                _GUI.Dispose();
             }
             else
             {
@@ -162,12 +164,20 @@ namespace TORREBEX.UpdateManager
 
         /// <summary>
         /// Pads the run so the window stays up at least LeastShowTime ms: a 500 ms job with the
-        /// default 2000 sleeps 1500 ms before closing.
+        /// default 2000 sleeps 1500 ms before closing. An exception of the worker is logged and the
+        /// window still closes; the caller reads the worker's result as the worker left it.
         /// </summary>
         internal void Start(object parm)
         {
             DateTime start = DateTime.Now;
-            _WorkerMethod(parm);
+            try
+            {
+                _WorkerMethod(parm);
+            }
+            catch (Exception e)
+            {
+                Program.log.LogException(e, Program.module + "WaitWindow.Start(object)", HSLogLevel.Error);
+            }
             DateTime end = DateTime.Now;
             TimeSpan span = end - start;
             // Holds milliseconds despite the name.

@@ -89,6 +89,12 @@ no_backup() {
   [ -z "$(ls "$D/inst/updatebackup" 2>/dev/null)" ] || say "a backup was made"
   ls "$D/inst/upd logs/"*.log >/dev/null 2>&1 || say "no log in the given log folder"
 }
+backup_fails() { # the backup's worker cannot load SharpZipLib: the update goes on without a backup
+  setup nozip; rm "$D/inst/ICSharpCode.SharpZipLib.dll"
+  update zh-CN "$D/new?files" "$D/inst" "$D/inst/MainApp.exe"
+  updated || return 1
+  [ -z "$(ls "$D/inst/updatebackup" 2>/dev/null)" ] || say "a backup was made"
+}
 wrong_argument_count() {
   setup args
   update zh-CN "$D/new?files"
@@ -163,6 +169,7 @@ manager_exit() {
 t "apply an update with full backup (backupCount kept, '?' for spaces)" full_backup
 t "apply an update with increment backup (ucf_update_filelist.xml)" increment_backup
 t "apply an update without backup (log folder argument)" no_backup
+t "a failed backup does not stop the update" backup_fails
 t "wrong argument count exits PreFinishUpdate" wrong_argument_count
 t "missing main program: message, exits MainAppNotExists" missing_main_program
 manager_start
