@@ -82,7 +82,7 @@ namespace TORREBEX.UpdateManager
             ListViewSet();
 
             this.log = log;
-            this.backupCount = backupCount;
+            this.BackupCount = backupCount;
             applicationPath = appPath;
 
             log.SetIoLogLevel((HSLogLevel)(-99), false);
@@ -161,7 +161,6 @@ namespace TORREBEX.UpdateManager
 
                 subItem = new ListViewItem.ListViewSubItem();
                 subItem.Text = GetSizeDesc(fileInfo.Length);
-                item.SubItems.Add(subItem);
                 item.SubItems.Add(subItem);
 
                 lvwPackInfos.Items.Add(item);
