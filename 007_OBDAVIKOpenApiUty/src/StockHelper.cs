@@ -219,9 +219,9 @@ namespace OBDAVIK.OpenApiUty
                     return -1;
                 }
                 var data = JObject.Parse(response.Content);
-                // The quantity comes back as decimal text. Trailing zeros are stripped, then the
-                // dot, before int parsing. For example, "1200.00" becomes "1200." and then "1200".
-                return int.Parse(data["data"][0]["enable_amount"].ToString().TrimEnd('0').TrimEnd('.'));
+                // The quantity comes back as a number or as decimal text, "1200" or "1200.00"; it is
+                // read as a decimal and its whole part returned.
+                return (int)data["data"][0]["enable_amount"].Value<decimal>();
             }
             catch (Exception)
             {
@@ -323,14 +323,13 @@ namespace OBDAVIK.OpenApiUty
         public static string WithdrawEnter(int entrustNo)
         {
             var response = _secuApi.WithdrawEnter("", entrustNo, "", 0);
-            if (response.Status != HttpStatusCode.OK || response.Content.Contains("error_no"))
+            if (response.Status != HttpStatusCode.OK)
             {
                 Log(response);
                 return response.Status.ToString();
             }
             var data = JObject.Parse(response.Content);
-            // A body containing "error_no" has already returned above, so this branch sees only
-            // bodies where that text is absent.
+            // A refusal answered 200 carries error_no; its error_info is returned.
             if (data.Property("error_no") != null)
                 return data["error_info"].ToString();
             return data["data"][0]["entrust_no"].ToString();

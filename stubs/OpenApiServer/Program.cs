@@ -317,7 +317,7 @@ static class Program
                     return;
                 }
                 var amount = Math.Floor((CurrentBalance - FrozenBalance) / price / 100m) * 100m;
-                Reply(context, 200, new { data = new[] { new { enable_amount = amount.ToString("F2", CultureInfo.InvariantCulture), stock_code = i.Code } } });
+                Reply(context, 200, new { data = new[] { new { enable_amount = amount.ToString(CultureInfo.InvariantCulture), stock_code = i.Code } } });
                 return;
             }
             case "entrust_enter":
@@ -328,9 +328,10 @@ static class Program
                 int no;
                 int.TryParse(p["entrust_no"], out no);
                 var order = Orders.FirstOrDefault(o => o.No == no);
+                // A refused withdrawal is answered 200 with error_no and error_info.
                 if (order == null || order.Status != "2")
                 {
-                    Reply(context, 400, Error("1003", "委托不存在或不可撤"));
+                    Reply(context, 200, Error("1003", "委托不存在或不可撤"));
                     return;
                 }
                 order.Status = "6";

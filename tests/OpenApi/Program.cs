@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Specialized;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -161,6 +162,7 @@ static class Program
         Check(firstPage != null && firstPage.Contains("错误"), "a wrong password shows the page again with its message");
         Check(!string.IsNullOrEmpty(token) && quote.AuthProvider.AuthCode.Length == 32, "code taken from the redirect, token fetched with it");
         Check(quote.Wizard("6000", "SS,SZ").Content.Contains("600001.SS"), "call with the token");
+        Check(quote.GetLoginLinkUri("from=app&page=1").Contains("state=from%3Dapp%26page%3D1"), "login link escapes its values");
 
         // Cancel gives no code, so no token is fetched.
         var other = new QUOTEApi(new RequestFactory(), Config(url, GrantType.AuthorizationCode));
@@ -204,7 +206,7 @@ static class Program
         Check(StockHelper.EntrustQuery().Select(x => x.entrust_no).SequenceEqual(new[] { open }), "cancellable orders");
         Check(StockHelper.AllEntrustQuery().Count == 2, "all orders");
         Check(int.Parse(StockHelper.WithdrawEnter(open)) > filled, "withdraw number");
-        Check(StockHelper.EntrustQuery().Count == 0 && StockHelper.WithdrawEnter(open) == "BadRequest", "withdrawn order is gone");
+        Check(StockHelper.EntrustQuery().Count == 0 && StockHelper.WithdrawEnter(open) == "委托不存在或不可撤", "withdrawn order is gone, its refusal's text returned");
         var trade = StockHelper.BusinessQuery().Single();
         Check(trade.entrust_no == filled && trade.business_price == 10.5m && trade.business_amount == "200", "trade");
         Check(StockHelper.GetStockPosition("600000").Single().current_amount == 1200, "position after the fill");
@@ -222,6 +224,19 @@ static class Program
 
         Check(StockHelper.Entrust(EntrustType.Sell, "600000", 10m, 5000) == -1, "selling more than held gives -1");
         Check(StockHelper.GetAlmostBuy("999999", 10m) == -1, "almost-buy error gives -1");
+
+        // Under a culture with a decimal comma the price is sent as 10.2, not 10,2 (read as 102).
+        var culture = Thread.CurrentThread.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+        var priced = StockHelper.Entrust(EntrustType.Buy, "600000", 10.2m, 100);
+        Thread.CurrentThread.CurrentCulture = culture;
+        Check(StockHelper.EntrustQuery().Single(x => x.entrust_no == priced).entrust_price == 10.2m, "price under a decimal-comma culture");
+    }
+
+    class LastRequest : IRequestFactory
+    {
+        public IRequest Request;
+        public IRequest CreateRequest() { return Request = new Request(); }
     }
 
     static void RawCalls(string url)
@@ -231,6 +246,14 @@ static class Program
         var entrust = secu.EntrustEnter("1", "", "000001", 100, 8m, "1", "0");
         Check(entrust.Status == HttpStatusCode.OK && entrust.Content.Contains("\"entrust_no\":2"), "secu entrust: " + entrust.Content);
         Check(secu.StockholderQry("", "", 10).Content.Contains("\"path\":\"stockholder_qry\""), "secu generic path");
+        var sent = new LastRequest();
+        var bank = new SECUApi(sent, Config(url, GrantType.ClientCredentials));
+        bank.GetToken(url, "auth_secu.html");
+        var culture = Thread.CurrentThread.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+        bank.Banktransfer("1", "0", "10001", "1", 1500.5m, "111111", "222222", "6222000011112222");
+        Thread.CurrentThread.CurrentCulture = culture;
+        Check(sent.Request.Parameters["occur_balance"] == "1500.5", "transfer amount under a decimal-comma culture: " + sent.Request.Parameters["occur_balance"]);
 
         var quote = new QUOTEApi(new RequestFactory(), Config(url, GrantType.ClientCredentials));
         quote.GetToken(url, "auth_quote.html");

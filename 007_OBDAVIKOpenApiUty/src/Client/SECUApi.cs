@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Specialized;
+using System.Globalization;
 using OBDAVIK.OpenApiUty.Auth;
 using OBDAVIK.OpenApiUty.Configuration;
 using OBDAVIK.OpenApiUty.Http;
@@ -125,9 +126,8 @@ namespace OBDAVIK.OpenApiUty.Client
 parameters.Add("exchange_type", exchangeType.ToString());
 parameters.Add("stock_account", stockAccount.ToString());
 parameters.Add("stock_code", stockCode.ToString());
-parameters.Add("entrust_price", entrustPrice.ToString());
-// decimal.ToString() uses the current thread culture, so the decimal separator in the sent text
-// follows that culture.
+parameters.Add("entrust_price", entrustPrice.ToString(CultureInfo.InvariantCulture));
+// Decimals are sent with a dot, whatever the current thread culture.
 parameters.Add("entrust_prop", entrustProp.ToString());
 // The header collection is always empty. Per-call parameters come only from the arguments, plus
 // the two ids added in BeforeExcute.
@@ -209,8 +209,8 @@ parameters.Add("bank_no", bankNo.ToString());
 parameters.Add("money_type", moneyType.ToString());
 parameters.Add("client_account", clientAccount.ToString());
 parameters.Add("transfer_direction", transferDirection.ToString());
-// Amount text follows the current culture's decimal separator.
-parameters.Add("occur_balance", occurBalance.ToString());
+// Amount text has a dot as its decimal separator, whatever the current culture.
+parameters.Add("occur_balance", occurBalance.ToString(CultureInfo.InvariantCulture));
 parameters.Add("fund_password", fundPassword.ToString());
 parameters.Add("bank_password", bankPassword.ToString());
 parameters.Add("bank_account", bankAccount.ToString());
@@ -295,8 +295,8 @@ parameters.Add("exchange_type", exchangeType.ToString());
 parameters.Add("stock_account", stockAccount.ToString());
 parameters.Add("stock_code", stockCode.ToString());
 parameters.Add("entrust_amount", entrustAmount.ToString());
-// Price text follows the current culture's decimal separator.
-parameters.Add("entrust_price", entrustPrice.ToString());
+// Price text has a dot as its decimal separator, whatever the current culture.
+parameters.Add("entrust_price", entrustPrice.ToString(CultureInfo.InvariantCulture));
 parameters.Add("entrust_bs", entrustBs.ToString());
 parameters.Add("entrust_prop", entrustProp.ToString());
 return Excute(EntrustEnterServiceEndpoint, new NameValueCollection{}, parameters, Method.GET);

@@ -92,7 +92,7 @@ namespace OBDAVIK.OpenApiUty.Http
 
             for (int i = 0; i < Parameters.Count; i++)
             {
-                contents.Append("{0}={1}&".Fill(Parameters.GetKey(i), Parameters.Get(i)));
+                contents.Append("{0}={1}&".Fill(Uri.EscapeDataString(Parameters.GetKey(i) ?? ""), Uri.EscapeDataString(Parameters.Get(i) ?? "")));
             }
             // 移除末尾多余的&
             if (contents.Length > 0)
