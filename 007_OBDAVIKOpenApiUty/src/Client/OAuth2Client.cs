@@ -115,6 +115,7 @@ namespace OBDAVIK.OpenApiUty.Client
             var error = parameters["error"];
             if (!error.IsEmpty())
             {
+                throw new ApplicationException(error);
             }
         }
 
