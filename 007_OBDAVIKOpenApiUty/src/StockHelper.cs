@@ -19,8 +19,8 @@ namespace OBDAVIK.OpenApiUty
 
         /// <summary>
         /// Both API clients request their tokens here, once per process. If anything in this block
-        /// throws, the exception is written to the console and thrown on, so every call to this
-        /// class throws TypeInitializationException carrying it.
+        /// throws, the exception is only written to the console. The remaining readonly fields then
+        /// stay null, and every later call that uses them throws NullReferenceException.
         /// </summary>
         static StockHelper()
         {
@@ -46,7 +46,6 @@ namespace OBDAVIK.OpenApiUty
             catch (Exception ex)
             {
                 Console.WriteLine(ex);
-                throw;
             }
         }
 
