@@ -32,11 +32,12 @@ namespace QUABERIX.Engine.BackTesting.IQEngine
         }
 
         /// <summary>
-        /// async void: exceptions thrown inside the task are not returned to the caller.
+        /// Waits for the task, so an exception thrown inside it reaches the caller and the job id
+        /// is stored before this returns.
         /// </summary>
-        public async void StartBacktest(StrategyInfo strategyInfo)
+        public void StartBacktest(StrategyInfo strategyInfo)
         {
-            await Task.Run(() =>
+            Task.Run(() =>
             {
                 // The temp file from GetTempFileName stays on disk; the script is written beside
                 // it with ".py" appended.
@@ -87,7 +88,7 @@ namespace QUABERIX.Engine.BackTesting.IQEngine
                     // The job id is kept so StopBacktest can cancel this task.
                     this._taskId = _iqem.add_job(Py.kw("config", configDict)).ToString();
                 }
-            });
+            }).GetAwaiter().GetResult();
         }
 
         public async void StopBacktest()
@@ -98,8 +99,8 @@ namespace QUABERIX.Engine.BackTesting.IQEngine
                 {
                     if (_iqem != null)
                     {
-                        // If StopBacktest runs before add_job returns, _taskId may still be null
-                        // or belong to the previous job.
+                        // _taskId is stored before StartBacktest returns; it is null only when
+                        // the start failed before add_job.
                         _iqem.stop_task(_taskId);
                     }
                 }

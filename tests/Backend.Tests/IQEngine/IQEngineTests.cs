@@ -61,6 +61,12 @@ def handle_data(context, bar_dict):
             Assert.True(sell.TaxCost > 0 && sell.Commission >= 5);
             Assert.Equal(trades.Count(t => t.BusinessDirection == "SELL"), messages.OfType<LogMessage>().Count(m => m.Message.StartsWith("INFO sold at")));
             Assert.NotEqual(0, messages.OfType<DetailMessage>().Last().Detail.BenchmarkPeriodReturn);
+
+            // A start the engine cannot take is refused, and the engine can start again.
+            var wrongBalance = _fixture.Engine.CreateDefaultStrategy();
+            wrongBalance.StartBalance = "1000000.00";
+            Assert.False(_fixture.Engine.StartBacktest(wrongBalance));
+            Assert.False(_fixture.Engine.IsRunning);
         }
 
         [Fact]
