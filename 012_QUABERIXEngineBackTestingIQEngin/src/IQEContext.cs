@@ -4,6 +4,7 @@ using Python.Runtime;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.IO;
 using System.Threading;
 
 namespace QUABERIX.Engine.BackTesting.IQEngine
@@ -163,6 +164,9 @@ namespace QUABERIX.Engine.BackTesting.IQEngine
                 StrategyInfo = strategyInfo,
                 Details = new List<StrategyDetailInfo>()
             };
+            // The previous run has ended, so its script is deleted.
+            if (_runner?.FilePath != null)
+                File.Delete(_runner.FilePath);
             _runner = new IQERunner(this);
             _runner.StartBacktest(strategyInfo);
         }

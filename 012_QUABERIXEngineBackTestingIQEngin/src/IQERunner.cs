@@ -39,10 +39,12 @@ namespace QUABERIX.Engine.BackTesting.IQEngine
         {
             Task.Run(() =>
             {
-                // The temp file from GetTempFileName stays on disk; the script is written beside
-                // it with ".py" appended.
-                this.FilePath = Path.GetTempFileName() + ".py";
+                // The script is written beside the empty temp file from GetTempFileName, with
+                // ".py" appended; the empty file is then deleted.
+                string tempFile = Path.GetTempFileName();
+                this.FilePath = tempFile + ".py";
                 File.WriteAllText(this.FilePath, strategyInfo.StrategyContent, Encoding.UTF8);
+                File.Delete(tempFile);
                 using (Py.GIL())
                 {
                     if (_iqem == null)
