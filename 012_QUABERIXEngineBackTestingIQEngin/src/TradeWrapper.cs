@@ -45,11 +45,12 @@ namespace QUABERIX.Engine.BackTesting.IQEngine
 
         /// <summary>
         /// Builds account name -&gt; {total_cash, frozen_cash, transaction_cost, positions}, where
-        /// positions maps symbol -&gt; per-type fields. The event argument is not read, and the
-        /// dictionary is built but never returned or stored.
+        /// positions maps symbol -&gt; per-type fields, and returns it. The event argument is not
+        /// read. A call from Python comes without the GIL, so it is taken here.
         /// </summary>
-        public void OnAccountQuery(dynamic @event)
+        public PyDict OnAccountQuery(dynamic @event)
         {
+            using var gil = Py.GIL();
             var portfolio = _tradeHandler.GetPortfolio();
             var objPortfolio = new PyDict();
 
@@ -155,6 +156,7 @@ namespace QUABERIX.Engine.BackTesting.IQEngine
                     }
                 }
             }
+            return objPortfolio;
         }
 
         /// <summary>

@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using Python.Runtime;
 using QUABERIX.Core;
+using QUABERIX.Engine.BackTesting.Common;
 using QUABERIX.Engine.BackTesting.IQEngine;
 using Xunit;
 
@@ -82,6 +84,26 @@ def handle_data(context, bar_dict):
             Assert.False(secondStart);
             Assert.InRange(result.Details.Count, 1, 200);
             Assert.Contains(messages.OfType<LogMessage>(), m => m.Message == "INFO strategy stopped");
+        }
+
+        private class OneAccountHandler : BaseTradeHandler
+        {
+            public override Portfolio GetPortfolio() => new Portfolio { Accounts = { new Account { AccountName = "stock", TotalCash = 5000, Positions = { new StockPosition { Symbol = "000001.XSHE", Amount = 1000 } } } } };
+
+            public override void SubmitOrder(Order order) { }
+        }
+
+        [Fact]
+        public void TradeWrapper_AccountQueryFromPython_GivesTheAccountsAndPositions()
+        {
+            var wrapper = new TradeWrapper();
+            wrapper.SetTradeHandler(new OneAccountHandler());
+            using (Py.GIL())
+            {
+                dynamic portfolio = ((dynamic)wrapper.ToPython()).OnAccountQuery(PyObject.None);
+                Assert.Equal(5000.0, ((PyObject)portfolio["stock"]["total_cash"]).As<double>());
+                Assert.Equal(1000.0, ((PyObject)portfolio["stock"]["positions"]["000001.XSHE"]["amount"]).As<double>());
+            }
         }
 
         [Fact]
