@@ -92,7 +92,7 @@ namespace TORREBEX.BehaviorStat
             }
             else if (osVersion.Major == 6)
             {
-                osName = osVersion.Major == 0 ? "Windows10" : "Windows8";
+                osName = osVersion.Minor == 0 ? "WindowsVista" : osVersion.Minor == 1 ? "Windows7" : "Windows8";
             }
 
             _client.DeviceId = _runtime.DeviceId;
