@@ -32,16 +32,19 @@ namespace QUABERIX.Engine.BackTesting.IQEngine
         }
 
         /// <summary>
-        /// async void: exceptions thrown inside the task are not returned to the caller.
+        /// Waits for the task, so an exception thrown inside it reaches the caller and the job id
+        /// is stored before this returns.
         /// </summary>
-        public async void StartBacktest(StrategyInfo strategyInfo)
+        public void StartBacktest(StrategyInfo strategyInfo)
         {
-            await Task.Run(() =>
+            Task.Run(() =>
             {
-                // The temp file from GetTempFileName stays on disk; the script is written beside
-                // it with ".py" appended.
-                this.FilePath = Path.GetTempFileName() + ".py";
+                // The script is written beside the empty temp file from GetTempFileName, with
+                // ".py" appended; the empty file is then deleted.
+                string tempFile = Path.GetTempFileName();
+                this.FilePath = tempFile + ".py";
                 File.WriteAllText(this.FilePath, strategyInfo.StrategyContent, Encoding.UTF8);
+                File.Delete(tempFile);
                 using (Py.GIL())
                 {
                     if (_iqem == null)
@@ -87,7 +90,7 @@ namespace QUABERIX.Engine.BackTesting.IQEngine
                     // The job id is kept so StopBacktest can cancel this task.
                     this._taskId = _iqem.add_job(Py.kw("config", configDict)).ToString();
                 }
-            });
+            }).GetAwaiter().GetResult();
         }
 
         public async void StopBacktest()
@@ -98,8 +101,8 @@ namespace QUABERIX.Engine.BackTesting.IQEngine
                 {
                     if (_iqem != null)
                     {
-                        // If StopBacktest runs before add_job returns, _taskId may still be null
-                        // or belong to the previous job.
+                        // _taskId is stored before StartBacktest returns; it is null only when
+                        // the start failed before add_job.
                         _iqem.stop_task(_taskId);
                     }
                 }
